@@ -1,0 +1,156 @@
+using System;
+using System.Collections.Generic;
+using DG.Tweening;
+using PlayFab.ClientModels;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class FriendLeaderboardView : MonoBehaviour
+{
+    public ScrollRect scrollRect;
+    public Transform cellParent;
+    public GameObject originalCell;
+    public Sprite bgSprite;
+
+    public List<FriendCell> cellList = new List<FriendCell>();
+    private int listCount;
+
+    private int fromIndex;
+    private int toIndex;
+
+
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+    }
+
+    public void OnCloseClick()
+    {
+    }
+
+
+    //排行榜重排
+    public void MoveCell(List<PlayerLeaderboardEntry> dataList, int fromIndex, int toIndex)
+    {
+        // Builds one cell per entry in the list's order. fromIndex and toIndex must be valid
+        // indices of dataList.
+        for (int i = 0; i < dataList.Count; i++)
+        {
+            GameObject go = Instantiate(originalCell);
+            go.transform.SetParent(cellParent, false);
+            go.GetComponent<FriendCell>().FillData(dataList[i]);
+            cellList.Add(go.GetComponent<FriendCell>());
+        }
+
+        // Keeps a reference to the moving cell because the list indices shift during the reorder.
+        FriendCell tempCell = cellList[fromIndex];
+        // Highlights the player's cell in orange.
+        cellList[fromIndex].positionText.color = new Color(1f, 0.58f, 0.09f);
+
+        listCount = cellList.Count;
+        this.fromIndex = fromIndex;
+        this.toIndex = toIndex;
+
+
+        // Steps run in order: scroll to the old slot, hide the cell, scroll to the new slot, move
+        // it in the list and the hierarchy, renumber, then show it with a wobble.
+        Action action = () =>
+        {
+            cellList[fromIndex].Hide(cell =>
+            {
+                Action temp = delegate
+                {
+                    cellList.RemoveAt(fromIndex);
+                    cellList.Insert(toIndex, tempCell);
+
+                    // dataList is reordered the same way as cellList, so index i of each still
+                    // refers to the same player when the data is refilled.
+                    PlayerLeaderboardEntry playerLeaderboardEntry = dataList[fromIndex];
+                    dataList.RemoveAt(fromIndex);
+                    dataList.Insert(toIndex, playerLeaderboardEntry);
+
+                    tempCell.transform.SetSiblingIndex(toIndex);
+
+                    var count = cellList.Count;
+                    for (int i = 0; i < count; i++)
+                    {
+                        cellList[i].FillData(dataList[i]);
+                        // Rank text comes from the hierarchy position, so SetSiblingIndex must run
+                        // before this loop.
+                        cellList[i].positionText.text = (cellList[i].transform.GetSiblingIndex() + 1).ToString();
+                    }
+
+
+                    tempCell.Show(toIndex, () =>
+                    {
+                        Sequence sequence = DOTween.Sequence();
+                        Tween r3 = tempCell.transform.DOLocalRotate(new Vector3(0, 0, 20), 0.15f);
+                        Tween r2 = tempCell.transform.DOLocalRotate(new Vector3(0, 0, -20), 0.15f);
+                        Tween r1 = tempCell.transform.DOLocalRotate(new Vector3(0, 0, 0), 0.15f);
+                        sequence.Append(r3).Append(r2).Append(r1);
+                    });
+                };
+
+                ChangeViewCurrentCell(toIndex, temp);
+            });
+        };
+
+        ChangeViewCurrentCell(fromIndex, action);
+    }
+
+    public void ChangeViewCurrentCell(int index, Action action)
+    {
+        int offsetIndex = index;
+
+        // Seven cells fit across the screen; the offset centres the target with three cells on its
+        // left. For example, index 10 on a 700-pixel screen gives (10-3)*100, which is 700.
+        float x = (offsetIndex - 3) * Screen.width / 7f;
+        // Short boards, or a start within the first cells, need no scrolling, so the action runs
+        // at once.
+        if (listCount <= 7 || fromIndex <= 7)
+        {
+            action?.Invoke();
+            return;
+        }
+
+        Tweener tweener = cellParent.transform.DOLocalMoveX(-x, 1f).OnComplete(() => { action?.Invoke(); });
+    }
+
+    public void ShowView(List<PlayerLeaderboardEntry> dataList, int index)
+    {
+        // Old cells are hidden and dropped from the list, not destroyed.
+        foreach (var cell in cellList)
+        {
+            cell.gameObject.SetActive(false);
+        }
+
+        cellList.Clear();
+        for (int i = 0; i < dataList.Count; i++)
+        {
+            GameObject go = Instantiate(originalCell);
+            go.transform.SetParent(cellParent, false);
+            go.GetComponent<FriendCell>().FillData(dataList[i]);
+            cellList.Add(go.GetComponent<FriendCell>());
+        }
+
+        // Highlights the player's own cell; index must be within dataList.
+        cellList[index].positionText.color = new Color(1f, 0.58f, 0.09f);
+        Debug.Log(cellList[fromIndex].positionText);
+        // The first seven positions are visible without scrolling.
+        if (index <= 6)
+        {
+            return;
+        }
+
+        float x = (index - 3) * Screen.width / 7f;
+
+        Tweener tweener = cellParent.transform.DOLocalMoveX(-x, 1f);
+    }
+
+    private void OnDestroy()
+    {
+    }
+}

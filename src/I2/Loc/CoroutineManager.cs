@@ -1,0 +1,24 @@
+using UnityEngine;
+
+namespace I2.Loc
+{
+	public class CoroutineManager : MonoBehaviour
+	{
+        public static CoroutineManager pInstance
+        {
+            get
+            {
+                // Created on first access and hidden from the hierarchy; it is not kept across
+                // scene loads.
+                if (mInstance == null)
+                {
+                    GameObject go = new GameObject("GoogleTranslation");
+                    go.hideFlags |= HideFlags.HideAndDontSave;
+                    mInstance = go.AddComponent<CoroutineManager>();
+                }
+                return mInstance;
+            }
+        }
+        private static CoroutineManager mInstance;
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class NinjaBall : BaseBall
+{
+    /// <summary>
+    /// Casts only when NinjaSkill allows it, using the current skill as a NinjaSkill.
+    /// </summary>
+    public override void OnBoxCollisionEnter(Box2 box)
+    {
+        if (NinjaSkill.CanCastOrNot())
+        {
+            NinjaSkill ls = BallManager.currentSkill as NinjaSkill;
+            ls.Cast(box);
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace PlayFab
+{
+    /// <summary>
+    /// Called with the PlayFabError when a PlayFab request fails.
+    /// </summary>
+    public delegate void ErrorCallback(PlayFabError error);
+}
