@@ -50,7 +50,7 @@ public class Ball2 : MonoBehaviour
         cc2d = GetComponent<CircleCollider2D>();
         rb2D.gravityScale = 0;
         //设置小球贴图
-        ballImage.overrideSprite = SpriteManager.LoadSprite("BallSkin/ball" + string.Format("{0:D2}",
+        ballImage.overrideSprite = SpriteManager.Load("BallSkin/ball" + string.Format("{0:D2}",
             1 + GameControl2.Instance.ballThemeIndex));
     }
 

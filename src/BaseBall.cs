@@ -2,18 +2,6 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// Ball hooks that subclasses override to add their own effect.
-/// </summary>
-public interface IBall
-{
-    void OnBottomCollisionEnter(GameObject go = null);
-    void OnWallCollisionEnter(GameObject go = null);
-    void OnBoxCollisionEnter(Box2 box = null);
-    void OnPropCollisionEnter(GameObject go = null);
-    void BeforeShot();
-    void AfterCycle();
-}
 public class BaseBall : MonoBehaviour, IBall
 {
 

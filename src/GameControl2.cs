@@ -1439,7 +1439,7 @@ public class GameControl2 : MonoBehaviour
         }
         if (color != null)
         {
-            box.transform.GetChild(0).GetComponent<Image>().color = ColorUtils.HexToColor(color);
+            box.transform.GetChild(0).GetComponent<Image>().color = GameData.H2C(color);
         }
 
         return box;

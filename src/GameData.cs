@@ -224,7 +224,7 @@ public class GameData
     {
         get
         {
-            return PlayerPrefs.GetInt("");
+            return PlayerPrefs.GetInt("GainCoins");
         }
         set
         {
@@ -441,7 +441,7 @@ public class GameData
             b.MaxHP = box.maxHP;
             b.HP = box.hp;
             b.Name = box.gameObject.name.Replace("(Clone)", string.Empty);
-            b.Color = ColorUtils.ColorToHex(box.color);
+            b.Color = GameData.C2H(box.color);
             boxList.Add(b);
         }
         gameInfo.BoxsList = boxList;
@@ -483,7 +483,7 @@ public class GameData
         {
             // Fields are written as Y|X|maxHP|hp|name|colorHex; LoadGameProgress reads them back
             // by these same indexes.
-            sw.WriteLine(box.Y + "|" + box.X + "|" + box.maxHP + "|" + box.hp + "|" + box.gameObject.name.Replace("(Clone)", string.Empty) + "|" + ColorUtils.ColorToHex(box.color));
+            sw.WriteLine(box.Y + "|" + box.X + "|" + box.maxHP + "|" + box.hp + "|" + box.gameObject.name.Replace("(Clone)", string.Empty) + "|" + GameData.C2H(box.color));
         }
         sw.Close();
 

@@ -4,7 +4,6 @@ using I2.Loc;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Zui;
 
 public class GameView2 : View<GameView2>
 {

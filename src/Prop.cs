@@ -293,7 +293,8 @@ public class Prop : MonoBehaviour
         Poison = 3,
         BubbleOctopus = 4,
         UFO = 5,
-        Snooker = 6
+        Snooker = 6,
+        Ball1 = 7
     }
 
     private float startScale = 0.1f;

@@ -3,9 +3,8 @@ using System.Collections;
 using UnityEngine.UI;
 using DG.Tweening;
 using I2.Loc;
-using ConfigsDic;
 using System;
-using Boo.Lang;
+using System.Collections.Generic;
 
 /// <summary>
 /// 游戏商店界面

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class BallVideoView : View<BallVideoView>
+{
+    public void SetText(int id)
+    {
+    }
+}

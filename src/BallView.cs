@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class BallView : View<BallView>
+{
+    public void Setting(int id)
+    {
+    }
+}

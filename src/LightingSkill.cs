@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class LightingSkill : ISkill
+{
+    public void Init()
+    {
+    }
+
+    public void Reset()
+    {
+    }
+
+    public bool EffectComplete()
+    {
+        return true;
+    }
+
+    public void Destroy()
+    {
+    }
+
+    public static bool CanCastOrNot()
+    {
+        return false;
+    }
+
+    public void Cast(Box2 box, Vector3 ballPos)
+    {
+    }
+}

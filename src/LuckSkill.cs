@@ -1,0 +1,24 @@
+public class LuckSkill : ISkill
+{
+    public void Init()
+    {
+    }
+
+    public void Reset()
+    {
+    }
+
+    public bool EffectComplete()
+    {
+        return true;
+    }
+
+    public void Destroy()
+    {
+    }
+
+    public static bool CanCastOrNot()
+    {
+        return false;
+    }
+}

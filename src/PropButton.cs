@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class PropButton : MonoBehaviour
+{
+    public int Id;
+
+    public void Close()
+    {
+    }
+}

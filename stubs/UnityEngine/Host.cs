@@ -1,0 +1,176 @@
+// NOT UNITY API. The engine's side of the plain Unity stand-in, which the example and the tests
+// drive in place of the Unity player: run frames, send clicks, drags, input and contacts, print the
+// screen, reset everything.
+using System;
+using System.Collections.Generic;
+using System.Text;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace UnityEngine
+{
+    public static class Host
+    {
+        internal static event Action TweenUpdate;
+        internal static event Action Resetting;
+        internal static AudioClip lastSound;
+
+        /// <summary>Set by Application.Quit.</summary>
+        public static bool QuitRequested { get; internal set; }
+
+        internal static void RaiseTweenUpdate() => TweenUpdate?.Invoke();
+
+        /// <summary>Runs the player loop for that many frames.</summary>
+        public static void Step(int frames = 1)
+        {
+            for (int i = 0; i < frames; i++) Engine.Frame();
+        }
+
+        /// <summary>Runs frames until that much unscaled time has passed.</summary>
+        public static void Wait(float seconds)
+        {
+            float end = Time.unscaledTime + seconds - 1e-4f;
+            do Engine.Frame(); while (Time.unscaledTime < end);
+        }
+
+        /// <summary>A pointer click to each IPointerClickHandler on the object, or on the nearest parent that has one.</summary>
+        public static void Click(GameObject go)
+        {
+            if (go == null || !go.activeInHierarchy) throw new ArgumentException("Click: not an active object");
+            var data = new PointerEventData { pointerPress = go, position = Screen(go) };
+            for (var t = go.transform; t != null; t = t.parent)
+            {
+                var handlers = t.gameObject.GetComponents<IPointerClickHandler>();
+                if (handlers.Length == 0) continue;
+                foreach (var h in handlers) h.OnPointerClick(data);
+                return;
+            }
+        }
+
+        /// <summary>Begin-drag, drag and end-drag events by delta screen pixels.</summary>
+        public static void Drag(GameObject go, Vector2 delta)
+        {
+            if (go == null || !go.activeInHierarchy) throw new ArgumentException("Drag: not an active object");
+            Vector2 start = Screen(go);
+            var data = new PointerEventData { pointerPress = go, position = start, pressPosition = start };
+            foreach (var h in go.GetComponents<IBeginDragHandler>()) h.OnBeginDrag(data);
+            data.delta = delta;
+            data.position = start + delta;
+            foreach (var h in go.GetComponents<IDragHandler>()) h.OnDrag(data);
+            data.delta = Vector2.zero;
+            foreach (var h in go.GetComponents<IEndDragHandler>()) h.OnEndDrag(data);
+        }
+
+        static Vector2 Screen(GameObject go)
+        {
+            var cam = Camera.main;
+            return cam == null ? Vector2.zero : (Vector2)cam.WorldToScreenPoint(go.transform.position);
+        }
+
+        public static void PressMouse(Vector2 pos) => Input.Press(pos);
+        public static void MoveMouse(Vector2 pos) => Input.Move(pos);
+        public static void ReleaseMouse(Vector2 pos) => Input.Release(pos);
+        public static void PressKey(KeyCode key) => Input.Key(key);
+
+        /// <summary>What the physics engine would report: OnCollisionEnter2D to each side, told of the other.</summary>
+        public static void Collide(GameObject a, GameObject b)
+        {
+            Vector2 point = (a.transform.position + b.transform.position) / 2;
+            Engine.SendMessage(a, "OnCollisionEnter2D", Collision(b, a, point));
+            Engine.SendMessage(b, "OnCollisionEnter2D", Collision(a, b, point));
+        }
+
+        static Collision2D Collision(GameObject other, GameObject self, Vector2 point)
+        {
+            var oc = other.GetComponent<Collider2D>();
+            var sc = self.GetComponent<Collider2D>();
+            var orb = other.GetComponent<Rigidbody2D>();
+            var srb = self.GetComponent<Rigidbody2D>();
+            Vector2 n = ((Vector2)(self.transform.position - other.transform.position)).normalized;
+            return new Collision2D
+            {
+                gameObject = other,
+                collider = oc,
+                otherCollider = sc,
+                rigidbody = orb,
+                contacts = new[] { new ContactPoint2D { point = point, normal = n, collider = oc, otherCollider = sc } },
+                relativeVelocity = (orb == null ? Vector2.zero : orb.velocity) - (srb == null ? Vector2.zero : srb.velocity),
+            };
+        }
+
+        /// <summary>OnTriggerEnter2D to each side with the other's collider.</summary>
+        public static void Trigger(GameObject a, GameObject b)
+        {
+            var ca = a.GetComponent<Collider2D>();
+            var cb = b.GetComponent<Collider2D>();
+            if (ca == null || cb == null) throw new ArgumentException("Trigger: both objects need a Collider2D");
+            Engine.SendMessage(a, "OnTriggerEnter2D", cb);
+            Engine.SendMessage(b, "OnTriggerEnter2D", ca);
+        }
+
+        /// <summary>OnApplicationPause to every active behaviour.</summary>
+        public static void Pause(bool paused)
+        {
+            foreach (var g in Engine.AllSceneObjects())
+                if (g.activeInHierarchy) Engine.SendMessage(g, "OnApplicationPause", paused);
+        }
+
+        /// <summary>A scene object by its path from a root; "Name[i]" takes the i-th child so named.</summary>
+        public static GameObject Find(string path) => Engine.FindPath(path);
+
+        /// <summary>The next GUI.Button with that label answers true.</summary>
+        public static void ClickGui(string label) { GUI.clicked = label; }
+
+        /// <summary>The text screen: each active object with its path, texts, sprites, buttons, and the last sound.</summary>
+        public static string Dump()
+        {
+            var sb = new StringBuilder();
+            foreach (var r in Engine.Roots.ToArray()) DumpTree(r, PathStep(r.transform, null), sb);
+            if (GUI.drawn.Count > 0) sb.Append("gui: ").Append(string.Join(" | ", GUI.drawn)).Append('\n');
+            sb.Append("sound: ").Append(lastSound == null ? "-" : lastSound.name).Append('\n');
+            return sb.ToString();
+        }
+
+        static string PathStep(Transform t, Transform parent)
+        {
+            var siblings = parent == null ? Engine.Roots.ConvertAll(g => g.transform) : parent.children;
+            int n = 0;
+            foreach (var s in siblings)
+            {
+                if (s == t) break;
+                if (!s.destroyed && s.gameObject.name == t.gameObject.name) n++;
+            }
+            return n == 0 ? t.gameObject.name : t.gameObject.name + "[" + n + "]";
+        }
+
+        static void DumpTree(GameObject g, string path, StringBuilder sb)
+        {
+            if (!g.activeInHierarchy) return;
+            sb.Append(path);
+            foreach (var c in g.components)
+            {
+                if (c is Text tx && tx.enabled) sb.Append("  \"").Append(tx.text.Replace("\n", "\\n")).Append('"');
+                else if (c is Image im && im.enabled && im.overrideSprite != null) sb.Append("  sprite=").Append(im.overrideSprite.name);
+                else if (c is Button b) sb.Append(b.enabled && b.interactable ? "  [button]" : "  [button off]");
+            }
+            sb.Append('\n');
+            foreach (var child in g.transform.children.ToArray()) DumpTree(child.gameObject, path + "/" + PathStep(child, g.transform), sb);
+        }
+
+        /// <summary>Destroys every object and resets time, input, loaded assets and the stand-ins, so a test starts clean.</summary>
+        public static void Reset()
+        {
+            Engine.Reset();
+            Resetting?.Invoke();
+            Resources.Reset();
+            Time.Reset();
+            Input.Reset();
+            PlayerPrefs.Reload();
+            GUI.clicked = null;
+            GUI.drawn.Clear();
+            lastSound = null;
+            QuitRequested = false;
+            Application.targetFrameRate = -1;
+        }
+    }
+}

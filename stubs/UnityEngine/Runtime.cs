@@ -1,0 +1,165 @@
+// Stand-in for Unity's Time, Application, Screen, Input, Camera and Debug, as the plain engine
+// stand-in runs them: a frame is 1/Application.targetFrameRate of unscaled time, the screen is
+// 750 x 1334, Android is never the platform.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class Time
+    {
+        public static float time { get; private set; }
+        public static float unscaledTime { get; private set; }
+        public static float deltaTime { get; private set; }
+        public static float unscaledDeltaTime { get; private set; }
+        public static float fixedDeltaTime { get; set; } = 0.02f;
+        public static float fixedTime { get; internal set; }
+        public static float fixedUnscaledTime => unscaledTime;
+        public static float timeScale { get; set; } = 1f;
+        public static float realtimeSinceStartup => unscaledTime;
+        public static float timeSinceLevelLoad => time;
+        public static int frameCount { get; private set; }
+
+        internal static void Advance(float frame)
+        {
+            frameCount++;
+            unscaledDeltaTime = frame;
+            deltaTime = frame * timeScale;
+            unscaledTime += frame;
+            time += deltaTime;
+        }
+        internal static void Reset()
+        {
+            time = unscaledTime = deltaTime = unscaledDeltaTime = fixedTime = 0;
+            timeScale = 1;
+            frameCount = 0;
+        }
+    }
+
+    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17 }
+    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+
+    public static class Application
+    {
+        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
+        public static int targetFrameRate { get; set; } = -1;
+        public static bool runInBackground { get; set; }
+        public static bool isPlaying => true;
+        public static bool isEditor => false;
+        public static bool isMobilePlatform => false;
+        public static string version => "1.0";
+        public static string identifier => "com.example.game";
+        public static NetworkReachability internetReachability => NetworkReachability.NotReachable;
+        /// <summary>GAME_DATA_PATH, else a folder "Game" in the user's local application data.</summary>
+        public static string persistentDataPath
+        {
+            get
+            {
+                string p = Environment.GetEnvironmentVariable("GAME_DATA_PATH");
+                if (string.IsNullOrEmpty(p)) p = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Game");
+                System.IO.Directory.CreateDirectory(p);
+                return p;
+            }
+        }
+        public static string dataPath => AppContext.BaseDirectory.TrimEnd('/', '\\');
+        public static string streamingAssetsPath => System.IO.Path.Combine(dataPath, "StreamingAssets");
+        /// <summary>Asks the host to stop.</summary>
+        public static void Quit() { Host.QuitRequested = true; }
+        public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
+    }
+
+    public static class Screen
+    {
+        public static int width => 750;
+        public static int height => 1334;
+        public static float dpi => 326;
+        public static int sleepTimeout { get; set; }
+    }
+
+    public enum KeyCode
+    {
+        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
+        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+        UpArrow = 273, DownArrow, RightArrow, LeftArrow, Mouse0 = 323, Mouse1, Mouse2
+    }
+
+    public struct Touch { public Vector2 position; public int fingerId; }
+
+    /// <summary>What the host pressed, as the next frame sees it.</summary>
+    public static class Input
+    {
+        static bool pendingDown, pendingUp, held, down, up;
+        static readonly HashSet<KeyCode> pendingKeys = new HashSet<KeyCode>(), keys = new HashSet<KeyCode>();
+        public static Vector3 mousePosition { get; internal set; }
+        public static int touchCount => 0;
+        public static Touch GetTouch(int i) => default(Touch);
+        public static bool GetMouseButtonDown(int b) => b == 0 && down;
+        public static bool GetMouseButtonUp(int b) => b == 0 && up;
+        public static bool GetMouseButton(int b) => b == 0 && (held || down);
+        public static bool GetKeyDown(KeyCode k) => keys.Contains(k);
+        public static bool GetKey(KeyCode k) => keys.Contains(k);
+        public static bool GetKeyUp(KeyCode k) => false;
+        public static bool anyKeyDown => keys.Count > 0 || down;
+
+        internal static void Press(Vector2 p) { mousePosition = p; pendingDown = true; held = true; }
+        internal static void Move(Vector2 p) { mousePosition = p; }
+        internal static void Release(Vector2 p) { mousePosition = p; pendingUp = true; held = false; }
+        internal static void Key(KeyCode k) { pendingKeys.Add(k); }
+        internal static void BeginFrame()
+        {
+            down = pendingDown; up = pendingUp;
+            pendingDown = pendingUp = false;
+            keys.Clear();
+            keys.UnionWith(pendingKeys);
+            pendingKeys.Clear();
+        }
+        internal static void EndFrame() { down = up = false; keys.Clear(); }
+        internal static void Reset() { pendingDown = pendingUp = held = down = up = false; pendingKeys.Clear(); keys.Clear(); mousePosition = Vector3.zero; }
+    }
+
+    /// <summary>Orthographic, size 6.67: 100 screen pixels are one world unit, the screen centre is the origin.</summary>
+    public class Camera : Behaviour
+    {
+        public float orthographicSize = 6.67f;
+        public bool orthographic = true;
+        public Color backgroundColor;
+        public static Camera main
+        {
+            get
+            {
+                foreach (var g in Engine.AllSceneObjects())
+                {
+                    if (!g.activeInHierarchy || (g.tag != "MainCamera" && g.name != "Main Camera")) continue;
+                    var c = g.GetComponent<Camera>();
+                    if (c != null) return c;
+                }
+                return null;
+            }
+        }
+        float UnitsPerPixel => orthographicSize * 2f / Screen.height;
+        public Vector3 ScreenToWorldPoint(Vector3 p)
+        {
+            var c = transform.position;
+            return new Vector3(c.x + (p.x - Screen.width / 2f) * UnitsPerPixel, c.y + (p.y - Screen.height / 2f) * UnitsPerPixel, c.z + p.z);
+        }
+        public Vector3 WorldToScreenPoint(Vector3 w)
+        {
+            var c = transform.position;
+            return new Vector3((w.x - c.x) / UnitsPerPixel + Screen.width / 2f, (w.y - c.y) / UnitsPerPixel + Screen.height / 2f, w.z - c.z);
+        }
+    }
+
+    /// <summary>Writes each message as a line on the console (standard error, so the printed screen stays apart).</summary>
+    public static class Debug
+    {
+        public static void Log(object message) => Console.Error.WriteLine(message);
+        public static void Log(object message, Object context) => Log(message);
+        public static void LogWarning(object message) => Console.Error.WriteLine("Warning: " + message);
+        public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
+        public static void LogError(object message, Object context) => LogError(message);
+        public static void LogException(Exception e) => Console.Error.WriteLine("Exception: " + e);
+        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
+        public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
+    }
+}
