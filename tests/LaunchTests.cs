@@ -1,0 +1,42 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class LaunchTests
+{
+    const string Home = "Canvas/MainMenuView(Clone)/Content/";
+
+    [Fact]
+    public void LaunchReachesTheHomeScreen()
+    {
+        TestGame.Launch(new { Coin = 1234, MaxScore = 56 });
+        Assert.Equal("1234", TestGame.Find(Home + "Coin").GetComponent<Text>().text);
+        Assert.Equal("56", TestGame.Find(Home + "Best").GetComponent<Text>().text);
+        Assert.Null(Host.Find("Canvas/ProtectImage(Clone)"));
+        Assert.Equal(9, SkillBallCtrl.Instance.ballInfoList.Count);
+        Assert.Equal(6, SkillBallCtrl.Instance.propInfoList.Count);
+        Assert.Equal("Laser Ball", SkillBallCtrl.Instance.ballInfoList[2].BallName);
+        Assert.Contains("\"BallName\":\"Laser Ball\"", PlayerPrefs.GetString("BallInfo"));
+        Assert.Contains("A用户", Host.Dump());
+    }
+
+    [Fact]
+    public void EscapeOnTheHomeScreenQuits()
+    {
+        TestGame.Launch();
+        Host.PressKey(KeyCode.Escape);
+        Host.Step(1);
+        Assert.True(Host.QuitRequested);
+    }
+
+    [Fact]
+    public void FreeCoinsWithoutAnAdShowTheFailureToast()
+    {
+        TestGame.Launch(new { Coin = 10 });
+        TestGame.Click(Home + "Ad/Ok1");
+        Assert.Equal("Failed to load video!", TestGame.Find("Canvas/ToastView(Clone)/Msg").GetComponent<Text>().text);
+        Assert.Equal(10, GameData.Coin);
+        Host.Wait(2.1f);
+        Assert.Null(Host.Find("Canvas/ToastView(Clone)"));
+    }
+}
