@@ -139,6 +139,7 @@ public class Box2 : MonoBehaviour
 			SoundManager.Play (SoundManager.SoundType.BBTAN_bo);
 			// Adds only the hp actually lost, so overkill damage scores nothing.
 			GameControl2.Instance.Score += (num - hp);
+			GameControl2.Instance.AddCombo ();
 			BoxCollosionAnimation ();
 			if (isGuide) {
 				NewPlayControl.isFinishStep1 = true;

@@ -34,6 +34,21 @@ public static class TestGame
         Host.Step(3);
     }
 
+    /// <summary>Quits and starts the game again on the same data folder, as a new process.</summary>
+    public static void Relaunch()
+    {
+        Host.Reset();
+        ResetStatics();
+        Program.BuildScene();
+        Host.Step(3);
+    }
+
+    public static bool Active(string path)
+    {
+        var go = Host.Find(path);
+        return go != null && go.activeInHierarchy;
+    }
+
     /// <summary>The game's statics as a new process has them: cleared, then their initialisers run again.</summary>
     static void ResetStatics()
     {
@@ -64,4 +79,52 @@ public static class TestGame
         Host.Step(1);
     }
 
+}
+
+/// <summary>Playing through the game screen as a player would.</summary>
+public static class Play
+{
+    public const string Control = "Canvas/GameView2(Clone)/GameControl2";
+
+    /// <summary>A returning player (past the tutorial, no promotion due) who presses Play.</summary>
+    public static void Start(object prefs = null)
+    {
+        TestGame.Launch(prefs ?? Returning);
+        TestGame.Click("Canvas/MainMenuView(Clone)/Content/Play");
+        Host.Wait(1);
+    }
+
+    public static readonly object Returning = new { NewPlayer = 1, IsTestUser = 0, GameNumber = 5, isUpdate = 1 };
+
+    public static GameControl2 Game => GameControl2.Instance;
+
+    /// <summary>Aims straight up from the launcher and lets go; waits until every ball has left.</summary>
+    public static void Shoot(float x = 375, float y = 900)
+    {
+        Host.PressMouse(new Vector2(x, y));
+        Host.Step(1);
+        Host.ReleaseMouse(new Vector2(x, y));
+        Host.Step(1);
+        Host.Wait(0.1f * Game.balls.Count + 0.1f);
+    }
+
+    public static void Hit(BaseBall ball, Box2 box)
+    {
+        Host.Collide(ball.gameObject, box.gameObject);
+        Host.Step(1);
+    }
+
+    /// <summary>Every ball in flight reaches the bottom; then the round ends.</summary>
+    public static void ReturnAll(float wait = 1)
+    {
+        var bottom = TestGame.Find(Control + "/ballBottom");
+        foreach (var ball in Game.balls.ToArray()) Host.Trigger(bottom, ball.gameObject);
+        Host.Wait(wait);
+    }
+
+    public static void Round()
+    {
+        Shoot();
+        ReturnAll();
+    }
 }
