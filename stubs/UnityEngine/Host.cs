@@ -150,7 +150,11 @@ namespace UnityEngine
             foreach (var c in g.components)
             {
                 if (c is Text tx && tx.enabled) sb.Append("  \"").Append(tx.text.Replace("\n", "\\n")).Append('"');
-                else if (c is Image im && im.enabled && im.overrideSprite != null) sb.Append("  sprite=").Append(im.overrideSprite.name);
+                else if (c is Image im && im.enabled)
+                {
+                    if (im.overrideSprite != null) sb.Append("  sprite=").Append(im.overrideSprite.name);
+                    if (im.fillAmount < 1) sb.Append("  fill=").Append(im.fillAmount.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
+                }
                 else if (c is Button b) sb.Append(b.enabled && b.interactable ? "  [button]" : "  [button off]");
             }
             sb.Append('\n');
