@@ -14,9 +14,11 @@ public class EnhanceScrollView : MonoBehaviour
     public float cellWidth = 250f;
     float dragged;
 
-    /// <summary>Gathers the items under the bar, runs each item's OnStart, and centres one.</summary>
+    /// <summary>Gathers the items under the bar, runs each item's OnStart, and centres one; hands
+    /// itself to the drag view on its object (SetScrollView, a game class the stand-in cannot name).</summary>
     public void Init()
     {
+        SendMessage("SetScrollView", this);
         listEnhanceItems.Clear();
         foreach (Transform child in transform)
         {
@@ -37,30 +39,37 @@ public class EnhanceScrollView : MonoBehaviour
 
     public void OnDragEnhanceViewMove(Vector2 delta) { dragged += delta.x; }
 
-    /// <summary>A drag to the left brings the next items to the centre; the carousel wraps around.</summary>
+    /// <summary>A drag to the left brings the next items to the centre; the carousel wraps around.
+    /// Then each item hears DrayOver (the drag is over), by message as the items are game classes.</summary>
     public void OnDragEnhanceViewEnd()
     {
         int steps = Mathf.RoundToInt(-dragged / cellWidth);
         dragged = 0;
-        if (steps == 0 || listEnhanceItems.Count == 0) return;
+        if (listEnhanceItems.Count == 0) return;
         int n = listEnhanceItems.Count;
-        Centre(((listEnhanceItems.IndexOf(curCenterItem) + steps) % n + n) % n);
+        if (steps != 0) Centre(((listEnhanceItems.IndexOf(curCenterItem) + steps) % n + n) % n);
+        foreach (var item in listEnhanceItems) item.SendMessage("DrayOver");
     }
 
     void Centre(int index)
     {
         int n = listEnhanceItems.Count;
         curCenterItem = listEnhanceItems[index];
+        var offsets = new int[n];
         for (int i = 0; i < n; i++)
         {
             int offset = ((i - index) % n + n) % n;
             if (offset > n / 2) offset -= n;
+            offsets[i] = offset;
             var item = listEnhanceItems[i];
             var p = item.transform.localPosition;
             item.transform.localPosition = new Vector3(offset * cellWidth, p.y, p.z);
             item.SetSelectState(i == index);
-            item.Depth(1f - Mathf.Abs(offset) / (float)n, n);
         }
+        // Depths go from the outside in, so the centred item is set last and ends up on top.
+        for (int d = n / 2; d >= 0; d--)
+            for (int i = 0; i < n; i++)
+                if (Mathf.Abs(offsets[i]) == d) listEnhanceItems[i].Depth(1f - d / (float)n, n);
     }
 }
 
