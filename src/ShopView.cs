@@ -1148,7 +1148,7 @@ public class ShopView : View<ShopView>
 
     void StopShakeAnim()
     {
-        seq1?.Kill();
+        seq1.Kill();
         seq1 = null;
     }
 

@@ -57,6 +57,8 @@ public class SocialUtil
              }
              else if (!string.IsNullOrEmpty(result.RawResult))
              {
+                 // PlayFabLogin sends this token.
+                 PlayerPrefs.SetString(FB_TOKEN, result.AccessToken.TokenString);
                  completeAction(true);
              }
              else

@@ -50,7 +50,7 @@ namespace DG.Tweening
         public bool IsPlaying() => active && playing && (parent == null || parent.IsPlaying());
 
         /// <summary>Kills the tween; with complete = true it first jumps to the end and fires OnComplete.</summary>
-        public void Kill(bool complete = false)
+        internal void DoKill(bool complete)
         {
             if (!active || parent != null) return;
             if (complete && loops >= 0)
@@ -281,6 +281,12 @@ namespace DG.Tweening
     /// <summary>Chainable settings, returning the same tween.</summary>
     public static class TweenSettingsExtensions
     {
+        /// <summary>An extension, as DOTween's: a null tween is no fault.</summary>
+        public static void Kill(this Tween t, bool complete = false)
+        {
+            if (t != null) t.DoKill(complete);
+        }
+
         public static T SetEase<T>(this T t, Ease ease) where T : Tween
         {
             if (t != null) t.ease = ease == Ease.Unset ? Ease.OutQuad : ease;
