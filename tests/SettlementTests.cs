@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -11,17 +10,10 @@ public class SettlementTests
 
     static string Text(string path) => TestGame.Find(path).GetComponent<Text>().text;
 
-    /// <summary>A saved board: two bricks in each of four rows, the lowest seven rows down (dead on load) unless alive.</summary>
-    static string Board(int passRow, bool alive) => JsonConvert.SerializeObject(new
-    {
-        PassRow = passRow, ShotPosX = 0, ShotPosY = -423.9f, BallsCount = 1, Score = 25, PropsList = new object[0], PropIdList = new int[0],
-        BoxsList = Enumerable.Range(passRow - (alive ? 4 : 7), 4).SelectMany(y => new[] { 1, 5 }.Select(x => new { X = x, Y = y, MaxHP = y, HP = y, Name = "Box2", Color = "#FF6464" })),
-    });
-
     static void Continue(int passRow, int coin, int reviveCount = 0, long startTime = 0, bool gift = false, bool alive = false)
     {
         Play.Start(new { NewPlayer = 1, IsTestUser = 0, GameNumber = 5, isUpdate = 1, Coin = coin, ReviveCount = reviveCount,
-            StartTime = startTime.ToString(), Today = TimeUtils.GetDay().ToString(), GameInfo = Board(passRow, alive), UnclaimedCoin = gift.ToString() });
+            StartTime = startTime.ToString(), Today = TimeUtils.GetDay().ToString(), GameInfo = Play.SavedBoard(passRow, alive), UnclaimedCoin = gift.ToString() });
     }
 
     [Fact]

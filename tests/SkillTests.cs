@@ -137,6 +137,9 @@ public class SkillTests
         Assert.False(BallManager.IsSkillComplete());
         Host.Wait(0.5f);
         Assert.False(weakest.gameObject.activeSelf);
+        Host.Wait(0.5f);
+        Assert.Contains(game.props, p => p.X == weakest.X && p.Y == game.passRow && p.propType != Prop.PropType.Ball);
+        Assert.True(BallManager.IsSkillComplete());
     }
 
     [Fact]

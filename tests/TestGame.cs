@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Reflection.Emit;
 using Newtonsoft.Json;
@@ -127,4 +128,12 @@ public static class Play
         Shoot();
         ReturnAll();
     }
+
+    /// <summary>A saved board: two bricks in each of four rows, the lowest seven rows down (dead on load) unless alive.</summary>
+    public static string SavedBoard(int passRow, bool alive = false) => JsonConvert.SerializeObject(new
+    {
+        PassRow = passRow, ShotPosX = 0, ShotPosY = -423.9f, BallsCount = 1, Score = 25, PropsList = new object[0], PropIdList = new int[0],
+        BoxsList = System.Linq.Enumerable.Range(passRow - (alive ? 4 : 7), 4).SelectMany(y => new[] { 1, 5 }.Select(x => new { X = x, Y = y, MaxHP = y, HP = y, Name = "Box2", Color = "#FF6464" })),
+    });
+
 }
