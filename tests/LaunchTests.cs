@@ -17,7 +17,12 @@ public class LaunchTests
         Assert.Equal(6, SkillBallCtrl.Instance.propInfoList.Count);
         Assert.Equal("Laser Ball", SkillBallCtrl.Instance.ballInfoList[2].BallName);
         Assert.Contains("\"BallName\":\"Laser Ball\"", PlayerPrefs.GetString("BallInfo"));
-        Assert.Contains("A用户", Host.Dump());
+        Host.ClickGui("B用户");
+        Host.Step(1);
+        Assert.False(GameData.IsTestUser);
+        Host.ClickGui("A用户");
+        Host.Step(1);
+        Assert.True(GameData.IsTestUser);
     }
 
     [Fact]

@@ -1,0 +1,155 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class PieceTests
+{
+    [Fact]
+    public void AppUtilsKeepsCacheBitsAndAnswersVideosOnce()
+    {
+        TestGame.Launch();
+        var app = AppUtils.Instance;
+        var set = typeof(AppUtils).GetMethod("SetCacheTag", BindingFlags.Instance | BindingFlags.NonPublic);
+        var get = typeof(AppUtils).GetMethod("GetCacheTag", BindingFlags.Instance | BindingFlags.NonPublic);
+        set.Invoke(app, new object[] { 2, true });
+        set.Invoke(app, new object[] { 4, true });
+        set.Invoke(app, new object[] { 4, false });
+        Assert.Equal(new[] { false, false, true, false, false }, new[] { 0, 1, 2, 3, 4 }.Select(i => (bool)get.Invoke(app, new object[] { i })));
+        app.CheckInterstritial(2);
+
+        var answers = new List<bool>();
+        app.ShowVideoAD(AppUtils.DEATH_VIDEO_ID, answers.Add);
+        Assert.Equal(new[] { false }, answers);
+        app.OnADEvent += answers.Add;
+        app.OnLoggingImpression("other");
+        app.OnLoggingImpression(AppUtils.DEATH_VIDEO_ID);
+        app.OnRewardedVideoClosed(AppUtils.DEATH_VIDEO_ID);
+        Assert.Equal(new[] { false, true }, answers);
+
+        app.showBanner = true;
+        app.OnError(AppUtils.GAME_BANNER_ID);
+        Assert.True(app.IsInvoking("LoadGameBanner"));
+        app.Quit();
+        Assert.False(app.IsInvoking("LoadGameBanner"));
+        Assert.True(Host.QuitRequested);
+    }
+
+    [Fact]
+    public void CallBacksAddUpRunAndAreFetchedOnce()
+    {
+        TestGame.NewData();
+        int runs = 0;
+        var info = new CallBackInfo();
+        info.Add("k", () => runs++);
+        info.Add("k", () => runs += 10);
+        info.Run("k");
+        info.Run("none");
+        Assert.Equal(11, runs);
+        string key = CallBackManager.Set(info);
+        Assert.Same(info, CallBackManager.Get(key));
+        Assert.NotSame(info, CallBackManager.Get(key));
+
+        TJSDK.Share(info);
+        info.Run(CallBackManager.ShareResult.成功.ToString());
+        Assert.Equal(1, GameData.ShareCount);
+        var reward = new CallBackInfo();
+        reward.Add(CallBackManager.ADResult.发放奖励.ToString(), () => runs++);
+        TJSDK.ShowRewardedVideo(reward);
+        reward.Add(CallBackManager.PayResult.成功.ToString(), () => runs += 100);
+        TJIAP.Purchase(TJIAP.PurchaseType._200coins, reward);
+        Assert.Equal(112, runs);
+        Assert.Equal(string.Empty, TJIAP.GetPID(TJIAP.PurchaseType._200coins));
+    }
+
+    public class Row { public int Id; public string Name; public float Speed = 7; }
+    public class Other { public int Id; }
+
+    [Fact]
+    public void ConfigUtilReadsACsvFromStreamingAssets()
+    {
+        TestGame.Launch();
+        Directory.CreateDirectory(Application.streamingAssetsPath);
+        string file = Path.Combine(Application.streamingAssetsPath, "rows.csv");
+        File.WriteAllText(file, "comment,line\r\nId,Name,Speed\r\n1,Ann,2.5\r\n2,,\r\n,,\r\n");
+        var util = new GameObject("Config").AddComponent<ConfigUtil>();
+        List<Row> rows = null;
+        util.LoadConfig<Row>("rows.csv", l => rows = l);
+        Host.Step(2);
+        File.Delete(file);
+        Assert.Equal(2, rows.Count);
+        Assert.Equal("Ann", rows[0].Name);
+        Assert.Equal(2.5f, rows[0].Speed);
+        Assert.Null(rows[1].Name);
+        Assert.Equal(7, rows[1].Speed);
+        Assert.Same(rows, ConfigUtil.GetAllConfig<Row>());
+        Assert.Equal(2, ConfigUtil.GetConfig<Row>(1).Id);
+        Assert.Null(ConfigUtil.GetConfig<Row>(2));
+        Assert.Null(ConfigUtil.GetConfig<Other>(0));
+        List<Row> again = null;
+        util.LoadConfig<Row>("gone.csv", l => again = l);
+        Assert.Same(rows, again);
+    }
+
+    [Fact]
+    public void TheLevelEditorSavesAndCancelsABlock()
+    {
+        TestGame.NewData();
+        var editorGo = new GameObject("Editor");
+        editorGo.SetActive(false);
+        var editor = editorGo.AddComponent<LevelEditor>();
+        GameObject Child(string name) { var g = new GameObject(name); g.transform.SetParent(editorGo.transform); return g; }
+        editor.setP = Child("Panel");
+        editor.SaveBtn = Child("Save").AddComponent<Button>();
+        editor.CancelBtn = Child("Cancel").AddComponent<Button>();
+        editor.fkType = Child("Type").AddComponent<Dropdown>();
+        editor.colorType = Child("Color").AddComponent<Dropdown>();
+        editor.hp = Child("Hp").AddComponent<InputField>();
+        editor.sprites = new[] { new Sprite { name = "a" }, new Sprite { name = "b" } };
+        var block = Child("Block");
+        block.AddComponent<Image>();
+        var label = new GameObject("Text").AddComponent<Text>();
+        label.transform.SetParent(block.transform);
+        editorGo.SetActive(true);
+        Host.Step(1);
+
+        editor.OnClick(block);
+        Assert.True(editor.setP.activeSelf);
+        editor.fkType.value = 1;
+        editor.colorType.value = 4;
+        editor.hp.text = "12";
+        Host.Click(editor.SaveBtn.gameObject);
+        Assert.Equal("b", block.GetComponent<Image>().sprite.name);
+        Assert.Equal((Color)new Color32(100, 255, 115, 255), block.GetComponent<Image>().color);
+        Assert.Equal("12", label.text);
+        Assert.False(editor.setP.activeSelf);
+
+        editor.OnClick(block);
+        editor.hp.text = "99";
+        Host.Click(editor.CancelBtn.gameObject);
+        Assert.False(editor.setP.activeSelf);
+        Assert.Equal("12", label.text);
+    }
+
+    [Fact]
+    public void OnlyTheLastEscapeActionRuns()
+    {
+        TestGame.Launch();
+        var ran = new List<int>();
+        EscapeManager.AddEscape(() => ran.Add(1));
+        EscapeManager.AddEscape(() => ran.Add(2));
+        Host.PressKey(KeyCode.Escape);
+        Host.Step(1);
+        EscapeManager.RemoveEscape();
+        Host.PressKey(KeyCode.Escape);
+        Host.Step(1);
+        EscapeManager.RemoveEscape();
+        Host.PressKey(KeyCode.Escape);
+        Host.Step(1);
+        Assert.Equal(new[] { 2, 1 }, ran);
+        Assert.True(Host.QuitRequested);
+    }
+}
