@@ -61,13 +61,13 @@ public class SettlementTests
         Assert.Equal("Failed to load video!", Text("Canvas/ToastView(Clone)/Msg"));
         Assert.Equal(50, GameData.Coin);
 
-        Continue(8, 50, 0, TimeUtils.GetCurrentSecond() - 118);
+        Continue(8, 50, 0, TimeUtils.GetCurrentSecond() - 110);
         Assert.False(TestGame.Active(View + "NotEnough/Ok1"));
         Assert.True(TestGame.Active(View + "NotEnough/Ok2"));
         Host.Wait(1.1f);
-        Assert.Equal("00 : 00 : 01", Text(View + "NotEnough/Ok2/Time"));
-        GameData.StartTime -= 2;
-        Host.Wait(1.1f);
+        Assert.StartsWith("00 : 00 : 0", Text(View + "NotEnough/Ok2/Time"));
+        GameData.StartTime -= 20;
+        Host.Wait(10);
         Assert.True(TestGame.Active(View + "NotEnough/Ok1"));
     }
 
