@@ -16,40 +16,29 @@ namespace DG.Tweening
         /// <summary>setup runs when the tween starts: it reads the start value and returns the setter for a position k.</summary>
         static Tweener To(object target, float duration, Func<Action<float>> setup) => new Tweener(target, duration, setup);
 
+        /// <summary>Tweens one axis (0 x, 1 y) of a vector read by get and written by set.</summary>
+        static Tweener ToAxis(Transform t, Func<Vector3> get, Action<Vector3> set, int axis, float endValue, float duration, bool snapping) =>
+            To(t, duration, () =>
+            {
+                float s = get()[axis];
+                return k => { Vector3 v = get(); v[axis] = Sn(L(s, endValue, k), snapping); set(v); };
+            });
+
         // ---- Transform: position
         public static Tweener DOMove(this Transform t, Vector3 endValue, float duration, bool snapping = false) =>
             To(t, duration, () => { Vector3 s = t.position; return k => t.position = Sn(L(s, endValue, k), snapping); });
 
         public static Tweener DOMoveX(this Transform t, float endValue, float duration, bool snapping = false) =>
-            To(t, duration, () =>
-            {
-                float s = t.position.x;
-                return k => { Vector3 p = t.position; p.x = Sn(L(s, endValue, k), snapping); t.position = p; };
-            });
-
-        public static Tweener DOMoveY(this Transform t, float endValue, float duration, bool snapping = false) =>
-            To(t, duration, () =>
-            {
-                float s = t.position.y;
-                return k => { Vector3 p = t.position; p.y = Sn(L(s, endValue, k), snapping); t.position = p; };
-            });
+            ToAxis(t, () => t.position, v => t.position = v, 0, endValue, duration, snapping);
 
         public static Tweener DOLocalMove(this Transform t, Vector3 endValue, float duration, bool snapping = false) =>
             To(t, duration, () => { Vector3 s = t.localPosition; return k => t.localPosition = Sn(L(s, endValue, k), snapping); });
 
         public static Tweener DOLocalMoveX(this Transform t, float endValue, float duration, bool snapping = false) =>
-            To(t, duration, () =>
-            {
-                float s = t.localPosition.x;
-                return k => { Vector3 p = t.localPosition; p.x = Sn(L(s, endValue, k), snapping); t.localPosition = p; };
-            });
+            ToAxis(t, () => t.localPosition, v => t.localPosition = v, 0, endValue, duration, snapping);
 
         public static Tweener DOLocalMoveY(this Transform t, float endValue, float duration, bool snapping = false) =>
-            To(t, duration, () =>
-            {
-                float s = t.localPosition.y;
-                return k => { Vector3 p = t.localPosition; p.y = Sn(L(s, endValue, k), snapping); t.localPosition = p; };
-            });
+            ToAxis(t, () => t.localPosition, v => t.localPosition = v, 1, endValue, duration, snapping);
 
         // ---- Transform: scale
         public static Tweener DOScale(this Transform t, Vector3 endValue, float duration) =>
@@ -59,11 +48,7 @@ namespace DG.Tweening
             DOScale(t, new Vector3(endValue, endValue, endValue), duration);
 
         public static Tweener DOScaleX(this Transform t, float endValue, float duration) =>
-            To(t, duration, () =>
-            {
-                float s = t.localScale.x;
-                return k => { Vector3 v = t.localScale; v.x = L(s, endValue, k); t.localScale = v; };
-            });
+            ToAxis(t, () => t.localScale, v => t.localScale = v, 0, endValue, duration, false);
 
         /// <summary>Damped oscillation around the start scale; ends exactly on the start scale.</summary>
         public static Tweener DOPunchScale(this Transform t, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1f) =>
@@ -147,8 +132,6 @@ namespace DG.Tweening
 
         // ---- Killing by target
         /// <summary>Kills every top-level tween whose target is this object; returns how many were killed.</summary>
-        public static int DOKill(this Component target, bool complete = false) => TweenManager.KillTarget(target, complete);
-
         public static int DOKill(this UnityEngine.Object target, bool complete = false) => TweenManager.KillTarget(target, complete);
     }
 }

@@ -226,11 +226,6 @@ namespace DG.Tweening
     public static class DOTween
     {
         public static Sequence Sequence() => new Sequence();
-
-        /// <summary>Kills all top-level tweens whose target is the given object; returns how many.</summary>
-        public static int Kill(object target, bool complete = false) => TweenManager.KillTarget(target, complete);
-
-        public static int KillAll(bool complete = false) => TweenManager.KillTarget(null, complete);
     }
 
     internal static class TweenManager
@@ -263,14 +258,14 @@ namespace DG.Tweening
             tweens.Clear();
         }
 
-        /// <summary>Kills top-level tweens with the given target (all of them when target is null).</summary>
+        /// <summary>Kills top-level tweens with the given target.</summary>
         internal static int KillTarget(object target, bool complete)
         {
             int n = tweens.Count, count = 0;
             for (int i = 0; i < n && i < tweens.Count; i++)
             {
                 var t = tweens[i];
-                if (!t.active || t.parent != null || (target != null && !ReferenceEquals(t.target, target))) continue;
+                if (!t.active || t.parent != null || !ReferenceEquals(t.target, target)) continue;
                 t.Kill(complete);
                 count++;
             }
@@ -322,12 +317,6 @@ namespace DG.Tweening
             return t;
         }
 
-        public static T SetTarget<T>(this T t, object target) where T : Tween
-        {
-            if (t != null) t.target = target;
-            return t;
-        }
-
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween
         {
             if (t != null) t.onComplete = action;
@@ -343,12 +332,6 @@ namespace DG.Tweening
         public static T Play<T>(this T t) where T : Tween
         {
             if (t != null && t.active) t.playing = true;
-            return t;
-        }
-
-        public static T Pause<T>(this T t) where T : Tween
-        {
-            if (t != null) t.playing = false;
             return t;
         }
     }

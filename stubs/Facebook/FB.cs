@@ -42,7 +42,6 @@ namespace Facebook.Unity
         static void Reset()
         {
             IsInitialized = false;
-            ActivateAppCount = 0;
             events.Clear();
             shared.Clear();
             users.Clear();
@@ -56,8 +55,6 @@ namespace Facebook.Unity
         public static bool IsInitialized { get; private set; }
         /// <summary>True only while a user signed in by FB.SignInForTest is current.</summary>
         public static bool IsLoggedIn => user != null;
-        /// <summary>How many times ActivateApp was called.</summary>
-        public static int ActivateAppCount { get; private set; }
         /// <summary>Every LogAppEvent call, oldest first.</summary>
         public static IReadOnlyList<AppEvent> LoggedEvents => events;
         /// <summary>The content URL of every successful ShareLink, oldest first.</summary>
@@ -69,7 +66,7 @@ namespace Facebook.Unity
             onInitComplete?.Invoke();
         }
 
-        public static void ActivateApp() => ActivateAppCount++;
+        public static void ActivateApp() { }
 
         public static void LogAppEvent(string logEvent, float? valueToSum = null, Dictionary<string, object> parameters = null)
         {
@@ -101,13 +98,6 @@ namespace Facebook.Unity
             u.Friends = friendNames ?? new string[0];
             user = u;
             SetToken();
-        }
-
-        /// <summary>TEST ONLY, not part of the Facebook SDK: nobody is signed in afterwards.</summary>
-        public static void SignOutForTest()
-        {
-            user = null;
-            AccessToken.CurrentAccessToken = null;
         }
 
         /// <summary>The friend names of the user holding that token, or null if no such user (for the PlayFab stand-in).</summary>

@@ -11,11 +11,9 @@ namespace UnityEngine
     {
         public virtual int width { get; protected set; } = 100;
         public virtual int height { get; protected set; } = 100;
-        public FilterMode filterMode { get; set; }
     }
 
     public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
-    public enum FilterMode { Point, Bilinear, Trilinear }
 
     public class Texture2D : Texture
     {
@@ -32,8 +30,6 @@ namespace UnityEngine
         {
             for (int i = 0; i < pixels.Length; i++) pixels[i] = new Color32(0, 0, 0, 255);
         }
-        public void SetPixel(int x, int y, Color c) { pixels[y * width + x] = c; }
-        public Color GetPixel(int x, int y) => pixels[y * width + x];
         public void Apply() { }
         public bool LoadImage(byte[] data)
         {
@@ -92,35 +88,20 @@ namespace UnityEngine
         }
     }
 
-    public enum SpriteMeshType { FullRect, Tight }
-
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
         public Rect rect { get; private set; } = new Rect(0, 0, 100, 100);
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { texture = texture, rect = rect, name = texture == null ? "" : texture.name };
+            return new Sprite { rect = rect, name = texture == null ? "" : texture.name };
         }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) => Create(texture, rect, pivot);
     }
 
-    public class AudioClip : Object
-    {
-        public float length => 1f;
-    }
+    public class AudioClip : Object { }
 
     public class Material : Object
     {
-        readonly System.Collections.Generic.Dictionary<string, float> floats = new System.Collections.Generic.Dictionary<string, float>();
-        public Color color { get; set; } = Color.white;
-        public void SetFloat(string n, float v) { floats[n] = v; }
-        public float GetFloat(string n) => floats.TryGetValue(n, out var v) ? v : 0;
+        public void SetFloat(string name, float value) { }
     }
 
-    public class Font : Object { }
-    public class TextAsset : Object
-    {
-        public string text { get; internal set; }
-    }
 }

@@ -11,7 +11,7 @@ namespace UnityEngine
     {
         static readonly List<GameObject> roots = new List<GameObject>();
         static readonly List<(Object obj, float time)> pendingDestroy = new List<(Object, float)>();
-        class InvokeEntry { public MonoBehaviour target; public string method; public float time; public float repeat; }
+        class InvokeEntry { public MonoBehaviour target; public string method; public float time; }
         static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
         static readonly Dictionary<(Type, string), MethodInfo> messageCache = new Dictionary<(Type, string), MethodInfo>();
         static float fixedAccumulator;
@@ -202,13 +202,13 @@ namespace UnityEngine
 
         // ---- invoke ----
 
-        internal static void AddInvoke(MonoBehaviour mb, string method, float t, float repeat)
+        internal static void AddInvoke(MonoBehaviour mb, string method, float t)
         {
-            invokes.Add(new InvokeEntry { target = mb, method = method, time = Time.time + t, repeat = repeat });
+            invokes.Add(new InvokeEntry { target = mb, method = method, time = Time.time + t });
         }
         internal static void CancelInvoke(MonoBehaviour mb, string method)
         {
-            invokes.RemoveAll(i => i.target == mb && (method == null || i.method == method));
+            invokes.RemoveAll(i => i.target == mb && i.method == method);
         }
         internal static bool IsInvoking(MonoBehaviour mb, string method) => invokes.Exists(i => i.target == mb && i.method == method);
 
@@ -218,7 +218,7 @@ namespace UnityEngine
             {
                 if (Object.IsNull(inv.target)) { invokes.Remove(inv); continue; }
                 if (inv.time > Time.time) continue;
-                if (inv.repeat > 0) inv.time += inv.repeat; else invokes.Remove(inv);
+                invokes.Remove(inv);
                 var m = inv.target.GetType().GetMethod(inv.method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                 if (m == null) { Debug.LogError("Invoke: no method " + inv.method); continue; }
                 try { m.Invoke(inv.target, null); }

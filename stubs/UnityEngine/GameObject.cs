@@ -36,7 +36,6 @@ namespace UnityEngine
         public bool activeSelf => selfActive;
         public bool activeInHierarchy => !isAsset && !destroyed && InHierarchy;
         internal bool InHierarchy => selfActive && (tr.parentTr == null || tr.parentTr.go.InHierarchy);
-        public bool CompareTag(string t) => tag == t;
 
         public void SetActive(bool value)
         {
@@ -116,15 +115,6 @@ namespace UnityEngine
             l.AddRange(g.GetComponents<T>());
             foreach (var c in g.tr.children) Collect(c.go, inactive, l);
         }
-        public T GetComponentInParent<T>()
-        {
-            for (var t = tr; t != null; t = t.parentTr)
-            {
-                var c = t.go.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default(T);
-        }
 
         public void SendMessage(string method, object value = null) => Engine.SendMessage(this, method, value);
 
@@ -139,11 +129,6 @@ namespace UnityEngine
             foreach (var g in Engine.AllSceneObjects()) if (g.name == name && g.activeInHierarchy) return g;
             return null;
         }
-        public static GameObject FindWithTag(string tag)
-        {
-            foreach (var g in Engine.AllSceneObjects()) if (g.tag == tag && g.activeInHierarchy) return g;
-            return null;
-        }
     }
 
     public class Component : Object
@@ -152,16 +137,8 @@ namespace UnityEngine
         public GameObject gameObject => go;
         public Transform transform => go == null ? null : go.transform;
         public override string name { get { return go == null ? "" : go.name; } set { go.name = value; } }
-        public string tag { get { return go.tag; } set { go.tag = value; } }
-        public bool CompareTag(string t) => go.tag == t;
         public T GetComponent<T>() => go.GetComponent<T>();
         public Component GetComponent(Type type) => go.GetComponent(type);
-        public T[] GetComponents<T>() => go.GetComponents<T>();
-        public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
-        public T GetComponentInChildren<T>(bool includeInactive) => go.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
-        public T[] GetComponentsInChildren<T>(bool includeInactive) => go.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
         public void SendMessage(string method, object value = null) => go.SendMessage(method, value);
     }
 

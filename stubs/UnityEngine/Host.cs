@@ -37,7 +37,7 @@ namespace UnityEngine
         public static void Click(GameObject go)
         {
             if (go == null || !go.activeInHierarchy) throw new ArgumentException("Click: not an active object");
-            var data = new PointerEventData { pointerPress = go, position = Screen(go) };
+            var data = new PointerEventData { position = Screen(go) };
             for (var t = go.transform; t != null; t = t.parent)
             {
                 var handlers = t.gameObject.GetComponents<IPointerClickHandler>();
@@ -52,7 +52,7 @@ namespace UnityEngine
         {
             if (go == null || !go.activeInHierarchy) throw new ArgumentException("Drag: not an active object");
             Vector2 start = Screen(go);
-            var data = new PointerEventData { pointerPress = go, position = start, pressPosition = start };
+            var data = new PointerEventData { position = start };
             foreach (var h in go.GetComponents<IBeginDragHandler>()) h.OnBeginDrag(data);
             data.delta = delta;
             data.position = start + delta;
@@ -75,27 +75,9 @@ namespace UnityEngine
         /// <summary>What the physics engine would report: OnCollisionEnter2D to each side, told of the other.</summary>
         public static void Collide(GameObject a, GameObject b)
         {
-            Vector2 point = (a.transform.position + b.transform.position) / 2;
-            Engine.SendMessage(a, "OnCollisionEnter2D", Collision(b, a, point));
-            Engine.SendMessage(b, "OnCollisionEnter2D", Collision(a, b, point));
-        }
-
-        static Collision2D Collision(GameObject other, GameObject self, Vector2 point)
-        {
-            var oc = other.GetComponent<Collider2D>();
-            var sc = self.GetComponent<Collider2D>();
-            var orb = other.GetComponent<Rigidbody2D>();
-            var srb = self.GetComponent<Rigidbody2D>();
-            Vector2 n = ((Vector2)(self.transform.position - other.transform.position)).normalized;
-            return new Collision2D
-            {
-                gameObject = other,
-                collider = oc,
-                otherCollider = sc,
-                rigidbody = orb,
-                contacts = new[] { new ContactPoint2D { point = point, normal = n, collider = oc, otherCollider = sc } },
-                relativeVelocity = (orb == null ? Vector2.zero : orb.velocity) - (srb == null ? Vector2.zero : srb.velocity),
-            };
+            var contacts = new[] { new ContactPoint2D { point = (a.transform.position + b.transform.position) / 2 } };
+            Engine.SendMessage(a, "OnCollisionEnter2D", new Collision2D { gameObject = b, contacts = contacts });
+            Engine.SendMessage(b, "OnCollisionEnter2D", new Collision2D { gameObject = a, contacts = contacts });
         }
 
         /// <summary>OnTriggerEnter2D to each side with the other's collider.</summary>

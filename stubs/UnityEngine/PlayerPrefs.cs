@@ -57,9 +57,6 @@ namespace UnityEngine
         public static float GetFloat(string key, float defaultValue) => Values.TryGetValue(key, out var v) ? (v is float f ? f : v is int i ? i : defaultValue) : defaultValue;
         public static string GetString(string key) => GetString(key, "");
         public static string GetString(string key, string defaultValue) => Values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
-        public static bool HasKey(string key) => Values.ContainsKey(key);
         public static void DeleteKey(string key) { if (Values.Remove(key)) Write(); }
-        public static void DeleteAll() { Values.Clear(); Write(); }
-        public static void Save() { }
     }
 }

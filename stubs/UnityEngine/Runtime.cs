@@ -14,10 +14,7 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float fixedTime { get; internal set; }
-        public static float fixedUnscaledTime => unscaledTime;
         public static float timeScale { get; set; } = 1f;
-        public static float realtimeSinceStartup => unscaledTime;
-        public static float timeSinceLevelLoad => time;
         public static int frameCount { get; private set; }
 
         internal static void Advance(float frame)
@@ -37,7 +34,6 @@ namespace UnityEngine
     }
 
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17 }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
     public static class Application
     {
@@ -45,11 +41,6 @@ namespace UnityEngine
         public static int targetFrameRate { get; set; } = -1;
         public static bool runInBackground { get; set; }
         public static bool isPlaying => true;
-        public static bool isEditor => false;
-        public static bool isMobilePlatform => false;
-        public static string version => "1.0";
-        public static string identifier => "com.example.game";
-        public static NetworkReachability internetReachability => NetworkReachability.NotReachable;
         /// <summary>GAME_DATA_PATH, else a folder "Game" in the user's local application data.</summary>
         public static string persistentDataPath
         {
@@ -65,14 +56,12 @@ namespace UnityEngine
         public static string streamingAssetsPath => System.IO.Path.Combine(dataPath, "StreamingAssets");
         /// <summary>Asks the host to stop.</summary>
         public static void Quit() { Host.QuitRequested = true; }
-        public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
     }
 
     public static class Screen
     {
         public static int width => 750;
         public static int height => 1334;
-        public static float dpi => 326;
         public static int sleepTimeout { get; set; }
     }
 
@@ -84,23 +73,16 @@ namespace UnityEngine
         UpArrow = 273, DownArrow, RightArrow, LeftArrow, Mouse0 = 323, Mouse1, Mouse2
     }
 
-    public struct Touch { public Vector2 position; public int fingerId; }
-
     /// <summary>What the host pressed, as the next frame sees it.</summary>
     public static class Input
     {
         static bool pendingDown, pendingUp, held, down, up;
         static readonly HashSet<KeyCode> pendingKeys = new HashSet<KeyCode>(), keys = new HashSet<KeyCode>();
         public static Vector3 mousePosition { get; internal set; }
-        public static int touchCount => 0;
-        public static Touch GetTouch(int i) => default(Touch);
         public static bool GetMouseButtonDown(int b) => b == 0 && down;
         public static bool GetMouseButtonUp(int b) => b == 0 && up;
         public static bool GetMouseButton(int b) => b == 0 && (held || down);
         public static bool GetKeyDown(KeyCode k) => keys.Contains(k);
-        public static bool GetKey(KeyCode k) => keys.Contains(k);
-        public static bool GetKeyUp(KeyCode k) => false;
-        public static bool anyKeyDown => keys.Count > 0 || down;
 
         internal static void Press(Vector2 p) { mousePosition = p; pendingDown = true; held = true; }
         internal static void Move(Vector2 p) { mousePosition = p; }
@@ -122,8 +104,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize = 6.67f;
-        public bool orthographic = true;
-        public Color backgroundColor;
         public static Camera main
         {
             get
@@ -154,12 +134,7 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.Error.WriteLine(message);
-        public static void Log(object message, Object context) => Log(message);
-        public static void LogWarning(object message) => Console.Error.WriteLine("Warning: " + message);
         public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
-        public static void LogError(object message, Object context) => LogError(message);
         public static void LogException(Exception e) => Console.Error.WriteLine("Exception: " + e);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
-        public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
     }
 }

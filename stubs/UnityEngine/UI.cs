@@ -63,21 +63,14 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.EventSystems
 {
-    public class BaseEventData { }
-
-    public class PointerEventData : BaseEventData
+    public class PointerEventData
     {
         public Vector2 position { get; set; }
-        public Vector2 pressPosition { get; set; }
         public Vector2 delta { get; set; }
-        public GameObject pointerPress { get; set; }
-        public int clickCount { get; set; } = 1;
     }
 
     public interface IEventSystemHandler { }
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
     public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
     public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
@@ -87,14 +80,10 @@ namespace UnityEngine.EventSystems
         public virtual bool IsActive() => isActiveAndEnabled;
     }
 
-    public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Drag, Drop, Scroll, UpdateSelected, Select, Deselect, Move, InitializePotentialDrag, BeginDrag, EndDrag, Submit, Cancel }
-
     /// <summary>Hears clicks and drags; subclasses override the virtual handlers.</summary>
-    public class EventTrigger : MonoBehaviour, IPointerClickHandler, IPointerDownHandler, IPointerUpHandler, IBeginDragHandler, IDragHandler, IEndDragHandler
+    public class EventTrigger : MonoBehaviour, IPointerClickHandler, IBeginDragHandler, IDragHandler, IEndDragHandler
     {
         public virtual void OnPointerClick(PointerEventData eventData) { }
-        public virtual void OnPointerDown(PointerEventData eventData) { }
-        public virtual void OnPointerUp(PointerEventData eventData) { }
         public virtual void OnBeginDrag(PointerEventData eventData) { }
         public virtual void OnDrag(PointerEventData eventData) { }
         public virtual void OnEndDrag(PointerEventData eventData) { }
@@ -106,47 +95,31 @@ namespace UnityEngine.UI
     public abstract class Graphic : UIBehaviour
     {
         [SerializeField] Color m_Color = Color.white;
-        [SerializeField] bool m_RaycastTarget = true;
         public virtual Color color { get { return m_Color; } set { m_Color = value; } }
-        public bool raycastTarget { get { return m_RaycastTarget; } set { m_RaycastTarget = value; } }
-        public Material material { get; set; }
-        public RectTransform rectTransform => transform as RectTransform;
-        public void SetNativeSize() { }
     }
 
     public abstract class MaskableGraphic : Graphic { }
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
         [SerializeField] Sprite m_Sprite;
         [NonSerialized] Sprite m_OverrideSprite;
         [SerializeField] float m_FillAmount = 1;
         public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
         public Sprite overrideSprite { get { return m_OverrideSprite != null ? m_OverrideSprite : m_Sprite; } set { m_OverrideSprite = value; } }
         public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
-        public Type type { get; set; }
-        public bool preserveAspect { get; set; }
     }
-
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 
     public class Text : MaskableGraphic
     {
         [SerializeField] string m_Text = "";
-        [SerializeField] int m_FontSize = 14;
         public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
-        public int fontSize { get { return m_FontSize; } set { m_FontSize = value; } }
-        public Font font { get; set; }
-        public TextAnchor alignment { get; set; }
     }
 
     public class Selectable : UIBehaviour
     {
         [SerializeField] bool m_Interactable = true;
         public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
-        public Graphic targetGraphic { get; set; }
-        public Image image => GetComponent<Image>();
         public virtual bool IsInteractable() => m_Interactable;
     }
 
@@ -175,10 +148,8 @@ namespace UnityEngine.UI
 
     public class ScrollRect : UIBehaviour
     {
-        public RectTransform content;
-        [SerializeField] float m_Vertical = 1, m_Horizontal;
+        [SerializeField] float m_Vertical = 1;
         public float verticalNormalizedPosition { get { return m_Vertical; } set { m_Vertical = Mathf.Clamp01(value); } }
-        public float horizontalNormalizedPosition { get { return m_Horizontal; } set { m_Horizontal = Mathf.Clamp01(value); } }
     }
 
     public class LayoutElement : UIBehaviour
@@ -186,7 +157,6 @@ namespace UnityEngine.UI
         [SerializeField] float m_PreferredWidth = -1, m_PreferredHeight = -1;
         public float preferredWidth { get { return m_PreferredWidth; } set { m_PreferredWidth = value; } }
         public float preferredHeight { get { return m_PreferredHeight; } set { m_PreferredHeight = value; } }
-        public bool ignoreLayout { get; set; }
     }
 
     public class GridLayoutGroup : UIBehaviour
@@ -198,19 +168,13 @@ namespace UnityEngine.UI
 
     public class CanvasScaler : UIBehaviour
     {
-        public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
         [SerializeField] Vector2 m_ReferenceResolution = new Vector2(750, 1334);
         public Vector2 referenceResolution { get { return m_ReferenceResolution; } set { m_ReferenceResolution = value; } }
-        public ScaleMode uiScaleMode { get; set; } = ScaleMode.ScaleWithScreenSize;
-        public float matchWidthOrHeight { get; set; }
     }
 }
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene { public string name; }
-    public static class SceneManager
-    {
-        public static Scene GetActiveScene() => new Scene { name = "Main" };
-    }
+    /// <summary>The namespace only: the game names it and uses nothing in it.</summary>
+    public static class SceneManager { }
 }
