@@ -100,9 +100,9 @@ public class ControlTests
         Play.Start(new { NewPlayer = 1, IsTestUser = 0, GameNumber = 5, isUpdate = 1, Line = 1, Coin = 60 });
         Assert.True(TestGame.Active(View + "LineButton"));
         TestGame.Click(View + "LineButton");
-        Assert.Equal("100 coins to purchase \n a laser sight for 2 hrs.", TestGame.Find("Canvas/PurchaseView(Clone)/Desc").GetComponent<Text>().text);
+        Assert.Equal("100 coins to purchase \n a laser sight for 2 hrs.", TestGame.Text("Canvas/PurchaseView(Clone)/Desc"));
         TestGame.Click("Canvas/PurchaseView(Clone)/Confirm");
-        Assert.Equal("Need 40 more coins.", TestGame.Find("Canvas/PurchaseView(Clone)/Need/Text").GetComponent<Text>().text);
+        Assert.Equal("Need 40 more coins.", TestGame.Text("Canvas/PurchaseView(Clone)/Need/Text"));
         Assert.Equal(60, GameData.Coin);
         TestGame.Click("Canvas/PurchaseView(Clone)/Need/Ok");
         Assert.Null(Host.Find("Canvas/PurchaseView(Clone)"));
@@ -115,6 +115,6 @@ public class ControlTests
         Assert.True(TestGame.Active(View + "LineButton/Time"));
         Assert.False(TestGame.Find(View + "LineButton").GetComponent<Button>().enabled);
         Host.Wait(1.1f);
-        Assert.StartsWith("01:59:5", TestGame.Find(View + "LineButton/Time").GetComponent<Text>().text);
+        Assert.StartsWith("01:59:5", TestGame.Text(View + "LineButton/Time"));
     }
 }

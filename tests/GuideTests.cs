@@ -7,8 +7,6 @@ public class GuideTests
 {
     const string Guide = "Canvas/SkillGuideView(Clone)/";
 
-    static string Text(string path) => TestGame.Find(path).GetComponent<Text>().text;
-
     static int Status => PlayerPrefs.GetInt("SkillGuideType");
 
     /// <summary>A game over on play count gameNumber, loaded from the saved board.</summary>
@@ -23,7 +21,7 @@ public class GuideTests
     {
         Play.Start(new { NewPlayer = 1, IsTestUser = 0, GameNumber = 1, isUpdate = 1 });
         Assert.Equal(2, GameData.GameNumber);
-        Assert.Equal("Laser Ball", Text("Canvas/BallView(Clone)/Name"));
+        Assert.Equal("Laser Ball", TestGame.Text("Canvas/BallView(Clone)/Name"));
         Assert.Equal(1, Status);
         TestGame.Click("Canvas/BallView(Clone)/Close");
         Assert.IsType<GameView2>(MyCanvas.Main.CurrentView);
@@ -38,8 +36,8 @@ public class GuideTests
     {
         EndOfGame(2);
         TestGame.Click("Canvas/GameSettlementView2(Clone)/Home");
-        Assert.Equal("Like Laser Ball ?", Text(Guide + "Title"));
-        Assert.Equal("Go get it for free!", Text(Guide + "SubTitle"));
+        Assert.Equal("Like Laser Ball ?", TestGame.Text(Guide + "Title"));
+        Assert.Equal("Go get it for free!", TestGame.Text(Guide + "SubTitle"));
         TestGame.Click(Guide + "Confirm");
         Host.Wait(2.5f);
         Assert.Equal(2, Status);
@@ -80,7 +78,7 @@ public class GuideTests
     {
         EndOfGame(3);
         TestGame.Click("Canvas/GameSettlementView2(Clone)/Home");
-        Assert.Equal("Like Bomb ?", Text(Guide + "Title"));
+        Assert.Equal("Like Bomb ?", TestGame.Text(Guide + "Title"));
         Assert.Equal(1, GameData.BuyProp);
         TestGame.Click(Guide + "Confirm");
         Host.Wait(1);

@@ -10,8 +10,8 @@ public class LaunchTests
     public void LaunchReachesTheHomeScreen()
     {
         TestGame.Launch(new { Coin = 1234, MaxScore = 56 });
-        Assert.Equal("1234", TestGame.Find(Home + "Coin").GetComponent<Text>().text);
-        Assert.Equal("56", TestGame.Find(Home + "Best").GetComponent<Text>().text);
+        Assert.Equal("1234", TestGame.Text(Home + "Coin"));
+        Assert.Equal("56", TestGame.Text(Home + "Best"));
         Assert.Null(Host.Find("Canvas/ProtectImage(Clone)"));
         Assert.Equal(9, SkillBallCtrl.Instance.ballInfoList.Count);
         Assert.Equal(6, SkillBallCtrl.Instance.propInfoList.Count);
@@ -39,7 +39,7 @@ public class LaunchTests
     {
         TestGame.Launch(new { Coin = 10 });
         TestGame.Click(Home + "Ad/Ok1");
-        Assert.Equal("Failed to load video!", TestGame.Find("Canvas/ToastView(Clone)/Msg").GetComponent<Text>().text);
+        Assert.Equal("Failed to load video!", TestGame.Text("Canvas/ToastView(Clone)/Msg"));
         Assert.Equal(10, GameData.Coin);
         Host.Wait(2.1f);
         Assert.Null(Host.Find("Canvas/ToastView(Clone)"));

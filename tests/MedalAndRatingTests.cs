@@ -17,8 +17,6 @@ public class MedalAndRatingTests
         while (Host.Find("Canvas/RankView(Clone)") == null) Host.Step(1);
     }
 
-    static string TextAt(string path) => TestGame.Find(path).GetComponent<Text>().text;
-
     static string SpriteAt(string path) => TestGame.Find(path).GetComponent<Image>().overrideSprite?.name;
 
     [Fact]
@@ -32,7 +30,7 @@ public class MedalAndRatingTests
         float[] fills = { 0.5f, 0.25f, 0.6f, 0.25f, 0.5f, 0.25f, 0.1f, 0.5f, 0.2f, 0.5f };
         for (int i = 0; i < RowNames.Length; i++)
         {
-            Assert.Equal(nums[i], TextAt(Rows + RowNames[i] + "/Num"));
+            Assert.Equal(nums[i], TestGame.Text(Rows + RowNames[i] + "/Num"));
             Assert.Equal(fills[i], TestGame.Find(Rows + RowNames[i] + "/Progress").GetComponent<Image>().fillAmount, 3);
         }
     }
@@ -67,10 +65,10 @@ public class MedalAndRatingTests
         TestGame.Relaunch();
         Assert.Equal(3, ScoreGuideUtils.OpenGametimes);
         Assert.Contains(FB.LoggedEvents, e => e.Name == "ShowGuide" && e.Value == 3);
-        Assert.Equal("Do you like the game?", TextAt(Score + "/Tips"));
+        Assert.Equal("Do you like the game?", TestGame.Text(Score + "/Tips"));
         Assert.False(TestGame.Find(Score + "/Confirm").GetComponent<Button>().interactable);
         TestGame.Click(Score + "/Star3");
-        Assert.Equal("It's OK", TextAt(Score + "/Tips"));
+        Assert.Equal("It's OK", TestGame.Text(Score + "/Tips"));
         Assert.True(TestGame.Find(Score + "/Confirm").GetComponent<Button>().interactable);
         Assert.Equal(new[] { "feedback_press", "feedback_press", "feedback_press", "feedback_unpress", "feedback_unpress" },
             Enumerable.Range(1, 5).Select(i => SpriteAt(Score + "/Star" + i)));
@@ -102,16 +100,16 @@ public class MedalAndRatingTests
         TestGame.Launch(new { OpenGametimes = 2 });
         TestGame.Click(Score + "/Star1");
         TestGame.Click(Score + "/Confirm");
-        Assert.Equal("Sorry to hear that", TextAt(Feedback + "/Title"));
-        Assert.Equal("Tell us what we can do better.", TextAt(Feedback + "/Content"));
-        Assert.Equal("Feedback", TextAt(Feedback + "/Rate/Text"));
+        Assert.Equal("Sorry to hear that", TestGame.Text(Feedback + "/Title"));
+        Assert.Equal("Tell us what we can do better.", TestGame.Text(Feedback + "/Content"));
+        Assert.Equal("Feedback", TestGame.Text(Feedback + "/Rate/Text"));
         Assert.Equal("less_rating_bg", SpriteAt(Feedback + "/TitleImage"));
 
         TestGame.Launch(new { OpenGametimes = 2 });
         TestGame.Click(Score + "/Star5");
-        Assert.Equal("Thank you!", TextAt(Feedback + "/Title"));
-        Assert.Equal("Would you rate us on the store?", TextAt(Feedback + "/Content"));
-        Assert.Equal("Rate", TextAt(Feedback + "/Rate/Text"));
+        Assert.Equal("Thank you!", TestGame.Text(Feedback + "/Title"));
+        Assert.Equal("Would you rate us on the store?", TestGame.Text(Feedback + "/Content"));
+        Assert.Equal("Rate", TestGame.Text(Feedback + "/Rate/Text"));
         Assert.Null(SpriteAt(Feedback + "/TitleImage"));
     }
 }

@@ -74,7 +74,7 @@ public class PlayRuleTests
         Play.Start();
         var game = Play.Game;
         game.AddBall(game.shotPosition);
-        string Tag() => TestGame.Active("Canvas/GameView2(Clone)/EvaluateTag(Clone)") ? TestGame.Find("Canvas/GameView2(Clone)/EvaluateTag(Clone)/Text").GetComponent<Text>().text : null;
+        string Tag() => TestGame.Active("Canvas/GameView2(Clone)/EvaluateTag(Clone)") ? TestGame.Text("Canvas/GameView2(Clone)/EvaluateTag(Clone)/Text") : null;
         string[] tags = { "GOOD!", "GREAT!", "EXCELLENT!", "AMAZING!", "UNBELIEVABLE!" };
         for (int hit = 1; hit <= 40; hit++)
         {
@@ -83,7 +83,7 @@ public class PlayRuleTests
             if (hit % 8 == 0) Assert.Equal(tags[hit / 8 - 1], Tag());
             else if (hit % 8 == 1) Assert.True(hit == 1 ? Tag() == null : Tag() == tags[hit / 8 - 1]);
         }
-        Assert.Equal("40", TestGame.Find("Canvas/GameView2(Clone)/ComboTag(Clone)/Text").GetComponent<Text>().text);
+        Assert.Equal("40", TestGame.Text("Canvas/GameView2(Clone)/ComboTag(Clone)/Text"));
         Assert.Equal(0, GameControl2.Combo);
         Play.Shoot();
         Play.ReturnAll();

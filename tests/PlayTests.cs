@@ -5,16 +5,14 @@ using Xunit;
 
 public class PlayTests
 {
-    static string Text(string path) => TestGame.Find(path).GetComponent<Text>().text;
-
     [Fact]
     public void ARoundShootsHitsReturnsAndBringsTheNextRow()
     {
         Play.Start();
         var game = Play.Game;
         Assert.Equal(1, game.passRow);
-        Assert.Equal("Round 1", Text("Canvas/GameView2(Clone)/Top/RoundGroup/Round"));
-        Assert.Equal("x1", Text(Play.Control + "/BallNum"));
+        Assert.Equal("Round 1", TestGame.Text("Canvas/GameView2(Clone)/Top/RoundGroup/Round"));
+        Assert.Equal("x1", TestGame.Text(Play.Control + "/BallNum"));
         Assert.Single(game.props);
         int firstRow = game.boxes.Count;
         Assert.InRange(firstRow, 1, 6);
@@ -23,22 +21,22 @@ public class PlayTests
         var ball = game.balls[0];
         Assert.Equal(10f, ball.rb2D.velocity.magnitude, 3);
         Assert.True(ball.rb2D.velocity.y > 0);
-        Assert.Equal("x0", Text(Play.Control + "/BallNum"));
+        Assert.Equal("x0", TestGame.Text(Play.Control + "/BallNum"));
 
         var box = game.boxes[0];
         int hp = box.hp;
         Play.Hit(ball, box);
         Assert.Equal(hp - 1, box.hp);
         Assert.Equal(1, game.Score);
-        Assert.Equal("1", Text("Canvas/GameView2(Clone)/Top/Score"));
+        Assert.Equal("1", TestGame.Text("Canvas/GameView2(Clone)/Top/Score"));
 
         Play.ReturnAll();
         Assert.Equal(2, game.passRow);
-        Assert.Equal("Round 2", Text("Canvas/GameView2(Clone)/Top/RoundGroup/Round"));
+        Assert.Equal("Round 2", TestGame.Text("Canvas/GameView2(Clone)/Top/RoundGroup/Round"));
         Assert.Equal(-200, game.boxContent.localPosition.y, 3);
         Assert.True(game.boxes.Count > firstRow - (hp == 1 ? 1 : 0));
         Assert.Contains(game.boxes, b => b.Y == 2 && b.hp >= 2);
-        Assert.Equal("x1", Text(Play.Control + "/BallNum"));
+        Assert.Equal("x1", TestGame.Text(Play.Control + "/BallNum"));
     }
 
     [Fact]
@@ -79,8 +77,8 @@ public class PlayTests
         Assert.NotNull(Host.Find(Play.Control + "/boxContent/PropBallBoom(Clone)"));
         Play.ReturnAll(0.5f);
         Assert.Equal(2, game.balls.Count);
-        Assert.Equal("x2", Text(Play.Control + "/BallNum"));
-        Assert.Equal("+1", Text(Play.Control + "/AddBallTag(Clone)/Text"));
+        Assert.Equal("x2", TestGame.Text(Play.Control + "/BallNum"));
+        Assert.Equal("+1", TestGame.Text(Play.Control + "/AddBallTag(Clone)/Text"));
         Assert.Null(Host.Find(Play.Control + "/ballContent/TempBall(Clone)"));
     }
 
@@ -99,8 +97,8 @@ public class PlayTests
         Assert.False(game.enabled);
         Assert.Null(Host.Find("Canvas/GameSettlementView2(Clone)"));
         Host.Wait(1);
-        Assert.Equal(game.Score.ToString(), Text("Canvas/GameSettlementView2(Clone)/Score"));
-        Assert.Equal(GameData.MaxScore.ToString(), Text("Canvas/GameSettlementView2(Clone)/Best"));
+        Assert.Equal(game.Score.ToString(), TestGame.Text("Canvas/GameSettlementView2(Clone)/Score"));
+        Assert.Equal(GameData.MaxScore.ToString(), TestGame.Text("Canvas/GameSettlementView2(Clone)/Best"));
         Assert.Equal(8, game.passRow);
 
         TestGame.Relaunch();

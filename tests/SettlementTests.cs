@@ -8,8 +8,6 @@ public class SettlementTests
 {
     const string View = "Canvas/GameSettlementView2(Clone)/";
 
-    static string Text(string path) => TestGame.Find(path).GetComponent<Text>().text;
-
     static void Continue(int passRow, int coin, int reviveCount = 0, long startTime = 0, bool gift = false, bool alive = false)
     {
         Play.Start(new { NewPlayer = 1, IsTestUser = 0, GameNumber = 5, isUpdate = 1, Coin = coin, ReviveCount = reviveCount,
@@ -20,8 +18,8 @@ public class SettlementTests
     public void ReviveSpendsCoinsAndClearsTheThreeLowestRows()
     {
         Continue(8, 150);
-        Assert.Equal("25", Text(View + "Score"));
-        Assert.Equal("Remove 3 lines", Text(View + "Continue/Remove"));
+        Assert.Equal("25", TestGame.Text(View + "Score"));
+        Assert.Equal("Remove 3 lines", TestGame.Text(View + "Continue/Remove"));
         TestGame.Click(View + "Continue/Button");
         Assert.Equal(50, GameData.Coin);
         Assert.Equal(1, GameData.ReviveCount);
@@ -32,7 +30,7 @@ public class SettlementTests
 
         Continue(8, 50);
         TestGame.Click(View + "Continue/Button");
-        Assert.Equal("Not enough coins to revive.", Text("Canvas/ToastView(Clone)/Msg"));
+        Assert.Equal("Not enough coins to revive.", TestGame.Text("Canvas/ToastView(Clone)/Msg"));
         Assert.Equal(50, GameData.Coin);
         Assert.Equal(8, Play.Game.boxes.Count);
     }
@@ -44,7 +42,7 @@ public class SettlementTests
         for (int count = 0; count < 4; count++)
         {
             Continue(8, 1000, count);
-            Assert.Equal(costs[count].ToString(), Text(View + "Continue/Button/Cost"));
+            Assert.Equal(costs[count].ToString(), TestGame.Text(View + "Continue/Button/Cost"));
         }
         Continue(8, 1000, 4);
         Assert.False(TestGame.Active(View + "Continue"));
@@ -56,16 +54,16 @@ public class SettlementTests
     {
         Continue(8, 50);
         Assert.True(TestGame.Active(View + "NotEnough/Ok1"));
-        Assert.Equal("Free 200 coins", Text(View + "NotEnough/Ok1/Text"));
+        Assert.Equal("Free 200 coins", TestGame.Text(View + "NotEnough/Ok1/Text"));
         TestGame.Click(View + "NotEnough/Ok1");
-        Assert.Equal("Failed to load video!", Text("Canvas/ToastView(Clone)/Msg"));
+        Assert.Equal("Failed to load video!", TestGame.Text("Canvas/ToastView(Clone)/Msg"));
         Assert.Equal(50, GameData.Coin);
 
         Continue(8, 50, 0, TimeUtils.GetCurrentSecond() - 110);
         Assert.False(TestGame.Active(View + "NotEnough/Ok1"));
         Assert.True(TestGame.Active(View + "NotEnough/Ok2"));
         Host.Wait(1.1f);
-        Assert.StartsWith("00 : 00 : 0", Text(View + "NotEnough/Ok2/Time"));
+        Assert.StartsWith("00 : 00 : 0", TestGame.Text(View + "NotEnough/Ok2/Time"));
         GameData.StartTime -= 20;
         Host.Wait(10);
         Assert.True(TestGame.Active(View + "NotEnough/Ok1"));
@@ -107,11 +105,11 @@ public class SettlementTests
         Play.Round();
         Assert.Equal(10, Play.Game.passRow);
         Assert.True(GameData.UnclaimedCoin);
-        Assert.Equal("+20", Text("Canvas/GiftView(Clone)/Coin"));
+        Assert.Equal("+20", TestGame.Text("Canvas/GiftView(Clone)/Coin"));
         TestGame.Click("Canvas/GiftView(Clone)/Gift");
-        Assert.Equal("TRIPLE", Text("Canvas/DoubleView(Clone)/Ad/Times"));
+        Assert.Equal("TRIPLE", TestGame.Text("Canvas/DoubleView(Clone)/Ad/Times"));
         TestGame.Click("Canvas/DoubleView(Clone)/Ad");
-        Assert.Equal("Failed to load video! No triple coins this time.", Text("Canvas/ToastView(Clone)/Msg"));
+        Assert.Equal("Failed to load video! No triple coins this time.", TestGame.Text("Canvas/ToastView(Clone)/Msg"));
         TestGame.Click("Canvas/DoubleView(Clone)/Cancel");
         Host.Wait(1);
         Assert.Equal(27, GameData.Coin);
@@ -125,7 +123,7 @@ public class SettlementTests
     {
         Continue(10, 100, gift: true);
         Assert.True(TestGame.Active("Canvas/GiftView(Clone)"));
-        Assert.Equal("Revive to get gift", Text(View + "Continue/Move"));
+        Assert.Equal("Revive to get gift", TestGame.Text(View + "Continue/Move"));
         TestGame.Click(View + "Continue/Button");
         Assert.Equal(0, GameData.Coin);
         Assert.Equal(8, Play.Game.boxes.Count);

@@ -49,7 +49,7 @@ public class ShopTests
         TestGame.Click(Shop + "/Low/Buy");
         Assert.True(Balls[1].IsBuy && Balls[1].CanUse);
         Assert.Equal(200, GameData.Diamond);
-        Assert.Equal("200", TestGame.Find(Shop + "/High/Diamond/Text").GetComponent<Text>().text);
+        Assert.Equal("200", TestGame.Text(Shop + "/High/Diamond/Text"));
         Assert.Equal(1, GameData.BuySkill);
         Host.Wait(3);
         Assert.True(TestGame.Active(Shop + "/Low/Choose"));
@@ -139,7 +139,7 @@ public class ShopTests
         });
         Centre(View.shopBalls[1]);
         Host.Wait(1);
-        Assert.Matches("^00:0[1-3]$", TestGame.Find(Shop + "/Low/InUse/Time").GetComponent<Text>().text);
+        Assert.Matches("^00:0[1-3]$", TestGame.Text(Shop + "/Low/InUse/Time"));
         var clock = Stopwatch.StartNew();
         while (SkillBallCtrl.Instance.skillBallList.Count + SkillBallCtrl.Instance.Proptimerlist.Count > 0 && clock.Elapsed.TotalSeconds < 6) Host.Wait(0.5f);
         Assert.False(Balls[1].CanUse || Balls[1].CurrentUse);

@@ -173,7 +173,7 @@ public class SkillTests
         Assert.IsType<NormalSkill>(BallManager.currentSkill);
         Assert.Equal(0, GameData.lastThemeIndex);
         Assert.False(SkillBallCtrl.Instance.ballInfoList[2].CanUse);
-        Assert.Equal("Laser Ball has expired", TestGame.Find("Canvas/GameView2(Clone)/ExpredToast(Clone)/Text").GetComponent<Text>().text);
+        Assert.Equal("Laser Ball has expired", TestGame.Text("Canvas/GameView2(Clone)/ExpredToast(Clone)/Text"));
         Assert.Equal(2, game.passRow);
     }
 }

@@ -74,6 +74,8 @@ public static class TestGame
         return go;
     }
 
+    public static string Text(string path) => Find(path).GetComponent<UnityEngine.UI.Text>().text;
+
     public static void Click(string path)
     {
         Host.Click(Find(path));

@@ -6,8 +6,6 @@ public class TutorialTests
 {
     const string Tips = "Canvas/GameView2(Clone)/NewPlayControl/Tips";
 
-    static string TipText() => TestGame.Find(Tips).GetComponent<Text>().text;
-
     static void StartNewPlayer()
     {
         TestGame.Launch(new { IsTestUser = 0 });
@@ -20,20 +18,20 @@ public class TutorialTests
     {
         StartNewPlayer();
         var game = Play.Game;
-        Assert.Equal("Drag to aim, release to shoot.", TipText());
+        Assert.Equal("Drag to aim, release to shoot.", TestGame.Text(Tips));
         Assert.Single(game.boxes);
         Assert.Equal(1, game.boxes[0].hp);
         Assert.True(TestGame.Active("Canvas/GameView2(Clone)/NewPlayControl/Hand"));
         Assert.Equal(2, GameObject.Find("New Game Object").GetComponent<LineRenderer>().positionCount);
 
         Play.Round();
-        Assert.Equal("Missed! Try again.", TipText());
+        Assert.Equal("Missed! Try again.", TestGame.Text(Tips));
         Assert.Single(game.boxes);
 
         Play.Shoot();
         Play.Hit(game.balls[0], game.boxes[0]);
         Play.ReturnAll(2);
-        Assert.Equal("Hit the green ball to get one more ball!", TipText());
+        Assert.Equal("Hit the green ball to get one more ball!", TestGame.Text(Tips));
         Assert.Single(game.boxes);
         Assert.Equal(2, game.boxes[0].hp);
         var item = Assert.Single(game.props);
@@ -41,7 +39,7 @@ public class TutorialTests
         Play.Shoot();
         Host.Trigger(game.balls[0].gameObject, item.gameObject);
         Play.ReturnAll(2);
-        Assert.Equal("Well done!", TipText());
+        Assert.Equal("Well done!", TestGame.Text(Tips));
         Assert.Equal(2, game.balls.Count);
         Assert.Equal(3, game.boxes.Count);
         Assert.True(NewPlayControl.NewPlayer);
@@ -59,7 +57,7 @@ public class TutorialTests
     {
         StartNewPlayer();
         Assert.Equal(200, GameData.Coin);
-        Assert.Equal("200", TestGame.Find("Canvas/GameView2(Clone)/Top/Coin").GetComponent<Text>().text);
+        Assert.Equal("200", TestGame.Text("Canvas/GameView2(Clone)/Top/Coin"));
         Assert.Null(Host.Find("Canvas/FirstView(Clone)"));
         Assert.Null(Host.Find("Canvas/CoinView(Clone)"));
 
