@@ -24,12 +24,12 @@ public class ShopProp : MonoBehaviour
     }
 
     /// <summary>
-    /// Items live only while the shop is open, so they stop hearing the timers when it closes.
+    /// Items live only while the shop is open, so they stop hearing trial starts when it closes;
+    /// like ShopBall, they keep hearing trial ends.
     /// </summary>
     private void OnDestroy()
     {
         SkillBallCtrl.propOnStatrSkill -= StatrSkill;
-        SkillBallCtrl.propOnEndSkill -= EndSkill;
     }
 
     /// <summary>
@@ -54,8 +54,12 @@ public class ShopProp : MonoBehaviour
             SkillBallCtrl.Instance.PropBeOverdue(list[Id]);
             // StartTime 0 marks that no trial timer is running.
             list[Id].StartTime = 0;
-            Init();
-            View<ShopView>.Current.RefreshWindow();
+            // An item closed with the shop is destroyed; only a live one, in the open shop, refreshes it.
+            if (this != null)
+            {
+                Init();
+                View<ShopView>.Current.RefreshWindow();
+            }
         }
     }
 

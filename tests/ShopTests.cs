@@ -152,4 +152,30 @@ public class ShopTests
         Assert.False(bomb.CanUse || View.shopProps[0].transform.Find("Select").gameObject.activeSelf);
         Assert.Equal(0, bomb.StartTime);
     }
+
+    [Fact]
+    public void AnItemTrialThatEndsDuringAGameExpiresAtTheRoundsEnd()
+    {
+        // A test user's Bomb trial with 3 seconds (of the clock) left; the shop is opened and closed first.
+        Open(0, 1, (b, p) =>
+        {
+            p[0]["CanUse"] = true;
+            p[0]["StartTime"] = TimeUtils.GetCurrentSecond() - GameConstants.BALL_TIME + 3;
+        });
+        TestGame.Click(Shop + "/High/BackButton");
+        Host.Wait(1);
+        TestGame.Click("Canvas/MainMenuView(Clone)/Content/Play");
+        Host.Wait(1);
+        TestGame.Click("Canvas/ChoicePropView(Clone)/Content/PropButton(Clone)");
+        TestGame.Click("Canvas/ChoicePropView(Clone)/Start");
+        Host.Wait(1);
+        Assert.Equal(new[] { 0 }, PropCtrl.idList);
+        var clock = Stopwatch.StartNew();
+        while (SkillBallCtrl.Instance.Proptimerlist.Count > 0 && clock.Elapsed.TotalSeconds < 6) Host.Wait(0.5f);
+        Assert.False(SkillBallCtrl.Instance.propInfoList[0].CanUse);
+        Play.Round();
+        Assert.Contains("Bomb has expired", Host.Dump());
+        Host.Wait(1);
+        Assert.Empty(PropCtrl.idList);
+    }
 }
