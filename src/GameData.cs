@@ -694,6 +694,8 @@ public class GameData
 
     public static void ClearGameProgress()
     {
+        // An unclaimed gift goes with the game that earned it.
+        UnclaimedCoin = false;
         // Reading a string pref does not return null (a missing key reads as a default), so this
         // branch is taken and returns before the legacy files are deleted.
         if(PlayerPrefs.GetString("GameInfo")!=null)

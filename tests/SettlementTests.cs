@@ -87,6 +87,22 @@ public class SettlementTests
     }
 
     [Fact]
+    public void AGiftGivenUpWithHomeDoesNotComeBackWithALaterGame()
+    {
+        Continue(10, 0, gift: true);
+        Assert.True(TestGame.Active("Canvas/GiftView(Clone)"));
+        TestGame.Click(View + "Home");
+        Host.Wait(1);
+        // A later game over is left on its settlement screen and loaded on the next launch.
+        PlayerPrefs.SetString("GameInfo", Play.SavedBoard(8));
+        TestGame.Relaunch();
+        TestGame.Click("Canvas/MainMenuView(Clone)/Content/Play");
+        Host.Wait(1);
+        Assert.True(TestGame.Active(View + "Score"));
+        Assert.Null(Host.Find("Canvas/GiftView(Clone)"));
+    }
+
+    [Fact]
     public void ShareWritesAPngOfTheCapture()
     {
         Continue(8, 0);
