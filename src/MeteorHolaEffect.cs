@@ -15,8 +15,6 @@ public class MeteorHolaEffect : MonoBehaviour
         transform.position = pos;
         transform.localScale = Vector3.one;
         gameObject.SetActive(true);
-        ParticleSystem ps = GetComponent<ParticleSystem>();
-        if (ps != null) ps.Play();
     }
 
     public void Cycle()
@@ -30,8 +28,6 @@ public class MeteorHolaEffect : MonoBehaviour
     public void Stop()
     {
         if (tween != null) tween.Kill();
-        ParticleSystem ps = GetComponent<ParticleSystem>();
-        if (ps != null) ps.Stop();
         gameObject.SetActive(false);
     }
 }

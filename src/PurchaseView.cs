@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Offers the laser sight (the bounce preview of the aim line) for GameConstants.PURCHASE_COIN
-/// coins, for the two hours that GameView2.InitLine counts down.
+/// coins, for the GameConstants.MAX_INTERVAL seconds that GameView2.InitLine counts down.
 /// </summary>
 public class PurchaseView : View<PurchaseView>
 {
@@ -11,12 +11,11 @@ public class PurchaseView : View<PurchaseView>
     /// <summary>The panel shown when the coins do not cover the price, with needText.</summary>
     public GameObject needPanel;
     public Text needText;
-    const int Hours = 2;
 
     void Start()
     {
         base.Start();
-        descText.text = string.Format(GameConstants.desc, GameConstants.PURCHASE_COIN, Hours);
+        descText.text = string.Format(GameConstants.desc, GameConstants.PURCHASE_COIN, GameConstants.MAX_INTERVAL / 3600);
         needPanel.SetActive(false);
     }
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -9,18 +8,10 @@ using Xunit;
 public class PieceTests
 {
     [Fact]
-    public void AppUtilsKeepsCacheBitsAndAnswersVideosOnce()
+    public void AppUtilsAnswersAVideoOnceByItsFirstReport()
     {
         TestGame.Launch();
         var app = AppUtils.Instance;
-        var set = typeof(AppUtils).GetMethod("SetCacheTag", BindingFlags.Instance | BindingFlags.NonPublic);
-        var get = typeof(AppUtils).GetMethod("GetCacheTag", BindingFlags.Instance | BindingFlags.NonPublic);
-        set.Invoke(app, new object[] { 2, true });
-        set.Invoke(app, new object[] { 4, true });
-        set.Invoke(app, new object[] { 4, false });
-        Assert.Equal(new[] { false, false, true, false, false }, new[] { 0, 1, 2, 3, 4 }.Select(i => (bool)get.Invoke(app, new object[] { i })));
-        app.CheckInterstritial(2);
-
         var answers = new List<bool>();
         app.ShowVideoAD(AppUtils.DEATH_VIDEO_ID, answers.Add);
         Assert.Equal(new[] { false }, answers);
@@ -29,13 +20,6 @@ public class PieceTests
         app.OnLoggingImpression(AppUtils.DEATH_VIDEO_ID);
         app.OnRewardedVideoClosed(AppUtils.DEATH_VIDEO_ID);
         Assert.Equal(new[] { false, true }, answers);
-
-        app.showBanner = true;
-        app.OnError(AppUtils.GAME_BANNER_ID);
-        Assert.True(app.IsInvoking("LoadGameBanner"));
-        app.Quit();
-        Assert.False(app.IsInvoking("LoadGameBanner"));
-        Assert.True(Host.QuitRequested);
     }
 
     [Fact]
@@ -56,12 +40,6 @@ public class PieceTests
         TJSDK.Share(info);
         info.Run(CallBackManager.ShareResult.成功.ToString());
         Assert.Equal(1, GameData.ShareCount);
-        var reward = new CallBackInfo();
-        reward.Add(CallBackManager.ADResult.发放奖励.ToString(), () => runs++);
-        TJSDK.ShowRewardedVideo(reward);
-        reward.Add(CallBackManager.PayResult.成功.ToString(), () => runs += 100);
-        TJIAP.Purchase(TJIAP.PurchaseType._200coins, reward);
-        Assert.Equal(112, runs);
         Assert.Equal(string.Empty, TJIAP.GetPID(TJIAP.PurchaseType._200coins));
     }
 

@@ -74,12 +74,12 @@ public class PlayRuleTests
         Play.Start();
         var game = Play.Game;
         game.AddBall(game.shotPosition);
+        var box = game.AddBox(3, 100);
         string Tag() => TestGame.Active("Canvas/GameView2(Clone)/EvaluateTag(Clone)") ? TestGame.Text("Canvas/GameView2(Clone)/EvaluateTag(Clone)/Text") : null;
         string[] tags = { "GOOD!", "GREAT!", "EXCELLENT!", "AMAZING!", "UNBELIEVABLE!" };
         for (int hit = 1; hit <= 40; hit++)
         {
-            game.AddCombo();
-            Host.Step(1);
+            Play.Hit(game.balls[0], box);
             if (hit % 8 == 0) Assert.Equal(tags[hit / 8 - 1], Tag());
             else if (hit % 8 == 1) Assert.True(hit == 1 ? Tag() == null : Tag() == tags[hit / 8 - 1]);
         }

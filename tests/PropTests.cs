@@ -105,7 +105,8 @@ public class PropTests
     {
         var boxes = Board();
         Trigger(Game.balls[0], PropAt(3, 5, Prop.PropType.Phantom));
-        var phantoms = GameObject.Find("ballContent").GetComponentsInChildren<PhantomEffect>();
+        var ballContent = TestGame.Find(Play.Control + "/ballContent").transform;
+        var phantoms = Enumerable.Range(0, ballContent.childCount).Select(i => ballContent.GetChild(i).GetComponent<PhantomEffect>()).Where(p => p != null).ToArray();
         Assert.Equal(6, phantoms.Length);
         Assert.Equal(5f, phantoms[0].GetComponent<Rigidbody2D>().velocity.magnitude, 3);
         Trigger(phantoms[0], boxes[3]);
@@ -122,8 +123,7 @@ public class PropTests
         var octopus = PropAt(3, 5, Prop.PropType.BubbleOctopus);
         Host.Collide(Game.balls[0].gameObject, octopus.gameObject);
         Host.Step(1);
-        var bubble = GameObject.Find("ballContent").GetComponentInChildren<BubbleEffect>();
-        Assert.NotNull(bubble);
+        var bubble = TestGame.Find(Play.Control + "/ballContent/BubbleEffect(Clone)").GetComponent<BubbleEffect>();
         Host.Collide(bubble.gameObject, boxes[3].gameObject);
         Host.Wait(0.3f);
         Assert.Equal(9, boxes[3].hp);

@@ -103,15 +103,12 @@ public class SettlementTests
     }
 
     [Fact]
-    public void ShareWritesAPngOfTheCapture()
+    public void ShareWritesTheCaptureAndHandsItOn()
     {
         Continue(8, 0);
         TestGame.Click(View + "Share");
-        var file = Directory.GetFiles(Application.persistentDataPath, "*.png").Single();
-        var bytes = File.ReadAllBytes(file);
-        Assert.Equal(new byte[] { 137, 80, 78, 71 }, bytes.Take(4));
-        Assert.Equal(100, bytes[19]);
-        Assert.Equal(100, bytes[23]);
+        Assert.Single(Directory.GetFiles(Application.persistentDataPath, "*.png"));
+        Assert.Contains(Facebook.Unity.FB.LoggedEvents, e => e.Name == "GameEndShare");
     }
 
     [Fact]

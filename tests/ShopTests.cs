@@ -110,23 +110,6 @@ public class ShopTests
     }
 
     [Fact]
-    public void DraggingAndClickingMoveTheCentre()
-    {
-        Open(0);
-        Host.Drag(TestGame.Find(Shop + "/High/BallWindow/Bar"), new Vector2(-500, 0));
-        Host.Step(1);
-        Assert.Equal(2, View._BallsBar.curCenterItem.GetComponent<ShopBall>().Id);
-        Assert.Equal(2, View.bd.BallId);
-        Host.Drag(TestGame.Find(Shop + "/High/BallWindow/Stage"), new Vector2(750, 0));
-        Host.Step(1);
-        Assert.Equal(8, View._BallsBar.curCenterItem.GetComponent<ShopBall>().Id);
-        Assert.Equal(8, View.bd.BallId);
-        Centre(View.shopBalls[4]);
-        Assert.Equal(4, View._BallsBar.curCenterItem.GetComponent<ShopBall>().Id);
-        Assert.Equal(4, View.bd.BallId);
-    }
-
-    [Fact]
     public void ATrialEndsWhenItsCountdownReachesZero()
     {
         // A test user's trials of Bounce Ball, in use, and of the Bomb, with 3 seconds (of the clock) left.

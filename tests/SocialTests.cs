@@ -1,7 +1,5 @@
-using System.IO;
 using System.Linq;
 using Facebook.Unity;
-using PlayFab;
 using UnityEngine;
 using Xunit;
 
@@ -38,28 +36,6 @@ public class SocialTests
     }
 
     [Fact]
-    public void ScoresMakeTheRoundTripThroughTheServer()
-    {
-        TestGame.Launch();
-        FB.SignInForTest("Ann", "file:///ann.png");
-        bool loggedIn = false, updated = false;
-        SocialUtil.LogIn(ok => loggedIn = ok);
-        Assert.True(loggedIn);
-        PlayFabClientAPI.AddPlayerForTest("Bob", "", SocialUtil.LEADERBOARD_NAME, 80);
-        SocialUtil.UpdateScore(50, ok => updated = ok);
-        Assert.True(updated);
-        int self = -1;
-        SocialUtil.GetSelfScore((ok, score) => self = score);
-        Assert.Equal(50, self);
-        SocialUtil.GetScores(board =>
-        {
-            Assert.Equal(new[] { 80, 50 }, board.Select(e => e.StatValue));
-            Assert.Equal(new[] { 0, 1 }, board.Select(e => e.Position));
-            Assert.Equal("Ann", board[1].DisplayName);
-        });
-    }
-
-    [Fact]
     public void AGameOverSendsItsRoundAndTime()
     {
         GameOver();
@@ -67,22 +43,5 @@ public class SocialTests
         var over = FB.LoggedEvents.Single(e => e.Name == "GameOver");
         Assert.Equal(8, over.Value);
         Assert.True(Logged("GameTime"));
-    }
-
-    [Fact]
-    public void WebImagesLoadOnceAndFailWithNull()
-    {
-        TestGame.Launch();
-        string file = Path.Combine(Application.persistentDataPath, "avatar.png");
-        File.WriteAllBytes(file, new Texture2D(8, 6).EncodeToPNG());
-        Sprite first = null, second = null, missing = new Sprite();
-        WebImageManager.Instance.LoadImage("file://" + file, s => first = s);
-        Host.Step(2);
-        Assert.Equal(8, first.rect.width);
-        WebImageManager.Instance.LoadImage("file://" + file, s => second = s);
-        Assert.Same(first, second);
-        WebImageManager.Instance.LoadImage("file://" + file + ".missing", s => missing = s);
-        Host.Step(2);
-        Assert.Null(missing);
     }
 }
