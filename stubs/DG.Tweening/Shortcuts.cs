@@ -141,20 +141,6 @@ namespace DG.Tweening.Core.Easing
     /// <summary>Penner easing equations over t in [0, 1]; always 0 at t = 0 and exactly 1 at t = 1.</summary>
     internal static class EaseManager
     {
-        const float PI = MathF.PI, C1 = 1.70158f, C2 = C1 * 1.525f, C3 = C1 + 1f, C4 = 2f * PI / 3f, C5 = 2f * PI / 4.5f;
-
-        static float P(float v, float e) => MathF.Pow(v, e);
-
-        static float OutBounce(float t)
-        {
-            const float n = 7.5625f, d = 2.75f;
-            if (t < 1f / d) return n * t * t;
-            if (t < 2f / d) { t -= 1.5f / d; return n * t * t + 0.75f; }
-            if (t < 2.5f / d) { t -= 2.25f / d; return n * t * t + 0.9375f; }
-            t -= 2.625f / d;
-            return n * t * t + 0.984375f;
-        }
-
         internal static float Evaluate(DG.Tweening.Ease ease, float t)
         {
             if (t <= 0f) return 0f;
@@ -163,43 +149,7 @@ namespace DG.Tweening.Core.Easing
             switch (ease)
             {
                 case Ease.Linear: return t;
-                case Ease.InSine: return 1f - MathF.Cos(t * PI / 2f);
-                case Ease.OutSine: return MathF.Sin(t * PI / 2f);
-                case Ease.InOutSine: return -(MathF.Cos(PI * t) - 1f) / 2f;
-                case Ease.InQuad: return t * t;
-                case Ease.InOutQuad: return t < 0.5f ? 2f * t * t : 1f - 2f * u * u;
-                case Ease.InCubic: return t * t * t;
-                case Ease.OutCubic: return 1f - u * u * u;
-                case Ease.InOutCubic: return t < 0.5f ? 4f * t * t * t : 1f - 4f * u * u * u;
-                case Ease.InQuart: return P(t, 4);
-                case Ease.OutQuart: return 1f - P(u, 4);
-                case Ease.InOutQuart: return t < 0.5f ? 8f * P(t, 4) : 1f - 8f * P(u, 4);
-                case Ease.InQuint: return P(t, 5);
-                case Ease.OutQuint: return 1f - P(u, 5);
-                case Ease.InOutQuint: return t < 0.5f ? 16f * P(t, 5) : 1f - 16f * P(u, 5);
-                case Ease.InExpo: return P(2f, 10f * t - 10f);
-                case Ease.OutExpo: return 1f - P(2f, -10f * t);
-                case Ease.InOutExpo: return t < 0.5f ? P(2f, 20f * t - 10f) / 2f : (2f - P(2f, -20f * t + 10f)) / 2f;
-                case Ease.InCirc: return 1f - MathF.Sqrt(1f - t * t);
-                case Ease.OutCirc: return MathF.Sqrt(1f - u * u);
-                case Ease.InOutCirc:
-                    return t < 0.5f ? (1f - MathF.Sqrt(1f - 4f * t * t)) / 2f : (MathF.Sqrt(1f - P(-2f * t + 2f, 2)) + 1f) / 2f;
-                case Ease.InElastic: return -P(2f, 10f * t - 10f) * MathF.Sin((t * 10f - 10.75f) * C4);
-                case Ease.OutElastic: return P(2f, -10f * t) * MathF.Sin((t * 10f - 0.75f) * C4) + 1f;
-                case Ease.InOutElastic:
-                    return t < 0.5f
-                        ? -(P(2f, 20f * t - 10f) * MathF.Sin((20f * t - 11.125f) * C5)) / 2f
-                        : P(2f, -20f * t + 10f) * MathF.Sin((20f * t - 11.125f) * C5) / 2f + 1f;
-                case Ease.InBack: return C3 * t * t * t - C1 * t * t;
-                case Ease.OutBack: return 1f + C3 * P(t - 1f, 3) + C1 * P(t - 1f, 2);
-                case Ease.InOutBack:
-                    return t < 0.5f
-                        ? P(2f * t, 2) * ((C2 + 1f) * 2f * t - C2) / 2f
-                        : (P(2f * t - 2f, 2) * ((C2 + 1f) * (t * 2f - 2f) + C2) + 2f) / 2f;
-                case Ease.InBounce: return 1f - OutBounce(u);
-                case Ease.OutBounce: return OutBounce(t);
-                case Ease.InOutBounce: return t < 0.5f ? (1f - OutBounce(1f - 2f * t)) / 2f : (1f + OutBounce(2f * t - 1f)) / 2f;
-                default: return 1f - u * u; // Unset and OutQuad (DOTween's default ease)
+                default: return 1f - u * u; // OutQuad (DOTween's default ease)
             }
         }
     }

@@ -10,13 +10,10 @@ namespace DG.Tweening
 
     public enum Ease
     {
-        Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic,
-        InQuart, OutQuart, InOutQuart, InQuint, OutQuint, InOutQuint, InExpo, OutExpo, InOutExpo,
-        InCirc, OutCirc, InOutCirc, InElastic, OutElastic, InOutElastic, InBack, OutBack, InOutBack,
-        InBounce, OutBounce, InOutBounce
+        Linear, OutQuad
     }
 
-    public enum LoopType { Restart, Yoyo, Incremental }
+    public enum LoopType { Restart, Yoyo }
 
     public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
 
@@ -44,8 +41,6 @@ namespace DG.Tweening
         internal float Span => loops < 0 ? float.PositiveInfinity : delay + duration * loops;
 
         internal bool Lost => target is UnityEngine.Object o && o == null;
-
-        public bool IsActive() => active;
 
         public bool IsPlaying() => active && playing && (parent == null || parent.IsPlaying());
 
@@ -143,7 +138,7 @@ namespace DG.Tweening
 
         internal override bool ApplyAt(float eased, int loop)
         {
-            apply(loopType == LoopType.Incremental ? eased + loop : eased);
+            apply(eased);
             return true;
         }
     }
@@ -160,8 +155,6 @@ namespace DG.Tweening
         public Sequence Append(Tween t) => Add(t, duration);
 
         public Sequence Join(Tween t) => Add(t, lastStart);
-
-        public Sequence Insert(float atPosition, Tween t) => Add(t, Math.Max(0f, atPosition));
 
         public Sequence AppendInterval(float interval)
         {
@@ -191,7 +184,7 @@ namespace DG.Tweening
         {
             if (curLoop >= 0 && loop > curLoop)
             {
-                // Finish the previous leg, then rewind for Restart/Incremental loops.
+                // Finish the previous leg, then rewind for Restart loops.
                 bool prevBack = loopType == LoopType.Yoyo && (curLoop & 1) == 1;
                 if (!Children(prevBack ? 0f : duration)) return false;
                 if (!active) return true;
@@ -284,7 +277,7 @@ namespace DG.Tweening
 
         public static T SetEase<T>(this T t, Ease ease) where T : Tween
         {
-            if (t != null) t.ease = ease == Ease.Unset ? Ease.OutQuad : ease;
+            if (t != null) t.ease = ease;
             return t;
         }
 

@@ -1,5 +1,4 @@
-// Plain stand-in for the DragonBones runtime's UnityArmatureComponent: nothing is drawn; the
-// armature's animation only remembers what it was told to play.
+// Plain stand-in for the DragonBones runtime's UnityArmatureComponent: nothing is drawn.
 namespace DragonBones
 {
     public class UnityArmatureComponent : UnityEngine.MonoBehaviour
@@ -15,9 +14,7 @@ namespace DragonBones
 
     public class Animation
     {
-        public string lastAnimationName { get; private set; }
-        public int playTimes { get; private set; }
-        public void Play(string animationName = null, int playTimes = -1) { lastAnimationName = animationName; this.playTimes = playTimes; }
+        public void Play(string animationName = null, int playTimes = -1) { }
         public void GotoAndPlayByFrame(string animationName, uint frame = 0, int playTimes = -1) => Play(animationName, playTimes);
     }
 }

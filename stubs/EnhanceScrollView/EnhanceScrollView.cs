@@ -8,8 +8,6 @@ public class EnhanceScrollView : MonoBehaviour
 {
     public List<EnhanceItem> listEnhanceItems = new List<EnhanceItem>();
     public EnhanceItem curCenterItem;
-    /// <summary>The item centred by Init.</summary>
-    public int startCenterIndex;
     /// <summary>Dragged screen pixels that move the centre by one item; also the items' spacing.</summary>
     public float cellWidth = 250f;
     float dragged;
@@ -28,7 +26,7 @@ public class EnhanceScrollView : MonoBehaviour
             listEnhanceItems.Add(item);
         }
         foreach (var item in listEnhanceItems) item.Begin();
-        if (listEnhanceItems.Count > 0) Centre(Mathf.Clamp(startCenterIndex, 0, listEnhanceItems.Count - 1));
+        if (listEnhanceItems.Count > 0) Centre(0);
     }
 
     public void SetHorizontalTargetItemIndex(EnhanceItem item)

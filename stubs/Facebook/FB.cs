@@ -8,7 +8,7 @@ using UnityEngine;
 
 namespace Facebook.Unity
 {
-    /// <summary>One FB.LogAppEvent call, as a test reads it back from FB.LoggedEvents.</summary>
+    /// <summary>One FB.LogAppEvent call.</summary>
     public sealed class AppEvent
     {
         public string Name { get; internal set; }
@@ -30,8 +30,6 @@ namespace Facebook.Unity
             public readonly HashSet<string> Permissions = new HashSet<string>();
         }
 
-        static readonly List<AppEvent> events = new List<AppEvent>();
-        static readonly List<string> shared = new List<string>();
         static readonly Dictionary<string, User> users = new Dictionary<string, User>(); // by name
         static readonly HashSet<string> openRequests = new HashSet<string>();
         static User user;
@@ -42,23 +40,16 @@ namespace Facebook.Unity
         static void Reset()
         {
             IsInitialized = false;
-            events.Clear();
-            shared.Clear();
             users.Clear();
             openRequests.Clear();
             user = null;
             nextId = 0;
-            AccessToken.CurrentAccessToken = null;
         }
 
         /// <summary>True once FB.Init has run (until Host.Reset).</summary>
         public static bool IsInitialized { get; private set; }
         /// <summary>True only while a user signed in by FB.SignInForTest is current.</summary>
         public static bool IsLoggedIn => user != null;
-        /// <summary>Every LogAppEvent call, oldest first.</summary>
-        public static IReadOnlyList<AppEvent> LoggedEvents => events;
-        /// <summary>The content URL of every successful ShareLink, oldest first.</summary>
-        public static IReadOnlyList<string> SharedLinks => shared;
 
         public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null)
         {
@@ -76,14 +67,13 @@ namespace Facebook.Unity
                 Value = valueToSum,
                 Parameters = parameters == null ? new Dictionary<string, object>() : new Dictionary<string, object>(parameters),
             };
-            events.Add(e);
             Debug.Log("FB app event: " + e);
         }
 
         /// <summary>
         /// TEST ONLY, not part of the Facebook SDK: signs a Facebook user in as if they had an account and an open
         /// session. The same name always gets the same user id and access token within a run (until Host.Reset);
-        /// picture and friends are replaced. Afterwards IsLoggedIn is true and AccessToken.CurrentAccessToken is set.
+        /// picture and friends are replaced. Afterwards IsLoggedIn is true.
         /// </summary>
         public static void SignInForTest(string name, string pictureUrl, params string[] friendNames)
         {
@@ -97,15 +87,11 @@ namespace Facebook.Unity
             u.PictureUrl = pictureUrl;
             u.Friends = friendNames ?? new string[0];
             user = u;
-            SetToken();
         }
 
         /// <summary>The friend names of the user holding that token, or null if no such user (for the PlayFab stand-in).</summary>
         internal static string[] FriendsOfToken(string token) =>
             users.Values.FirstOrDefault(u => u.Token == token)?.Friends;
-
-        static void SetToken() => AccessToken.CurrentAccessToken =
-            new AccessToken { TokenString = user.Token, UserId = user.Id, Permissions = user.Permissions.ToList() };
 
         public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null) =>
             LogIn(permissions, callback);
@@ -122,14 +108,13 @@ namespace Facebook.Unity
                 return;
             }
             if (permissions != null) user.Permissions.UnionWith(permissions);
-            SetToken();
             var r = Result.Ok(new Dictionary<string, object>
             {
                 { "access_token", user.Token },
                 { "user_id", user.Id },
                 { "granted_permissions", user.Permissions.Cast<object>().ToList() },
             });
-            r.AccessToken = AccessToken.CurrentAccessToken;
+            r.AccessToken = new AccessToken { TokenString = user.Token };
             callback?.Invoke(r);
         }
 
@@ -143,8 +128,6 @@ namespace Facebook.Unity
             openRequests.Add(id);
             var recipients = (to ?? user.Friends).ToList();
             var r = Result.Ok(new Dictionary<string, object> { { "request", id }, { "to", recipients.Cast<object>().ToList() } });
-            r.RequestID = id;
-            r.To = recipients;
             callback?.Invoke(r);
         }
 
@@ -152,10 +135,8 @@ namespace Facebook.Unity
             Uri photoURL = null, FacebookDelegate<IShareResult> callback = null)
         {
             if (user == null) { callback?.Invoke(Result.Fail("No Facebook user is signed in")); return; }
-            shared.Add(contentURL?.ToString());
             string postId = user.Id + "_" + ++nextId;
             var r = Result.Ok(new Dictionary<string, object> { { "postId", postId } });
-            r.PostId = postId;
             callback?.Invoke(r);
         }
 

@@ -8,7 +8,7 @@ namespace Facebook.Unity
     public delegate void HideUnityDelegate(bool isUnityShown);
     public delegate void FacebookDelegate<T>(T result) where T : IResult;
 
-    public enum HttpMethod { GET, POST, DELETE }
+    public enum HttpMethod { GET, DELETE }
 
     /// <summary>What every FB callback receives. A failure has Error set (or Cancelled true) and no RawResult.</summary>
     public interface IResult
@@ -22,17 +22,14 @@ namespace Facebook.Unity
     }
 
     public interface ILoginResult : IResult { AccessToken AccessToken { get; } }
-    public interface IAppRequestResult : IResult { string RequestID { get; } IEnumerable<string> To { get; } }
-    public interface IShareResult : IResult { string PostId { get; } }
+    public interface IAppRequestResult : IResult { }
+    public interface IShareResult : IResult { }
     public interface IGraphResult : IResult { }
 
-    /// <summary>The signed-in user's token; CurrentAccessToken is null while nobody is signed in.</summary>
+    /// <summary>The signed-in user's token.</summary>
     public sealed class AccessToken
     {
-        public static AccessToken CurrentAccessToken { get; internal set; }
         public string TokenString { get; internal set; }
-        public string UserId { get; internal set; }
-        public IEnumerable<string> Permissions { get; internal set; }
     }
 
     internal sealed class Result : ILoginResult, IAppRequestResult, IShareResult, IGraphResult
@@ -42,9 +39,6 @@ namespace Facebook.Unity
         public string RawResult { get; set; }
         public IDictionary<string, object> ResultDictionary { get; set; } = new Dictionary<string, object>();
         public AccessToken AccessToken { get; set; }
-        public string RequestID { get; set; }
-        public IEnumerable<string> To { get; set; }
-        public string PostId { get; set; }
 
         internal static Result Ok(Dictionary<string, object> answer) =>
             new Result { ResultDictionary = answer, RawResult = JsonConvert.SerializeObject(answer) };

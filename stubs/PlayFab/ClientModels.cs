@@ -11,14 +11,12 @@ namespace PlayFab.ClientModels
         public string TitleId;
     }
 
-    public class LoginResult { public string PlayFabId; public string SessionTicket; public bool NewlyCreated; }
+    public class LoginResult { public string PlayFabId; }
 
     public class PlayerProfileViewConstraints { public bool ShowAvatarUrl; public bool ShowDisplayName; }
 
     public class PlayerProfileModel
     {
-        public string PlayerId;
-        public string DisplayName;
         public string AvatarUrl;
     }
 
@@ -58,7 +56,7 @@ namespace PlayFab.ClientModels
 
     public class StatisticUpdate { public string StatisticName; public int Value; }
 
-    public class StatisticValue { public string StatisticName; public int Value; }
+    public class StatisticValue { public int Value; }
 
     public class UpdatePlayerStatisticsRequest { public List<StatisticUpdate> Statistics; }
     public class UpdatePlayerStatisticsResult { }
@@ -72,7 +70,7 @@ namespace PlayFab.ClientModels
     public class GetPlayerStatisticsResult { public List<StatisticValue> Statistics; }
 
     public class UpdateUserTitleDisplayNameRequest { public string DisplayName; }
-    public class UpdateUserTitleDisplayNameResult { public string DisplayName; }
+    public class UpdateUserTitleDisplayNameResult { }
 
     public class UpdateAvatarUrlRequest { public string ImageUrl; }
     public class EmptyResponse { }

@@ -16,8 +16,7 @@ namespace PlayFab
         public PlayFabErrorCode Error;
         public string ErrorMessage;
 
-        public string GenerateErrorReport() => Error + " (" + HttpCode + "): " + ErrorMessage;
-        public override string ToString() => GenerateErrorReport();
+        public override string ToString() => Error + " (" + HttpCode + "): " + ErrorMessage;
     }
 
     public static class PlayFabClientAPI
@@ -87,7 +86,7 @@ namespace PlayFab
             }
             current = created ? NewPlayer(token) : players[id];
             Debug.Log("PlayFab: logged in " + current.Id + (created ? " (new account)" : ""));
-            resultCallback?.Invoke(new LoginResult { PlayFabId = current.Id, NewlyCreated = created, SessionTicket = current.Id + "-session" });
+            resultCallback?.Invoke(new LoginResult { PlayFabId = current.Id });
         }
 
         /// <summary>Each update replaces the stored value of that statistic.</summary>
@@ -109,7 +108,7 @@ namespace PlayFab
             if (!LoggedIn(errorCallback)) return;
             var names = request?.StatisticNames ?? current.Stats.Keys.ToList();
             var stats = names.Where(n => n != null && current.Stats.ContainsKey(n))
-                .Select(n => new StatisticValue { StatisticName = n, Value = current.Stats[n] }).ToList();
+                .Select(n => new StatisticValue { Value = current.Stats[n] }).ToList();
             resultCallback?.Invoke(new GetPlayerStatisticsResult { Statistics = stats });
         }
 
@@ -125,8 +124,6 @@ namespace PlayFab
                     Position = i,
                     Profile = c == null ? null : new PlayerProfileModel
                     {
-                        PlayerId = p.Id,
-                        DisplayName = c.ShowDisplayName ? p.DisplayName : null,
                         AvatarUrl = c.ShowAvatarUrl ? p.AvatarUrl : null,
                     },
                 }).ToList();
@@ -172,7 +169,7 @@ namespace PlayFab
             if (!LoggedIn(errorCallback)) return;
             if (string.IsNullOrEmpty(request?.DisplayName)) { Fail(errorCallback, PlayFabErrorCode.InvalidParams, 400, "DisplayName is empty"); return; }
             current.DisplayName = request.DisplayName;
-            resultCallback?.Invoke(new UpdateUserTitleDisplayNameResult { DisplayName = current.DisplayName });
+            resultCallback?.Invoke(new UpdateUserTitleDisplayNameResult());
         }
 
         public static void UpdateAvatarUrl(UpdateAvatarUrlRequest request, Action<EmptyResponse> resultCallback, Action<PlayFabError> errorCallback)
