@@ -1,5 +1,4 @@
 using System.Linq;
-using Facebook.Unity;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -64,7 +63,7 @@ public class MedalAndRatingTests
         Assert.Null(Host.Find(Score));
         TestGame.Relaunch();
         Assert.Equal(3, ScoreGuideUtils.OpenGametimes);
-        Assert.Contains(FB.LoggedEvents, e => e.Name == "ShowGuide" && e.Value == 3);
+        Assert.True(TestGame.Logged("ShowGuide value=3"));
         Assert.Equal("Do you like the game?", TestGame.Text(Score + "/Tips"));
         Assert.False(TestGame.Find(Score + "/Confirm").GetComponent<Button>().interactable);
         TestGame.Click(Score + "/Star3");
@@ -91,7 +90,7 @@ public class MedalAndRatingTests
         Assert.Null(Host.Find(Score));
         Assert.Equal(canShow, ScoreGuideUtils.CanShowScoreGuide);
         Assert.Equal(next, ScoreGuideUtils.NextOpenGameNum);
-        Assert.Equal(clicks.EndsWith("Rate"), FB.LoggedEvents.Any(e => e.Name == "GP5Star"));
+        Assert.Equal(clicks.EndsWith("Rate"), TestGame.Logged("GP5Star"));
     }
 
     [Fact]

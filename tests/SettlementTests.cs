@@ -108,7 +108,7 @@ public class SettlementTests
         Continue(8, 0);
         TestGame.Click(View + "Share");
         Assert.Single(Directory.GetFiles(Application.persistentDataPath, "*.png"));
-        Assert.Contains(Facebook.Unity.FB.LoggedEvents, e => e.Name == "GameEndShare");
+        Assert.True(TestGame.Logged("GameEndShare"));
     }
 
     [Fact]

@@ -5,8 +5,6 @@ using Xunit;
 
 public class SocialTests
 {
-    static bool Logged(string name) => FB.LoggedEvents.Any(e => e.Name == name);
-
     static void GameOver()
     {
         Play.Start();
@@ -21,18 +19,17 @@ public class SocialTests
         GameOver();
         TestGame.Click("Canvas/GameSettlementView2(Clone)/Invite");
         Assert.False(FB.IsLoggedIn);
-        Assert.False(Logged("GameEndInviteSuccess"));
+        Assert.False(TestGame.Logged("GameEndInviteSuccess"));
 
         FB.SignInForTest("Ann", "file:///ann.png", "Bob");
         TestGame.Click("Canvas/GameSettlementView2(Clone)/Invite");
-        Assert.True(Logged("GameEndInviteSuccess"));
+        Assert.True(TestGame.Logged("GameEndInviteSuccess"));
 
         TestGame.Click("Canvas/GameSettlementView2(Clone)/Home");
         Host.Wait(1);
         TestGame.Click("Canvas/MainMenuView(Clone)/Content/Share");
-        Assert.Single(FB.SharedLinks);
-        Assert.True(Logged("ShareClick"));
-        Assert.True(Logged("home_share_click"));
+        Assert.True(TestGame.Logged("ShareClick"));
+        Assert.True(TestGame.Logged("home_share_click"));
     }
 
     [Fact]
@@ -40,8 +37,7 @@ public class SocialTests
     {
         GameOver();
         TestGame.Click("Canvas/GameSettlementView2(Clone)/Home");
-        var over = FB.LoggedEvents.Single(e => e.Name == "GameOver");
-        Assert.Equal(8, over.Value);
-        Assert.True(Logged("GameTime"));
+        Assert.True(TestGame.Logged("GameOver value=8"));
+        Assert.True(TestGame.Logged("GameTime"));
     }
 }

@@ -14,10 +14,17 @@ using Xunit;
 
 public static class TestGame
 {
+    static StringWriter log = new StringWriter();
+
+    /// <summary>True if the game logged this Facebook app event (name, then " value=N" if one was summed) since NewData.</summary>
+    public static bool Logged(string appEvent) =>
+        log.ToString().Split('\n').Any(l => l.TrimEnd('\r') == "FB app event: " + appEvent || l.StartsWith("FB app event: " + appEvent + " "));
+
     /// <summary>Resets everything and points GAME_DATA_PATH at a new folder holding these prefs.</summary>
     public static string NewData(object prefs = null)
     {
         Host.Reset();
+        Console.SetError(log = new StringWriter());
         string dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", dir);
