@@ -13,7 +13,7 @@ namespace UnityEngine
         public virtual int height { get; protected set; } = 100;
     }
 
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+    public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
 
     public class Texture2D : Texture
     {

@@ -22,13 +22,11 @@ namespace UnityEngine
         public Color color { get { return m_Color; } set { m_Color = value; } }
     }
 
-    public enum LineTextureMode { Stretch, Tile, DistributePerSegment, RepeatPerSegment }
+    public enum LineTextureMode { Tile = 1 }
 
     public class LineRenderer : Renderer
     {
         readonly List<Vector3> points = new List<Vector3>();
-        public float startWidth { get; set; } = 1;
-        public float endWidth { get; set; } = 1;
         public int numCornerVertices { get; set; }
         public LineTextureMode textureMode { get; set; }
         public int positionCount
@@ -37,7 +35,7 @@ namespace UnityEngine
             set { while (points.Count < value) points.Add(Vector3.zero); if (points.Count > value) points.RemoveRange(value, points.Count - value); }
         }
         public void SetPosition(int index, Vector3 p) { points[index] = p; }
-        public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
+        public void SetWidth(float start, float end) { }
     }
 
     public class TrailRenderer : Renderer { }
@@ -47,7 +45,6 @@ namespace UnityEngine
         [SerializeField] Color m_StartColor = Color.white;
         public Color startColor { get { return m_StartColor; } set { m_StartColor = value; } }
         public void Play() { }
-        public void Stop() { }
     }
 
     public class CanvasGroup : Component

@@ -210,7 +210,6 @@ namespace UnityEngine
         {
             invokes.RemoveAll(i => i.target == mb && i.method == method);
         }
-        internal static bool IsInvoking(MonoBehaviour mb, string method) => invokes.Exists(i => i.target == mb && i.method == method);
 
         static void RunInvokes()
         {
@@ -270,7 +269,6 @@ namespace UnityEngine
             while (fixedAccumulator >= Time.fixedDeltaTime - 1e-6f)
             {
                 fixedAccumulator -= Time.fixedDeltaTime;
-                Time.fixedTime += Time.fixedDeltaTime;
                 foreach (var mb in Behaviours()) if (Live(mb) && mb.started) Call(mb, "FixedUpdate");
             }
             foreach (var mb in Behaviours()) if (Live(mb) && mb.started) Call(mb, "Update");

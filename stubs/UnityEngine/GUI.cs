@@ -6,7 +6,6 @@ namespace UnityEngine
     {
         public int fontSize;
         public GUIStyle() { }
-        public GUIStyle(GUIStyle other) { if (other != null) fontSize = other.fontSize; }
     }
 
     public static class GUIUtility

@@ -17,10 +17,6 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
-        public GameObject(string name, params Type[] types) : this(name, false)
-        {
-            foreach (var t in types) AddComponent(t);
-        }
         internal GameObject(string name, bool asset)
         {
             this.name = name;
@@ -96,25 +92,6 @@ namespace UnityEngine
             foreach (var c in components) if (!c.destroyed && c is T t) l.Add(t);
             return l.ToArray();
         }
-        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            var all = GetComponentsInChildren<T>(includeInactive);
-            return all.Length > 0 ? all[0] : default(T);
-        }
-        public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
-            var l = new List<T>();
-            Collect(this, includeInactive, l);
-            return l.ToArray();
-        }
-        static void Collect<T>(GameObject g, bool inactive, List<T> l)
-        {
-            if (!inactive && !g.selfActive) return;
-            l.AddRange(g.GetComponents<T>());
-            foreach (var c in g.tr.children) Collect(c.go, inactive, l);
-        }
 
         public void SendMessage(string method, object value = null) => Engine.SendMessage(this, method, value);
 
@@ -138,7 +115,6 @@ namespace UnityEngine
         public Transform transform => go == null ? null : go.transform;
         public override string name { get { return go == null ? "" : go.name; } set { go.name = value; } }
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type type) => go.GetComponent(type);
         public void SendMessage(string method, object value = null) => go.SendMessage(method, value);
     }
 

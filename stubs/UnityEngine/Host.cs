@@ -37,7 +37,7 @@ namespace UnityEngine
         public static void Click(GameObject go)
         {
             if (go == null || !go.activeInHierarchy) throw new ArgumentException("Click: not an active object");
-            var data = new PointerEventData { position = Screen(go) };
+            var data = new PointerEventData();
             for (var t = go.transform; t != null; t = t.parent)
             {
                 var handlers = t.gameObject.GetComponents<IPointerClickHandler>();
@@ -51,20 +51,12 @@ namespace UnityEngine
         public static void Drag(GameObject go, Vector2 delta)
         {
             if (go == null || !go.activeInHierarchy) throw new ArgumentException("Drag: not an active object");
-            Vector2 start = Screen(go);
-            var data = new PointerEventData { position = start };
+            var data = new PointerEventData();
             foreach (var h in go.GetComponents<IBeginDragHandler>()) h.OnBeginDrag(data);
             data.delta = delta;
-            data.position = start + delta;
             foreach (var h in go.GetComponents<IDragHandler>()) h.OnDrag(data);
             data.delta = Vector2.zero;
             foreach (var h in go.GetComponents<IEndDragHandler>()) h.OnEndDrag(data);
-        }
-
-        static Vector2 Screen(GameObject go)
-        {
-            var cam = Camera.main;
-            return cam == null ? Vector2.zero : (Vector2)cam.WorldToScreenPoint(go.transform.position);
         }
 
         public static void PressMouse(Vector2 pos) => Input.Press(pos);

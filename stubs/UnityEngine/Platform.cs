@@ -5,16 +5,14 @@ using System;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         public AndroidJavaObject(string className, params object[] args) { }
         public void Call(string methodName, params object[] args) { }
         public T Call<T>(string methodName, params object[] args) => default(T);
         public void CallStatic(string methodName, params object[] args) { }
         public T CallStatic<T>(string methodName, params object[] args) => default(T);
-        public T Get<T>(string fieldName) => default(T);
         public T GetStatic<T>(string fieldName) => default(T);
-        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject
@@ -22,9 +20,8 @@ namespace UnityEngine
         public AndroidJavaClass(string className) : base(className) { }
     }
 
-    public class WWW : IDisposable
+    public class WWW
     {
-        public string url { get; }
         public byte[] bytes { get; private set; }
         public string error { get; private set; }
         public bool isDone { get; private set; }
@@ -41,7 +38,6 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            this.url = url;
             if (url.StartsWith("file://"))
             {
                 try { bytes = System.IO.File.ReadAllBytes(new Uri(url).LocalPath); }
@@ -58,6 +54,5 @@ namespace UnityEngine
                 });
             }
         }
-        public void Dispose() { }
     }
 }

@@ -13,7 +13,6 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float fixedTime { get; internal set; }
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
 
@@ -27,13 +26,13 @@ namespace UnityEngine
         }
         internal static void Reset()
         {
-            time = unscaledTime = deltaTime = unscaledDeltaTime = fixedTime = 0;
+            time = unscaledTime = deltaTime = unscaledDeltaTime = 0;
             timeScale = 1;
             frameCount = 0;
         }
     }
 
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17 }
+    public enum RuntimePlatform { IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 
     public static class Application
     {
@@ -67,26 +66,22 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow = 273, DownArrow, RightArrow, LeftArrow, Mouse0 = 323, Mouse1, Mouse2
+        Escape = 27, H = 104
     }
 
     /// <summary>What the host pressed, as the next frame sees it.</summary>
     public static class Input
     {
-        static bool pendingDown, pendingUp, held, down, up;
+        static bool pendingDown, pendingUp, down, up;
         static readonly HashSet<KeyCode> pendingKeys = new HashSet<KeyCode>(), keys = new HashSet<KeyCode>();
         public static Vector3 mousePosition { get; internal set; }
         public static bool GetMouseButtonDown(int b) => b == 0 && down;
         public static bool GetMouseButtonUp(int b) => b == 0 && up;
-        public static bool GetMouseButton(int b) => b == 0 && (held || down);
         public static bool GetKeyDown(KeyCode k) => keys.Contains(k);
 
-        internal static void Press(Vector2 p) { mousePosition = p; pendingDown = true; held = true; }
+        internal static void Press(Vector2 p) { mousePosition = p; pendingDown = true; }
         internal static void Move(Vector2 p) { mousePosition = p; }
-        internal static void Release(Vector2 p) { mousePosition = p; pendingUp = true; held = false; }
+        internal static void Release(Vector2 p) { mousePosition = p; pendingUp = true; }
         internal static void Key(KeyCode k) { pendingKeys.Add(k); }
         internal static void BeginFrame()
         {
@@ -97,7 +92,7 @@ namespace UnityEngine
             pendingKeys.Clear();
         }
         internal static void EndFrame() { down = up = false; keys.Clear(); }
-        internal static void Reset() { pendingDown = pendingUp = held = down = up = false; pendingKeys.Clear(); keys.Clear(); mousePosition = Vector3.zero; }
+        internal static void Reset() { pendingDown = pendingUp = down = up = false; pendingKeys.Clear(); keys.Clear(); mousePosition = Vector3.zero; }
     }
 
     /// <summary>Orthographic, size 6.67: 100 screen pixels are one world unit, the screen centre is the origin.</summary>
@@ -122,11 +117,6 @@ namespace UnityEngine
         {
             var c = transform.position;
             return new Vector3(c.x + (p.x - Screen.width / 2f) * UnitsPerPixel, c.y + (p.y - Screen.height / 2f) * UnitsPerPixel, c.z + p.z);
-        }
-        public Vector3 WorldToScreenPoint(Vector3 w)
-        {
-            var c = transform.position;
-            return new Vector3((w.x - c.x) / UnitsPerPixel + Screen.width / 2f, (w.y - c.y) / UnitsPerPixel + Screen.height / 2f, w.z - c.z);
         }
     }
 

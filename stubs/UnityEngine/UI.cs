@@ -50,8 +50,6 @@ namespace UnityEngine.Events
         [SerializeField] internal List<PersistentCall> m_Calls = new List<PersistentCall>();
         [NonSerialized] List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction a) { listeners.Add(a); }
-        public void RemoveListener(UnityAction a) { listeners.Remove(a); }
-        public void RemoveAllListeners() { listeners.Clear(); }
         public void Invoke()
         {
             foreach (var c in m_Calls.ToArray()) c.Invoke();
@@ -65,7 +63,6 @@ namespace UnityEngine.EventSystems
 {
     public class PointerEventData
     {
-        public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
     }
 
