@@ -1,4 +1,4 @@
-// Stand-in for Unity's Mathf and Random: Unity's meaning, plain C#. Random.InitState fixes the rolls.
+// Stand-in for Unity's Mathf and Random: Unity's meaning, plain C#.
 using System;
 
 namespace UnityEngine
@@ -23,7 +23,6 @@ namespace UnityEngine
     public static class Random
     {
         static System.Random rng = new System.Random();
-        public static void InitState(int seed) { rng = new System.Random(seed); }
         /// <summary>A float in [0, 1], both ends included, as Unity's.</summary>
         public static float value => (float)(rng.Next(0, 16777217) / 16777216.0);
         /// <summary>Integer form: max is excluded (unless min == max).</summary>
