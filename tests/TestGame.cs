@@ -29,7 +29,6 @@ public static class TestGame
         Directory.CreateDirectory(dir);
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", dir);
         if (prefs != null) File.WriteAllText(Path.Combine(dir, "PlayerPrefs.json"), JsonConvert.SerializeObject(prefs));
-        UnityEngine.Random.InitState(1);
         ResetStatics();
         return dir;
     }

@@ -135,10 +135,11 @@ namespace UnityEngine
             foreach (var child in g.transform.children.ToArray()) DumpTree(child.gameObject, path + "/" + PathStep(child, g.transform), sb);
         }
 
-        /// <summary>Destroys every object and resets time, input, loaded assets and the stand-ins, so a test starts clean.</summary>
+        /// <summary>Destroys every object and resets time, input, loaded assets, the random rolls and the stand-ins, so a test starts clean.</summary>
         public static void Reset()
         {
             Engine.Reset();
+            Random.Reset();
             Resetting?.Invoke();
             Resources.Reset();
             Time.Reset();

@@ -23,6 +23,8 @@ namespace UnityEngine
     public static class Random
     {
         static System.Random rng = new System.Random();
+        /// <summary>Host.Reset starts the rolls again from one fixed seed.</summary>
+        internal static void Reset() => rng = new System.Random(1);
         /// <summary>A float in [0, 1], both ends included, as Unity's.</summary>
         public static float value => (float)(rng.Next(0, 16777217) / 16777216.0);
         /// <summary>Integer form: max is excluded (unless min == max).</summary>
