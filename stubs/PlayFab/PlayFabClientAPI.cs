@@ -12,11 +12,10 @@ namespace PlayFab
 
     public class PlayFabError
     {
-        public int HttpCode;
         public PlayFabErrorCode Error;
         public string ErrorMessage;
 
-        public override string ToString() => Error + " (" + HttpCode + "): " + ErrorMessage;
+        public override string ToString() => Error + ": " + ErrorMessage;
     }
 
     public static class PlayFabClientAPI
@@ -64,12 +63,12 @@ namespace PlayFab
 
         public static bool IsClientLoggedIn() => current != null;
 
-        static void Fail(Action<PlayFabError> onError, PlayFabErrorCode code, int http, string message) =>
-            onError?.Invoke(new PlayFabError { Error = code, HttpCode = http, ErrorMessage = message });
+        static void Fail(Action<PlayFabError> onError, PlayFabErrorCode code, string message) =>
+            onError?.Invoke(new PlayFabError { Error = code, ErrorMessage = message });
 
         static bool LoggedIn(Action<PlayFabError> onError)
         {
-            if (current == null) Fail(onError, PlayFabErrorCode.NotAuthenticated, 401, "Must be logged in to call this method");
+            if (current == null) Fail(onError, PlayFabErrorCode.NotAuthenticated, "Must be logged in to call this method");
             return current != null;
         }
 
@@ -77,11 +76,11 @@ namespace PlayFab
         public static void LoginWithFacebook(LoginWithFacebookRequest request, Action<LoginResult> resultCallback, Action<PlayFabError> errorCallback)
         {
             string token = request?.AccessToken;
-            if (string.IsNullOrEmpty(token)) { Fail(errorCallback, PlayFabErrorCode.InvalidParams, 400, "AccessToken is empty"); return; }
+            if (string.IsNullOrEmpty(token)) { Fail(errorCallback, PlayFabErrorCode.InvalidParams, "AccessToken is empty"); return; }
             bool created = !idOfToken.TryGetValue(token, out var id);
             if (created && request.CreateAccount != true)
             {
-                Fail(errorCallback, PlayFabErrorCode.AccountNotFound, 400, "No player is linked to this Facebook account");
+                Fail(errorCallback, PlayFabErrorCode.AccountNotFound, "No player is linked to this Facebook account");
                 return;
             }
             current = created ? NewPlayer(token) : players[id];
@@ -95,7 +94,7 @@ namespace PlayFab
             if (!LoggedIn(errorCallback)) return;
             if (request?.Statistics == null || request.Statistics.Any(s => string.IsNullOrEmpty(s?.StatisticName)))
             {
-                Fail(errorCallback, PlayFabErrorCode.InvalidParams, 400, "Statistics need a StatisticName");
+                Fail(errorCallback, PlayFabErrorCode.InvalidParams, "Statistics need a StatisticName");
                 return;
             }
             foreach (var s in request.Statistics) current.Stats[s.StatisticName] = s.Value;
@@ -154,7 +153,7 @@ namespace PlayFab
             if (!LoggedIn(errorCallback)) return;
             if (!players.TryGetValue(request.PlayFabId ?? current.Id, out var target))
             {
-                Fail(errorCallback, PlayFabErrorCode.AccountNotFound, 400, "No player " + request.PlayFabId);
+                Fail(errorCallback, PlayFabErrorCode.AccountNotFound, "No player " + request.PlayFabId);
                 return;
             }
             var board = Board(request.StatisticName, players.Values, target, request.ProfileConstraints);
@@ -167,7 +166,7 @@ namespace PlayFab
         public static void UpdateUserTitleDisplayName(UpdateUserTitleDisplayNameRequest request, Action<UpdateUserTitleDisplayNameResult> resultCallback, Action<PlayFabError> errorCallback)
         {
             if (!LoggedIn(errorCallback)) return;
-            if (string.IsNullOrEmpty(request?.DisplayName)) { Fail(errorCallback, PlayFabErrorCode.InvalidParams, 400, "DisplayName is empty"); return; }
+            if (string.IsNullOrEmpty(request?.DisplayName)) { Fail(errorCallback, PlayFabErrorCode.InvalidParams, "DisplayName is empty"); return; }
             current.DisplayName = request.DisplayName;
             resultCallback?.Invoke(new UpdateUserTitleDisplayNameResult());
         }
