@@ -30,11 +30,11 @@ public class BaseBall : MonoBehaviour, IBall
     private static string name;
 
     //道具层级
-    private int propLayer = 8192;
+    private int propLayer = 13;
     //墙层级
-    private int wallLayer = 4096;
+    private int wallLayer = 12;
     //砖层级
-    private int boxLayer = 256;
+    private int boxLayer = 8;
 
     /// <summary>
     /// 实例化球
