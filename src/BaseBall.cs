@@ -110,7 +110,7 @@ public class BaseBall : MonoBehaviour, IBall
     {
         //不是落下全部小球且不是道具球且不是底部碰撞体，激活相应的水花特效
         if (!GameControl2.Instance.isDropAll
-            && !collision.gameObject.name.Equals("ballBottom") && collision.gameObject.layer != propLayer)
+            && !collision.gameObject.name.Equals("ballBottom"))
         {
             if (!collision.gameObject.name.Equals("ballBottom") && collision.gameObject.layer != propLayer)
             {
