@@ -155,7 +155,9 @@ public class BaseBall : MonoBehaviour, IBall
     }
     public virtual void BeforeShot()
     {
-        // Fast spin, one turn per 0.5 seconds, while a shot is in flight.
+        // Fast spin, one turn per 0.5 seconds, while a shot is in flight; the idle spin is killed
+        // first, so the two rotations never stack.
+        ballTransform.DOKill(false);
         ballTransform.DORotate(rotateValue, 0.5f, RotateMode.FastBeyond360).SetLoops(-1).SetEase(Ease.Linear);
     }
     public virtual void AfterCycle()
