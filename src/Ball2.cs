@@ -31,7 +31,7 @@ public class Ball2 : MonoBehaviour
     public int hitWallCount;
 
     //道具层级
-    private int propLayer = 8192;
+    private int propLayer = 13;
 
     //伤害值
     public int DamageValue
