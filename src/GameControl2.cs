@@ -1478,7 +1478,7 @@ public class GameControl2 : MonoBehaviour
     {
         // This inverts the column formula in AddBox. With widthRate 1, x -200 gives -2.5, which
         // truncates to -2, giving column 5. Column 0 is the rightmost.
-        return (3 - (int)((pos.x / SpacingX) * widthRate + (pos.x > 0 ? 0.5f : -0.5f)));
+        return (3 - (int)((pos.x / SpacingX) / widthRate + (pos.x > 0 ? 0.5f : -0.5f)));
     }
 
     public void Scatter(Ball2 ball)

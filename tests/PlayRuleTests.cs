@@ -60,11 +60,16 @@ public class PlayRuleTests
         Play.Start();
         var game = Play.Game;
         game.passRow = 9;
-        for (int col = 0; col < 7; col++)
+        // 0.9: the column spacing that Start picks on a screen at most half as wide as it is tall.
+        foreach (float rate in new[] { 1f, 0.9f })
         {
-            var box = game.AddBox(col, 5);
-            Assert.Equal(col, GameControl2.Pos2Col(box.transform.localPosition));
-            Assert.Equal(9, GameControl2.Pos2Row(box.transform.localPosition));
+            typeof(GameControl2).GetField("widthRate", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, rate);
+            for (int col = 0; col < 7; col++)
+            {
+                var box = game.AddBox(col, 5);
+                Assert.Equal(col, GameControl2.Pos2Col(box.transform.localPosition));
+                Assert.Equal(9, GameControl2.Pos2Row(box.transform.localPosition));
+            }
         }
     }
 
