@@ -526,17 +526,24 @@ public class GameControl2 : MonoBehaviour
     }
 
 
+    Sequence warnSequence;
+
     void ShowWarning()
     {
         warnObj.SetActive(true);
         SoundManager.Play(SoundManager.SoundType.warning);
-        Sequence sequence = DOTween.Sequence();
-        sequence.Append(warnObj.GetComponent<Image>().DOFade(0.1f, 0.5f)).Append(warnObj.GetComponent<Image>().DOFade(1, 0.5f)).SetLoops(-1).SetEase(Ease.Linear);
+        warnSequence = DOTween.Sequence();
+        warnSequence.Append(warnObj.GetComponent<Image>().DOFade(0.1f, 0.5f)).Append(warnObj.GetComponent<Image>().DOFade(1, 0.5f)).SetLoops(-1).SetEase(Ease.Linear);
     }
 
     void HideWarning()
     {
         warnObj.SetActive(false);
+        // The blink loops forever, so it is killed here; the next ShowWarning starts a new one.
+        if (warnSequence != null)
+        {
+            warnSequence.Kill();
+        }
     }
     /// <summary>
     /// StopAllCoroutines also stops any volley still launching, so unlaunched balls stay in
