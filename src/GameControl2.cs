@@ -244,10 +244,11 @@ public class GameControl2 : MonoBehaviour
         if (PlayerPrefs.GetInt("Line") != 1)
             GameView2.Instance.Line.gameObject.SetActive(false);
         // Deferred because balls is still empty here. StatrGame below adds the first ball on a new
-        // game.
+        // game; while the item choice is shown it has not run yet, and its AddBall places the label.
         DOTween.Sequence().SetDelay(0.05f).OnComplete(() =>
         {
-            ballNumText.transform.localPosition = balls[0].transform.localPosition + Vector3.up * 39;
+            if (balls.Count > 0)
+                ballNumText.transform.localPosition = balls[0].transform.localPosition + Vector3.up * 39;
         });
         GameView2.Instance.AccelerateAvailable(false);
         GameView2.Instance.DownAvailable(false);
