@@ -48,6 +48,13 @@ public class Prop : MonoBehaviour
         // Paired with the Add in Awake; GameControl2.Instance must still exist when the item is
         // destroyed.
         GameControl2.Instance.props.Remove(this);
+        // The saucer's rocking and edge-to-edge sweep loop forever, so they end with the item.
+        if (propType == PropType.UFO)
+        {
+            UFO.DOKill();
+            if (dlm != null)
+                dlm.Kill();
+        }
     }
 
     private void Awake()
