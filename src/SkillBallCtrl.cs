@@ -569,8 +569,8 @@ public class SkillBallCtrl : MonoBehaviour
         }
     }
     /// <summary>
-    /// Only a skin that is not bought falls back to 0. The previous selection is then saved as
-    /// OldBallId.
+    /// Only a skin that is not bought falls back to 0. The new selection, 0, is then saved as
+    /// OldBallId, as the shop's choose saves the ball it selects.
     /// </summary>
     public void NewOrOldId(BallData info)
     {
