@@ -13,11 +13,11 @@ public class BombEffect : PropEffectBase
     /// <summary>
     /// 用于动态加载父节点子物体
     /// </summary>
-    private static Transform quan;
+    private Transform quan;
     /// <summary>
-    /// Also static: every bomb's Awake repoints quan and bomb to its own children.
+    /// Each bomb's Awake points quan and bomb to its own children.
     /// </summary>
-    private static Transform bomb;
+    private Transform bomb;
 
     public List<Sprite> spList = new List<Sprite>();
 
@@ -69,5 +69,5 @@ public class BombEffect : PropEffectBase
         Destroy(gameObject);
     }
 
-    private static List<Box2> list = new List<Box2>();
+    private List<Box2> list = new List<Box2>();
 }

@@ -82,6 +82,16 @@ public class PropTests
     }
 
     [Fact]
+    public void TwoBombsAtOnceEachHurtTheBricksAroundThem()
+    {
+        var boxes = Board();
+        Trigger(Game.balls[0], PropAt(3, 5, Prop.PropType.Bomb));
+        Trigger(Game.balls[0], PropAt(3, 8, Prop.PropType.Bomb));
+        Host.Wait(0.3f);
+        Assert.Equal(new[] { 7, 7, 7, 7 }, boxes.Select(b => b.hp));
+    }
+
+    [Fact]
     public void PoisonHurtsEachTickForItsLifeAndHoldsTheRound()
     {
         var boxes = Board();
