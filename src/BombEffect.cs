@@ -54,9 +54,9 @@ public class BombEffect : PropEffectBase
                     BoxCtrl.DoHurt(box, Mathf.Min(7, 3 + GameControl2.Instance.passRow / 15));
                 }
             }))
-            .Join(quan.DOScale(1f, 0.8f).OnComplete(() =>
+            .Append(quan.DOScale(1f, 0.8f).OnComplete(() =>
             {
-                // Joined tweens start together, so this 0.8 s tween ends the effect last.
+                // Follows the 0.2 s pop, the two fade-outs joined to it, and ends the effect.
                 Destroy();
             }))
             .Join(quan.GetComponent<SpriteRenderer>().DOFade(0f, 0.8f))

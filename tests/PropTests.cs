@@ -92,6 +92,17 @@ public class PropTests
     }
 
     [Fact]
+    public void ABombPopsThenFades()
+    {
+        Board();
+        Trigger(Game.balls[0], PropAt(3, 5, Prop.PropType.Bomb));
+        var ring = BombEffect.Instance.transform.Find("Quan");
+        Host.Wait(0.18f);
+        Assert.Equal(0.7f, ring.localScale.x, 2);
+        Assert.Equal(1f, ring.GetComponent<SpriteRenderer>().color.a, 2);
+    }
+
+    [Fact]
     public void PoisonHurtsEachTickForItsLifeAndHoldsTheRound()
     {
         var boxes = Board();
