@@ -7,6 +7,7 @@ public class BubbleEffect : PropEffectBase
 {
     private GameObject go;
     private float time;
+    private bool isOver;
 
     public override void Start()
     {
@@ -30,13 +31,16 @@ public class BubbleEffect : PropEffectBase
 
     private void OnCollisionEnter2D(Collision2D collision)
     {
-        // The sound plays on every collision, even when neither branch below matches.
+        // After its first wall or box the bubble only fades out; before, the sound plays on every
+        // collision, even when neither branch below matches.
+        if (isOver) return;
         Sequence s = DOTween.Sequence();
         SoundManager.Play(SoundManager.SoundType.BubbleOctopus_1, 1f);
         // Walls and the bottom are matched by exact object name.
         if (collision.gameObject.name.Equals("topWall") || collision.gameObject.name.Equals("leftWall") ||
             collision.gameObject.name.Equals("rightWall") || collision.gameObject.name.Equals("ballBottom"))
         {
+            isOver = true;
             s.Append(go.transform.DOScale(1, 0.2f))
                 .Join(go.GetComponent<Image>().DOFade(0f, 0.2f))
                 .Join(transform.GetComponent<Image>().DOFade(0f, 0.2f))
@@ -47,6 +51,7 @@ public class BubbleEffect : PropEffectBase
         }
         else if (collision.gameObject.name.Contains("Box"))
         {
+            isOver = true;
             BoxCtrl.DoHurt(collision.gameObject.GetComponent<Box2>(), 1);
             s.Append(go.transform.DOScale(1, 0.2f))
                 .Join(go.GetComponent<Image>().DOFade(0f, 0.2f))

@@ -154,6 +154,20 @@ public class PropTests
     }
 
     [Fact]
+    public void ABubbleHurtsOnlyTheFirstBrickItMeets()
+    {
+        var boxes = Board();
+        Host.Collide(Game.balls[0].gameObject, PropAt(3, 5, Prop.PropType.BubbleOctopus).gameObject);
+        Host.Step(1);
+        var bubble = TestGame.Find(Play.Control + "/ballContent/BubbleEffect(Clone)");
+        Host.Collide(bubble, boxes[3].gameObject);
+        Host.Step(1);
+        Host.Collide(bubble, boxes[0].gameObject);
+        Host.Wait(0.3f);
+        Assert.Equal(new[] { 10, 10, 10, 9 }, boxes.Select(b => b.hp));
+    }
+
+    [Fact]
     public void TheUfoLaserHurtsTheBricksItCrosses()
     {
         var boxes = Board();
