@@ -13,6 +13,8 @@ public class PhantomEffect : PropEffectBase
 
     public override void Destroy()
     {
+        // A second wall within the one-second linger calls this again, after the first removal.
+        if (this == null) return;
         PropCtrl.list.Remove(this);
         GameObject.Destroy(this.gameObject);
     }
