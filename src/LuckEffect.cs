@@ -37,7 +37,7 @@ public class LuckEffect : MonoBehaviour
             {
                 // The power-up is placed at the block's column X.
                 GameControl2.Instance.AddProp(box.X, type, false);
-                Destroy(box);
+                Destroy(box.gameObject);
                 Destroy(gameObject);
             }));
     }
