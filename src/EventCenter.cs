@@ -52,9 +52,9 @@ public class EventCenter
     {
         lock (lockObj)
         {
-            // Handlers run inside the lock. One that adds or removes a listener changes the set
-            // mid-enumeration and throws. Handler order is undefined.
-            foreach (var item in notifications)
+            // Handlers run inside the lock, over a copy of the set, so one that adds or removes a
+            // listener does not stop this dispatch. Handler order is undefined.
+            foreach (var item in new List<EventInfo>(notifications))
             {
                 if (name.Equals(item.name))
                 {

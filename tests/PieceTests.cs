@@ -130,4 +130,18 @@ public class PieceTests
         Assert.Equal(new[] { 2, 1 }, ran);
         Assert.True(Host.QuitRequested);
     }
+
+    [Fact]
+    public void AListenerAddedDuringADispatchLetsTheOthersRun()
+    {
+        TestGame.NewData();
+        int late = 0, other = 0;
+        System.Action<object> lateListener = o => late++;
+        EventCenter.AddListener("E", o => EventCenter.AddListener("E", lateListener));
+        EventCenter.AddListener("E", o => other++);
+        EventCenter.Dispatch("E");
+        EventCenter.Dispatch("E");
+        Assert.Equal(2, other);
+        Assert.Equal(1, late);
+    }
 }
