@@ -548,17 +548,16 @@ public class GameData
                 }
             }
             // The only path that restores saved prop ids; those not counted as test users get
-            // none. Game number 3 appends ids without checking expiry and returns early, which
-            // also skips restoring passRow, Score and the closing SaveGame.
+            // none. Game number 3 appends ids without checking expiry. A save with no id list
+            // restores none.
             if(IsTestUser)
             {
                 if(GameNumber == 3)
                 {
-                    foreach (var propId in gameInfo.PropIdList)
+                    foreach (var propId in gameInfo.PropIdList ?? new List<int>())
                     {
                         PropCtrl.idList.Add(propId);
                     }
-                    return;
                 }
                 else
                 {
@@ -607,7 +606,7 @@ public class GameData
                     }
                     else
                     {
-                        foreach (var propId in gameInfo.PropIdList)
+                        foreach (var propId in gameInfo.PropIdList ?? new List<int>())
                         {
                             PropCtrl.idList.Add(propId);
                         }
@@ -696,9 +695,8 @@ public class GameData
     {
         // An unclaimed gift goes with the game that earned it.
         UnclaimedCoin = false;
-        // Reading a string pref does not return null (a missing key reads as a default), so this
-        // branch is taken and returns before the legacy files are deleted.
-        if(PlayerPrefs.GetString("GameInfo")!=null)
+        // A JSON save is deleted alone; without one, the legacy files are deleted.
+        if(!string.IsNullOrEmpty(PlayerPrefs.GetString("GameInfo")))
         {
             PlayerPrefs.DeleteKey("GameInfo");
             return;

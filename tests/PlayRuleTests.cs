@@ -120,4 +120,17 @@ public class PlayRuleTests
         Host.Wait(1);
         Assert.Equal(6, Play.Game.passRow);
     }
+
+    [Fact]
+    public void ATestUserResumesTheSavedRoundAndScore()
+    {
+        string saved = Play.SavedBoard(8, true);
+        foreach (string board in new[] { saved, saved.Replace(",\"PropIdList\":[]", "") })
+            foreach (int gameNumber in new[] { 3, 5 })
+            {
+                Play.Start(new { NewPlayer = 1, IsTestUser = 1, GameNumber = gameNumber, isUpdate = 1, GameInfo = board });
+                Assert.Equal(8, Play.Game.passRow);
+                Assert.Equal(25, Play.Game.Score);
+            }
+    }
 }
