@@ -398,7 +398,7 @@ public class SocialUtil
                  }
              }, (obj) =>
               {
-                  completeAction(true, 0);
+                  completeAction(false, 0);
                   Debug.LogError(obj.ErrorMessage);
               });
         };
@@ -439,7 +439,7 @@ public class SocialUtil
                 }
             }, (obj) =>
             {
-                completeAction(true, 0);
+                completeAction(false, 0);
                 Debug.LogError(obj.ErrorMessage);
             });
         };
