@@ -325,6 +325,10 @@ public class SocialUtil
                 {
                     updateScore();
                 }
+                else if (completeAction != null)
+                {
+                    completeAction(false);
+                }
             });
         }
     }
@@ -371,6 +375,10 @@ public class SocialUtil
                 {
                     updateScore();
                 }
+                else if (completeAction != null)
+                {
+                    completeAction(false);
+                }
             });
         }
     }
@@ -414,6 +422,10 @@ public class SocialUtil
                 {
                     getSelfScoreAction();
                 }
+                else
+                {
+                    completeAction(false, 0);
+                }
             });
         }
     }
@@ -454,6 +466,10 @@ public class SocialUtil
                 if (obj)
                 {
                     getSelfScoreAction();
+                }
+                else
+                {
+                    completeAction(false, 0);
                 }
             });
         }
@@ -534,6 +550,10 @@ public class SocialUtil
                 if (obj)
                 {
                     invite();
+                }
+                else if (completeAction != null)
+                {
+                    completeAction(false);
                 }
             });
         }

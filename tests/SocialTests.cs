@@ -40,4 +40,17 @@ public class SocialTests
         Assert.True(TestGame.Logged("GameOver value=8"));
         Assert.True(TestGame.Logged("GameTime"));
     }
+
+    [Fact]
+    public void AFailedLoginAnswersEveryCallThatWaitsOnIt()
+    {
+        TestGame.Launch(Play.Returning);
+        var answers = new System.Collections.Generic.List<string>();
+        SocialUtil.UpdateScore("Best", 5, ok => answers.Add("update " + ok));
+        SocialUtil.UpdateScore(5, ok => answers.Add("update " + ok));
+        SocialUtil.GetSelfScore("Best", (ok, score) => answers.Add("score " + ok));
+        SocialUtil.GetSelfScore((ok, score) => answers.Add("score " + ok));
+        SocialUtil.Invite(ok => answers.Add("invite " + ok));
+        Assert.Equal(new[] { "update False", "update False", "score False", "score False", "invite False" }, answers);
+    }
 }
