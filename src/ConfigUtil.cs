@@ -153,6 +153,7 @@ public class ConfigUtil : MonoBehaviour
         {
             action(www.text);
         }
+        www.Dispose();
 
     }
 

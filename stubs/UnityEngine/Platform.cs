@@ -54,5 +54,7 @@ namespace UnityEngine
                 });
             }
         }
+
+        public void Dispose() { }
     }
 }
