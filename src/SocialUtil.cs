@@ -325,6 +325,10 @@ public class SocialUtil
                 {
                     updateScore();
                 }
+                else if (completeAction != null)
+                {
+                    completeAction(false);
+                }
             });
         }
     }
@@ -371,6 +375,10 @@ public class SocialUtil
                 {
                     updateScore();
                 }
+                else if (completeAction != null)
+                {
+                    completeAction(false);
+                }
             });
         }
     }
@@ -398,7 +406,7 @@ public class SocialUtil
                  }
              }, (obj) =>
               {
-                  completeAction(true, 0);
+                  completeAction(false, 0);
                   Debug.LogError(obj.ErrorMessage);
               });
         };
@@ -413,6 +421,10 @@ public class SocialUtil
                 if (obj)
                 {
                     getSelfScoreAction();
+                }
+                else
+                {
+                    completeAction(false, 0);
                 }
             });
         }
@@ -439,7 +451,7 @@ public class SocialUtil
                 }
             }, (obj) =>
             {
-                completeAction(true, 0);
+                completeAction(false, 0);
                 Debug.LogError(obj.ErrorMessage);
             });
         };
@@ -454,6 +466,10 @@ public class SocialUtil
                 if (obj)
                 {
                     getSelfScoreAction();
+                }
+                else
+                {
+                    completeAction(false, 0);
                 }
             });
         }
@@ -534,6 +550,10 @@ public class SocialUtil
                 if (obj)
                 {
                     invite();
+                }
+                else if (completeAction != null)
+                {
+                    completeAction(false);
                 }
             });
         }
