@@ -6,7 +6,7 @@ public class BoxButton : MonoBehaviour
     public Button SaveBtn;
     public Button CancelBtn;
     private Button btn;
-    private GameObject go;
+    private static GameObject go;
     public Dropdown fkType;
     public Dropdown colorType;
     public InputField hp;
@@ -29,13 +29,14 @@ public class BoxButton : MonoBehaviour
     }
     void OnClick()
     {
-        // Remembers this block so that SaveOnClick writes the panel's choices back to it; a save
-        // needs an earlier click to set it.
+        // Remembers this block for every box sharing the panel, so that only its own SaveOnClick
+        // writes the panel's choices back to it; a save needs an earlier click to set it.
         go = gameObject;
         setP.SetActive(true);
     }
     void SaveOnClick()
     {
+        if (go != gameObject) return;
         print(go.name);
         // The dropdown indices select by position: fkType into sprites, colorType into the
         // six-entry ColorList (0 to 5).

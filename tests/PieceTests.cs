@@ -113,6 +113,42 @@ public class PieceTests
     }
 
     [Fact]
+    public void ASharedPanelSavesOnlyTheBoxLastClicked()
+    {
+        TestGame.NewData();
+        var root = new GameObject("Editor");
+        root.SetActive(false);
+        GameObject Child(string name, Transform parent = null) { var g = new GameObject(name); g.transform.SetParent(parent ?? root.transform); return g; }
+        var panel = Child("Panel");
+        var save = Child("Save").AddComponent<Button>();
+        var cancel = Child("Cancel").AddComponent<Button>();
+        var fk = Child("Type").AddComponent<Dropdown>();
+        var color = Child("Color").AddComponent<Dropdown>();
+        var hp = Child("Hp").AddComponent<InputField>();
+        var labels = new Text[3];
+        for (int i = 0; i < 3; i++)
+        {
+            var box = Child("Box" + i);
+            box.AddComponent<Image>();
+            box.AddComponent<Button>();
+            labels[i] = Child("Text", box.transform).AddComponent<Text>();
+            var b = box.AddComponent<BoxButton>();
+            b.setP = panel; b.SaveBtn = save; b.CancelBtn = cancel; b.fkType = fk; b.colorType = color; b.hp = hp;
+            b.sprites = new[] { new Sprite() };
+        }
+        root.SetActive(true);
+        Host.Step(1);
+
+        Host.Click(labels[0].transform.parent.gameObject);
+        hp.text = "5";
+        Host.Click(save.gameObject);
+        Host.Click(labels[1].transform.parent.gameObject);
+        hp.text = "9";
+        Host.Click(save.gameObject);
+        Assert.Equal(new[] { "5", "9", "" }, labels.Select(l => l.text));
+    }
+
+    [Fact]
     public void OnlyTheLastEscapeActionRuns()
     {
         TestGame.Launch();
