@@ -336,13 +336,13 @@ public class GameSettlementView2 : View<GameSettlementView2>
         AppUtils.Instance.showBanner = true;
         GameView2.Instance.InitLine();
         Analysis.LogReviveTimesEvent(false);
-        GameData.ReviveCount = 0;
-        // The interstitial is skipped for a restart from pause; ShowInterstitial also resets
-        // ReviveCount.
+        // The interstitial, skipped for a restart from pause, is picked by this round's revives
+        // before ReviveCount is reset.
         if (IsPause == false)
         {
             ShowInterstitial();
         }
+        GameData.ReviveCount = 0;
     }
 
     public static void BackToMainView()
