@@ -133,7 +133,8 @@ public class MyCanvas:MonoBehaviour
         if (Views.Count > 0)
         {
             if (Views.Peek() != null)
-                DestroyImmediate(Views.Pop().gameObject);
+                DestroyImmediate(Views.Peek().gameObject);
+            Views.Pop();
             Histroy.Pop();
         }
         debug();

@@ -149,6 +149,19 @@ public class PieceTests
     }
 
     [Fact]
+    public void ReturningFromAClosedViewKeepsTheStacksInStep()
+    {
+        TestGame.Launch();
+        TestGame.Click("Canvas/MainMenuView(Clone)/Content/Shop");
+        Host.Wait(1);
+        MyCanvas.Main.CloseCurrentView();
+        MyCanvas.Main.ReturnLastView();
+        Host.Step(1);
+        Assert.Equal(new[] { "View/MainMenuView" }, MyCanvas.Main.Histroy.Select(h => h.Path));
+        Assert.Equal(new[] { "MainMenuView(Clone)" }, MyCanvas.Main.Views.Select(v => v.name));
+    }
+
+    [Fact]
     public void OnlyTheLastEscapeActionRuns()
     {
         TestGame.Launch();
