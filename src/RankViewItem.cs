@@ -24,8 +24,7 @@ public class RankViewItem : MonoBehaviour {
                     // A zero target gives infinity or NaN from the float division.
                     return (float)GameData.MaxScore / numInt;
                 case AchieveType.最高连击:
-                    // Uses the same value as the highest-score case.
-                    return (float)GameData.MaxScore / numInt;
+                    return (float)GameData.BBTMaxCombo / numInt;
                 case AchieveType.皮肤数量:
                     return (float)GameData.OwnedThemeCount / numInt;
                 case AchieveType.Round数:

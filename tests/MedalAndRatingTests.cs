@@ -21,12 +21,12 @@ public class MedalAndRatingTests
     [Fact]
     public void MedalRowsShowTargetsAndProgressFromSavedValues()
     {
-        TestGame.Launch(new { MaxScore = 500, ThemeList = 7, BBTMaxRound = 25, ReviveCount = 5, SpendCoins = 250,
+        TestGame.Launch(new { MaxScore = 500, BBTMaxCombo = 1000, ThemeList = 7, BBTMaxRound = 25, ReviveCount = 5, SpendCoins = 250,
             KillTriangles = 10, GainCoins = 1000, Coin = 40, ShareCount = 1, PurchaseAmount = 4.995f });
         OpenMedals();
         Host.Wait(1.5f);
         string[] nums = { "1000", "2000", "5", "100", "10", "1000", "100", "2000", "5", "$9.99" };
-        float[] fills = { 0.5f, 0.25f, 0.6f, 0.25f, 0.5f, 0.25f, 0.1f, 0.5f, 0.2f, 0.5f };
+        float[] fills = { 0.5f, 0.5f, 0.6f, 0.25f, 0.5f, 0.25f, 0.1f, 0.5f, 0.2f, 0.5f };
         for (int i = 0; i < RowNames.Length; i++)
         {
             Assert.Equal(nums[i], TestGame.Text(Rows + RowNames[i] + "/Num"));
