@@ -704,7 +704,7 @@ public class ShopView : View<ShopView>
                 if (SkillBallCtrl.Instance.skillBallList.Count != 0)
                 {
                     bool state = false;
-                    for (int i = 0; i < SkillBallCtrl.Instance.skillBallList.Count - 1 ; i++)
+                    for (int i = 0; i < SkillBallCtrl.Instance.skillBallList.Count; i++)
                     {
                         if (SkillBallCtrl.Instance.skillBallList[i].id == bd.BallId)
                         {

@@ -137,6 +137,21 @@ public class ShopTests
     }
 
     [Fact]
+    public void TheOnlyBallOnTrialKeepsItsTimeWhenCentred()
+    {
+        Open(0, edit: (b, p) =>
+        {
+            b[1]["CanUse"] = true;
+            b[1]["StartTime"] = TimeUtils.GetCurrentSecond() - 60;
+        });
+        Centre(View.shopBalls[1]);
+        Host.Wait(1.1f);
+        Assert.StartsWith("23:5", TestGame.Text(Shop + "/Low/SmallChoose/Time"));
+        Centre(View.shopBalls[1]);
+        Assert.StartsWith("23:5", TestGame.Text(Shop + "/Low/SmallChoose/Time"));
+    }
+
+    [Fact]
     public void AnItemTrialThatEndsDuringAGameExpiresAtTheRoundsEnd()
     {
         // A test user's Bomb trial with 3 seconds (of the clock) left; the shop is opened and closed first.
