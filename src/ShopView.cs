@@ -499,11 +499,11 @@ public class ShopView : View<ShopView>
 
                 // Mirrors the ball layout: the texts come in from the left and the item moves
                 // right.
-                Vector3 itempos = _BallName.transform.localPosition;
+                Vector3 itempos = _ItemName.transform.localPosition;
                 float referenceWidth = MyCanvas.Main.GetComponent<CanvasScaler>().referenceResolution.x;
                 _ItemName.transform.localPosition = new Vector3(-referenceWidth / 2, itempos.y, 0);
 
-                Vector3 iipos = _BallIntroduce.transform.localPosition;
+                Vector3 iipos = _ItemIntroduce.transform.localPosition;
                 _ItemIntroduce.transform.localPosition = new Vector3(-referenceWidth / 2, iipos.y, 0);
 
                 Tween itemBg = _ItemBg.parent.DOLocalMoveX(referenceWidth / 4, .5f);
