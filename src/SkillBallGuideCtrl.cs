@@ -168,11 +168,12 @@ public class SkillBallGuideCtrl
 
     /// <summary>
     /// When the play count matches a skill skin's GuideNumber, that skin's tip is shown once
-    /// (Tipt). The loop does not break, so several matches each open BallView.
+    /// (Tipt), until the guide has ended. The loop does not break, so several matches each open
+    /// BallView.
     /// </summary>
     public static void SkillTipt()
     {
-        if (!UseSkillBeforGuide)
+        if (!UseSkillBeforGuide && Status != SkillGuideType.EndGuide)
         {
             for (int i = 0; i < SkillBallCtrl.Instance.ballInfoList.Count; i++)
             {

@@ -59,6 +59,14 @@ public class GuideTests
     }
 
     [Fact]
+    public void AnEndedGuideShowsNoTipOnALaterPlayCount()
+    {
+        Play.Start(new { NewPlayer = 1, IsTestUser = 0, GameNumber = 1, isUpdate = 1, SkillGuideType = 3 });
+        Assert.Null(Host.Find("Canvas/BallView(Clone)"));
+        Assert.Equal(3, Status);
+    }
+
+    [Fact]
     public void ASkinBoughtBeforeThePromotionEndsTheGuide()
     {
         TestGame.Launch(new { NewPlayer = 1, IsTestUser = 0, GameNumber = 1, isUpdate = 1, Diamond = 1000 });
