@@ -116,8 +116,10 @@ public class SoundManager : MonoBehaviour {
     /// <param name="ac"></param>
     public static void Play(AudioClip ac)
     {
-        if(ac != null)
+        if(ac != null && SoundState && SoundValue > 0)
         {
+            AS.volume = (float)SoundValue / 10f;
+            AS.pitch = 1f;
             AS.PlayOneShot(ac);
         }
     }

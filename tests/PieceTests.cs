@@ -162,6 +162,20 @@ public class PieceTests
     }
 
     [Fact]
+    public void AClipPlaysAtTheSoundSettingAndNotWithSoundOff()
+    {
+        TestGame.Launch();
+        SoundManager.Play(SoundManager.SoundType.ball, 2f);
+        SoundManager.SoundValue = 3;
+        SoundManager.Play(new AudioClip { name = "clip" });
+        var source = TestGame.Find("Canvas").GetComponent<AudioSource>();
+        Assert.Equal((0.3f, 1f), (source.volume, source.pitch));
+        SoundManager.SoundState = false;
+        SoundManager.Play(new AudioClip { name = "off" });
+        Assert.Contains("sound: clip", Host.Dump());
+    }
+
+    [Fact]
     public void OnlyTheLastEscapeActionRuns()
     {
         TestGame.Launch();
