@@ -49,6 +49,7 @@ public class ToastView : View<ToastView>, IPointerClickHandler
     public void ShowToast(string msg, float duration)
     {
         msgText.text = msg;
+        Invoke("EscEvent", duration);
     }
 
     private IEnumerator Dismiss()

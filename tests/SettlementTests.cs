@@ -70,6 +70,17 @@ public class SettlementTests
     }
 
     [Fact]
+    public void TheFailedVideoToastGoesAwayAfterItsSecond()
+    {
+        Continue(8, 50);
+        TestGame.Click(View + "NotEnough/Ok1");
+        Host.Wait(0.5f);
+        Assert.True(TestGame.Active("Canvas/ToastView(Clone)"));
+        Host.Wait(0.6f);
+        Assert.Null(Host.Find("Canvas/ToastView(Clone)"));
+    }
+
+    [Fact]
     public void HomeAndReplayClearTheSavedBoard()
     {
         Continue(8, 0);
