@@ -72,7 +72,7 @@ public class ViewTransition : MonoBehaviour
         {
             if (Instance.fadeTween != null) { Instance.fadeTween.Kill(); }
             Instance.toDo = todo;
-            Instance.canvasGroup
+            Instance.fadeTween = Instance.canvasGroup
                 .DOFade(1, (1f - Instance.canvasGroup.alpha) * FadeTime)
                 .SetUpdate(true)
                 .OnComplete(() =>

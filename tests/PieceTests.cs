@@ -176,6 +176,19 @@ public class PieceTests
     }
 
     [Fact]
+    public void TwoFadesDuringAFadeOutRunTheirActionOnce()
+    {
+        TestGame.Launch();
+        int runs = 0;
+        ViewTransition.Fade(() => { });
+        Host.Wait(0.3f);
+        ViewTransition.Fade(() => runs++);
+        ViewTransition.Fade(() => runs++);
+        Host.Wait(1);
+        Assert.Equal(1, runs);
+    }
+
+    [Fact]
     public void OnlyTheLastEscapeActionRuns()
     {
         TestGame.Launch();
