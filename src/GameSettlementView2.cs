@@ -507,6 +507,7 @@ public class GameSettlementView2 : View<GameSettlementView2>
         t.ReadPixels(rect, 0, 0,false);
         t.Apply();
         byte[] byt = t.EncodeToPNG();
+        Destroy(t);
         // The file name uses Time.time, so each share writes its own file in persistent storage.
         string path = Application.persistentDataPath+"/"+Time.time+".png";
         
