@@ -35,8 +35,13 @@ public class FriendLeaderboardView : MonoBehaviour
     //排行榜重排
     public void MoveCell(List<PlayerLeaderboardEntry> dataList, int fromIndex, int toIndex)
     {
-        // Builds one cell per entry in the list's order. fromIndex and toIndex must be valid
-        // indices of dataList.
+        // Builds one cell per entry in the list's order, in place of the old cells. fromIndex and
+        // toIndex must be valid indices of dataList.
+        foreach (var cell in cellList)
+        {
+            Destroy(cell.gameObject);
+        }
+        cellList.Clear();
         for (int i = 0; i < dataList.Count; i++)
         {
             GameObject go = Instantiate(originalCell);
@@ -110,7 +115,7 @@ public class FriendLeaderboardView : MonoBehaviour
         float x = (offsetIndex - 3) * Screen.width / 7f;
         // Short boards, or a start within the first cells, need no scrolling, so the action runs
         // at once.
-        if (listCount <= 7 || fromIndex <= 7)
+        if (listCount <= 7 || fromIndex <= 6)
         {
             action?.Invoke();
             return;
@@ -121,10 +126,11 @@ public class FriendLeaderboardView : MonoBehaviour
 
     public void ShowView(List<PlayerLeaderboardEntry> dataList, int index)
     {
-        // Old cells are hidden and dropped from the list, not destroyed.
+        // Old cells are hidden, destroyed and dropped from the list.
         foreach (var cell in cellList)
         {
             cell.gameObject.SetActive(false);
+            Destroy(cell.gameObject);
         }
 
         cellList.Clear();
@@ -138,7 +144,7 @@ public class FriendLeaderboardView : MonoBehaviour
 
         // Highlights the player's own cell; index must be within dataList.
         cellList[index].positionText.color = new Color(1f, 0.58f, 0.09f);
-        Debug.Log(cellList[fromIndex].positionText);
+        Debug.Log(cellList[index].positionText);
         // The first seven positions are visible without scrolling.
         if (index <= 6)
         {
