@@ -336,13 +336,13 @@ public class GameSettlementView2 : View<GameSettlementView2>
         AppUtils.Instance.showBanner = true;
         GameView2.Instance.InitLine();
         Analysis.LogReviveTimesEvent(false);
-        GameData.ReviveCount = 0;
-        // The interstitial is skipped for a restart from pause; ShowInterstitial also resets
-        // ReviveCount.
+        // The interstitial, skipped for a restart from pause, is picked by this round's revives
+        // before ReviveCount is reset.
         if (IsPause == false)
         {
             ShowInterstitial();
         }
+        GameData.ReviveCount = 0;
     }
 
     public static void BackToMainView()
@@ -507,6 +507,7 @@ public class GameSettlementView2 : View<GameSettlementView2>
         t.ReadPixels(rect, 0, 0,false);
         t.Apply();
         byte[] byt = t.EncodeToPNG();
+        Destroy(t);
         // The file name uses Time.time, so each share writes its own file in persistent storage.
         string path = Application.persistentDataPath+"/"+Time.time+".png";
         

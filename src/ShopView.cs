@@ -499,11 +499,11 @@ public class ShopView : View<ShopView>
 
                 // Mirrors the ball layout: the texts come in from the left and the item moves
                 // right.
-                Vector3 itempos = _BallName.transform.localPosition;
+                Vector3 itempos = _ItemName.transform.localPosition;
                 float referenceWidth = MyCanvas.Main.GetComponent<CanvasScaler>().referenceResolution.x;
                 _ItemName.transform.localPosition = new Vector3(-referenceWidth / 2, itempos.y, 0);
 
-                Vector3 iipos = _BallIntroduce.transform.localPosition;
+                Vector3 iipos = _ItemIntroduce.transform.localPosition;
                 _ItemIntroduce.transform.localPosition = new Vector3(-referenceWidth / 2, iipos.y, 0);
 
                 Tween itemBg = _ItemBg.parent.DOLocalMoveX(referenceWidth / 4, .5f);
@@ -704,7 +704,7 @@ public class ShopView : View<ShopView>
                 if (SkillBallCtrl.Instance.skillBallList.Count != 0)
                 {
                     bool state = false;
-                    for (int i = 0; i < SkillBallCtrl.Instance.skillBallList.Count - 1 ; i++)
+                    for (int i = 0; i < SkillBallCtrl.Instance.skillBallList.Count; i++)
                     {
                         if (SkillBallCtrl.Instance.skillBallList[i].id == bd.BallId)
                         {
