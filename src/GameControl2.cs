@@ -554,7 +554,7 @@ public class GameControl2 : MonoBehaviour
     {
         isDropAll = true;
         StopAllCoroutines();
-        List<BaseBall> boss = new List<BaseBall>();
+        List<BaseBall> fakeBalls = new List<BaseBall>();
         for (int i = 0; i < balls.Count; i++)
         {
             if (balls[i].rb2D.velocity != Vector2.zero)
@@ -566,7 +566,7 @@ public class GameControl2 : MonoBehaviour
                     balls[i].FadeOut();
                     balls[i].rb2D.velocity = Vector2.zero;
                     balls[i].transform.DOLocalMove(new Vector3(balls[i].transform.localPosition.x, shotPosition.y, 0), 0.3f);
-                    boss.Add(balls[i]);
+                    fakeBalls.Add(balls[i]);
                 }
                 else
                 {
@@ -589,9 +589,9 @@ public class GameControl2 : MonoBehaviour
         }
         // Fake balls are removed after the loop so that removing them does not skip indices in
         // balls.
-        for (int j = 0; j < boss.Count; j++)
+        for (int j = 0; j < fakeBalls.Count; j++)
         {
-            balls.Remove(boss[j]);
+            balls.Remove(fakeBalls[j]);
         }
 
         tfGameShowBallNum(true);
