@@ -988,10 +988,10 @@ public class GameControl2 : MonoBehaviour
 
     public void AddTempBall(Vector3 pos)
     {
-        var tempBully = PrefabManager.New("TempBall").GetComponent<TempBall>();
-        tempBully.transform.SetParent(ballContent, false);
-        tempBully.transform.localPosition = pos;
-        tempBallList.Add(tempBully);
+        var tempBall = PrefabManager.New("TempBall").GetComponent<TempBall>();
+        tempBall.transform.SetParent(ballContent, false);
+        tempBall.transform.localPosition = pos;
+        tempBallList.Add(tempBall);
     }
 
     public void AddBall(Vector3 pos)
