@@ -1067,30 +1067,30 @@ public class GameControl2 : MonoBehaviour
         }
 
 
-        var totolBox = 0;
+        var totalBox = 0;
         var range = Random.Range(0, 100);
         switch (boxChance)
         {
             case BoxChance.Default:
-                totolBox = BoxCtrl.BoxSin(range, 10, 20, 45, 23, 2);//获取总砖块数
+                totalBox = BoxCtrl.BoxSin(range, 10, 20, 45, 23, 2);//获取总砖块数
                 break;
 
             case BoxChance.BallOrProp:
             case BoxChance.BallOne:
             case BoxChance.BallTwo:
             case BoxChance.BallThree:
-                totolBox = BoxCtrl.BoxSin(range, 5, 20, 50, 20, 5);//获取总砖块数
+                totalBox = BoxCtrl.BoxSin(range, 5, 20, 50, 20, 5);//获取总砖块数
                 break;
         }
 
         var dou = 0;
         var tri = 0;
-        DouTri(totolBox, out dou, out tri);
+        DouTri(totalBox, out dou, out tri);
 
         // Triple bricks are placed first, then double bricks, then plain ones. With passRow 8
         // their HP is 24, 16 and 8. DouTri never returns more than sin in total, so the count here
         // stays at zero or above.
-        totolBox = totolBox - dou - tri;
+        totalBox = totalBox - dou - tri;
         for (int i = 0; i < tri; i++)
         {
             AddBox(posIndexList[0], passRow * 3, true);//双倍砖块
@@ -1102,7 +1102,7 @@ public class GameControl2 : MonoBehaviour
             AddBox(posIndexList[0], passRow * 2, true);//双倍砖块
             posIndexList.RemoveAt(0);
         }
-        for (int i = 0; i < totolBox; i++)
+        for (int i = 0; i < totalBox; i++)
         {
             AddBox(posIndexList[0], passRow);
             posIndexList.RemoveAt(0);
