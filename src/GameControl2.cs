@@ -702,15 +702,13 @@ public class GameControl2 : MonoBehaviour
             // They slide to the launch point first, for 0.2 s.
             if (delayAddCount == tempBallList.Count)
             {
-                foreach (var item in tempBallList)
+                foreach (var tempBall in tempBallList)
                 {
-                    var tempBall = item;
                     tempBall.transform.DOLocalMove(shotPosition, 0.2f);
                 }
                 yield return new WaitForSeconds(0.2f);
-                foreach (var item in tempBallList)
+                foreach (var tempBall in tempBallList)
                 {
-                    var tempBall = item;
                     AddBall(shotPosition);
                     Destroy(tempBall.gameObject);
                 }
