@@ -1304,7 +1304,7 @@ public class GameControl2 : MonoBehaviour
         AddBox(4, 3, false, "Box2");
         propContent.transform.SetAsLastSibling();
         StartCoroutine(delaySave());
-        boxContent.DOLocalMoveY((boxContent.localPosition.y - 100), 0.5f);
+        boxContent.DOLocalMoveY(boxContent.localPosition.y - SpacingY, 0.5f);
     }
     public void tfGameAddGuideLine(int step)
     {
@@ -1377,7 +1377,7 @@ public class GameControl2 : MonoBehaviour
         if (pt != Prop.PropType.UFO)
         {
             prop.transform.SetParent(propContent, false);//道具
-            prop.transform.localPosition = (Vector3.up * 100 * (4 + passRow)) + (Vector3.right * 100 * widthRate * (3 - pos));
+            prop.transform.localPosition = (Vector3.up * SpacingY * (4 + passRow)) + (Vector3.right * SpacingX * widthRate * (3 - pos));
             prop.X = pos;
             prop.Y = passRow;
             prop.isGuide = guide;
