@@ -29,6 +29,6 @@ public class ChoicePropView : View<ChoicePropView>
     {
         PropCtrl.SetPropId();
         MyCanvas.Main.RemoveView(this);
-        GameControl2.Instance.StatrGame();
+        GameControl2.Instance.StartGame();
     }
 }

@@ -170,7 +170,7 @@ public class GameControl2 : MonoBehaviour
             }
         }
     }
-    public void StatrGame()
+    public void StartGame()
     {
         GameData.IsGame = 1;
         GameData.PropIsShow = 1;
@@ -243,7 +243,7 @@ public class GameControl2 : MonoBehaviour
 
         if (PlayerPrefs.GetInt("Line") != 1)
             GameView2.Instance.Line.gameObject.SetActive(false);
-        // Deferred because balls is still empty here. StatrGame below adds the first ball on a new
+        // Deferred because balls is still empty here. StartGame below adds the first ball on a new
         // game; while the item choice is shown it has not run yet, and its AddBall places the label.
         DOTween.Sequence().SetDelay(0.05f).OnComplete(() =>
         {
@@ -268,12 +268,12 @@ public class GameControl2 : MonoBehaviour
             }
             else
             {
-                StatrGame();
+                StartGame();
             }
         }
         else
         {
-            StatrGame();
+            StartGame();
         }
 
         BallManager.RegisterEvent();
@@ -1190,7 +1190,7 @@ public class GameControl2 : MonoBehaviour
 
         // New rows are placed at local y SpacingY*(4+passRow) while the container slides to
         // -SpacingY*passRow. Each new row therefore lands at y 400 after the slide, and older rows
-        // move 100 lower per round. StatrGame restores the same offset from a save.
+        // move 100 lower per round. StartGame restores the same offset from a save.
         boxContent.DOLocalMoveY(boxContent.localPosition.y - SpacingY, 0.5f).OnComplete(() =>
         {
             PropCtrl.Luck();
