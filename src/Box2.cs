@@ -132,13 +132,13 @@ public class Box2 : MonoBehaviour
 		BaseBall ball = collision.gameObject.GetComponent<BaseBall> ();
 		if (ball != null && !GameControl2.Instance.isDropAll) {
 			ball.OnBoxCollisionEnter (this);
-			var num = hp;
+			var hpBefore = hp;
 			DoDamage (ball.damageValue);
 
 
 			SoundManager.Play (SoundManager.SoundType.BBTAN_bo);
 			// Adds only the hp actually lost, so overkill damage scores nothing.
-			GameControl2.Instance.Score += (num - hp);
+			GameControl2.Instance.Score += (hpBefore - hp);
 			GameControl2.Instance.AddCombo ();
 			BoxCollosionAnimation ();
 			if (isGuide) {
