@@ -290,8 +290,8 @@ public class Box2 : MonoBehaviour
 		Destroy (gameObject);
 		GameObject uigo = PrefabManager.New ("UNBELIEVABLEUI");
 		// Requires a scene object named exactly "Canvas".
-		Transform parantTransform = GameObject.Find ("Canvas").transform;
-		uigo.transform.SetParent (parantTransform);
+		Transform canvasTransform = GameObject.Find ("Canvas").transform;
+		uigo.transform.SetParent (canvasTransform);
 		uigo.transform.position = Vector3.zero;
 		uigo.transform.localScale = Vector3.zero;
 		uigo.transform.DOScale (1, 0.2f);
