@@ -211,62 +211,62 @@ public class Box2 : MonoBehaviour
 
 	public void Shock (Direction type)
 	{	
-		// A running shake blocks new ones until its 0.2 s out-and-back finishes and clears dlm.
-		if (dlm != null)
+		// A running shake blocks new ones until its 0.2 s out-and-back finishes and clears shakeTween.
+		if (shakeTween != null)
 			return;
 		switch (type) {
 		case Direction.Upper:
-			dlm = transform.DOLocalMove (transform.localPosition + Vector3.up * 10, 0.1f).SetLoops (2, LoopType.Yoyo).SetEase (Ease.Linear).OnComplete (() => {
-				dlm.Kill ();
-				dlm = null;
+			shakeTween = transform.DOLocalMove (transform.localPosition + Vector3.up * 10, 0.1f).SetLoops (2, LoopType.Yoyo).SetEase (Ease.Linear).OnComplete (() => {
+				shakeTween.Kill ();
+				shakeTween = null;
 			});
 			break;
 		case Direction.Lower:
-			dlm = transform.DOLocalMove (transform.localPosition + Vector3.up * -10, 0.1f).SetLoops (2, LoopType.Yoyo).SetEase (Ease.Linear).OnComplete (() => {
-				dlm.Kill ();
-				dlm = null;
+			shakeTween = transform.DOLocalMove (transform.localPosition + Vector3.up * -10, 0.1f).SetLoops (2, LoopType.Yoyo).SetEase (Ease.Linear).OnComplete (() => {
+				shakeTween.Kill ();
+				shakeTween = null;
 			});
 			break;
 		case Direction.Left:
-			dlm = transform.DOLocalMove (transform.localPosition + Vector3.right * -10, 0.1f).SetLoops (2, LoopType.Yoyo).SetEase (Ease.Linear).OnComplete (() => {
-				dlm.Kill ();
-				dlm = null;
+			shakeTween = transform.DOLocalMove (transform.localPosition + Vector3.right * -10, 0.1f).SetLoops (2, LoopType.Yoyo).SetEase (Ease.Linear).OnComplete (() => {
+				shakeTween.Kill ();
+				shakeTween = null;
 			});
 			break;
 		case Direction.Right:
-			dlm = transform.DOLocalMove (transform.localPosition + Vector3.right * 10, 0.1f).SetLoops (2, LoopType.Yoyo).SetEase (Ease.Linear).OnComplete (() => {
-				dlm.Kill ();
-				dlm = null;
+			shakeTween = transform.DOLocalMove (transform.localPosition + Vector3.right * 10, 0.1f).SetLoops (2, LoopType.Yoyo).SetEase (Ease.Linear).OnComplete (() => {
+				shakeTween.Kill ();
+				shakeTween = null;
 			});
 			break;
 		case Direction.LeftUpper:
-			dlm = transform.DOLocalMove (transform.localPosition + new Vector3 (-10, 10, 0), 0.1f).SetLoops (2, LoopType.Yoyo).SetEase (Ease.Linear).OnComplete (() => {
-				dlm.Kill ();
-				dlm = null;
+			shakeTween = transform.DOLocalMove (transform.localPosition + new Vector3 (-10, 10, 0), 0.1f).SetLoops (2, LoopType.Yoyo).SetEase (Ease.Linear).OnComplete (() => {
+				shakeTween.Kill ();
+				shakeTween = null;
 			});
 			break;
 		case Direction.LeftLower:
-			dlm = transform.DOLocalMove (transform.localPosition + new Vector3 (-10, -10, 0), 0.1f).SetLoops (2, LoopType.Yoyo).SetEase (Ease.Linear).OnComplete (() => {
-				dlm.Kill ();
-				dlm = null;
+			shakeTween = transform.DOLocalMove (transform.localPosition + new Vector3 (-10, -10, 0), 0.1f).SetLoops (2, LoopType.Yoyo).SetEase (Ease.Linear).OnComplete (() => {
+				shakeTween.Kill ();
+				shakeTween = null;
 			});
 			break;
 		case Direction.RightUpper:
-			dlm = transform.DOLocalMove (transform.localPosition + new Vector3 (10, 10, 0), 0.1f).SetLoops (2, LoopType.Yoyo).SetEase (Ease.Linear).OnComplete (() => {
-				dlm.Kill ();
-				dlm = null;
+			shakeTween = transform.DOLocalMove (transform.localPosition + new Vector3 (10, 10, 0), 0.1f).SetLoops (2, LoopType.Yoyo).SetEase (Ease.Linear).OnComplete (() => {
+				shakeTween.Kill ();
+				shakeTween = null;
 			});
 			break;
 		case Direction.RightLower:
-			dlm = transform.DOLocalMove (transform.localPosition + new Vector3 (10, -10, 0), 0.1f).SetLoops (2, LoopType.Yoyo).SetEase (Ease.Linear).OnComplete (() => {
-				dlm.Kill ();
-				dlm = null;
+			shakeTween = transform.DOLocalMove (transform.localPosition + new Vector3 (10, -10, 0), 0.1f).SetLoops (2, LoopType.Yoyo).SetEase (Ease.Linear).OnComplete (() => {
+				shakeTween.Kill ();
+				shakeTween = null;
 			});
 			break;
 		}
 	}
 
-	Tween dlm;
+	Tween shakeTween;
 
 	public void Bomb ()
 	{	
