@@ -140,14 +140,14 @@ public class Box2 : MonoBehaviour
 			// Adds only the hp actually lost, so overkill damage scores nothing.
 			GameControl2.Instance.Score += (hpBefore - hp);
 			GameControl2.Instance.AddCombo ();
-			BoxCollosionAnimation ();
+			BoxCollisionAnimation ();
 			if (isGuide) {
 				NewPlayControl.isFinishStep1 = true;
 			}
 		}
 	}
 
-	public void BoxCollosionAnimation ()
+	public void BoxCollisionAnimation ()
 	{
 		color = transform.GetChild (0).GetComponent<Image> ().color;
 		// Stops the previous fade so a quick second hit restarts it. HSVToRGB gives alpha 1, so

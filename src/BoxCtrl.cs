@@ -156,7 +156,7 @@ public class BoxCtrl : MonoBehaviour
 	public static void DoHurt (Box2 item, int hp)
 	{
 		item.DoDamage (hp);
-		item.BoxCollosionAnimation ();
+		item.BoxCollisionAnimation ();
 		// Score rises by the requested damage, not by the hp actually removed, since DoDamage
 		// stops hp at 0.
 		GameControl2.Instance.Score += hp;
