@@ -153,13 +153,13 @@ public class BoxCtrl : MonoBehaviour
 		return item;
 	}
 
-	public static void DoHurt (Box2 item, int hp)
+	public static void DoHurt (Box2 item, int damage)
 	{
-		item.DoDamage (hp);
+		item.DoDamage (damage);
 		item.BoxCollisionAnimation ();
 		// Score rises by the requested damage, not by the hp actually removed, since DoDamage
 		// stops hp at 0.
-		GameControl2.Instance.Score += hp;
+		GameControl2.Instance.Score += damage;
 	}
 
 	/// <summary>
