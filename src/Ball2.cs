@@ -70,8 +70,7 @@ public class Ball2 : MonoBehaviour
         // Relies on the new ball's Awake setting Instance during New, so Instance is the ball just
         // made.
         PrefabManager.New("Ball2");
-        var ball = Instance;
-        return ball;
+        return Instance;
     }
 
     public void FadeOut()

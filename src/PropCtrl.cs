@@ -417,8 +417,7 @@ public class PropCtrl
     /// </summary>
     public static Prop.PropType PropType()
     {
-        Prop.PropType pt = LuckBallToProp();
-        return pt;
+        return LuckBallToProp();
     }
     #endregion
 
