@@ -36,7 +36,7 @@ public class BombEffect : PropEffectBase
 
     public override void SetPos(int x, int y)
     {
-        PropCtrl.list.Add(this);
+        PropCtrl.effectList.Add(this);
         list = BoxCtrl.Get9(x, y);
         Sequence s = DOTween.Sequence();
         // Runs on unscaled time, so it keeps playing while Time.timeScale is zero.
@@ -65,7 +65,7 @@ public class BombEffect : PropEffectBase
 
     public override void Destroy()
     {
-        PropCtrl.list.Remove(this);
+        PropCtrl.effectList.Remove(this);
         Destroy(gameObject);
     }
 

@@ -12,7 +12,7 @@ public class BubbleEffect : PropEffectBase
     public override void Start()
     {
         go = transform.GetChild(0).gameObject;
-        PropCtrl.list.Add(this);
+        PropCtrl.effectList.Add(this);
         // Grows to full size over 0.5 s, the same span before acceleration starts.
         transform.DOScale(1, 0.5f).SetLoops(1, LoopType.Restart).SetEase(Ease.Linear);
     }
@@ -65,7 +65,7 @@ public class BubbleEffect : PropEffectBase
 
     public override void Destroy()
     {
-        PropCtrl.list.Remove(this);
+        PropCtrl.effectList.Remove(this);
         Destroy(transform.gameObject);
     }
 }

@@ -7,7 +7,7 @@ public class PhantomEffect : PropEffectBase
     public override void Start()
     {
         // Registered so PropCtrl can reach it; Destroy removes it again.
-        PropCtrl.list.Add(this);
+        PropCtrl.effectList.Add(this);
         DOTween.Sequence().Append(transform.DOScale(1, 0.2f)).Join(transform.GetComponent<Image>().DOFade(1, 0.2f)).SetLoops(1).SetEase(Ease.Linear);
     }
 
@@ -15,7 +15,7 @@ public class PhantomEffect : PropEffectBase
     {
         // A second wall within the one-second linger calls this again, after the first removal.
         if (this == null) return;
-        PropCtrl.list.Remove(this);
+        PropCtrl.effectList.Remove(this);
         GameObject.Destroy(this.gameObject);
     }
 

@@ -42,7 +42,7 @@ public class PoisonEffect : PropEffectBase
 
     public override void SetPos(int x, int y)
     {
-        PropCtrl.list.Add(this);
+        PropCtrl.effectList.Add(this);
         // The nearby boxes are fixed here; later boxes are never added, and destroyed ones are
         // skipped by the null check.
         list = BoxCtrl.Get9(x, y);
@@ -90,7 +90,7 @@ public class PoisonEffect : PropEffectBase
 
     public override void Destroy()
     {
-        PropCtrl.list.Remove(this);
+        PropCtrl.effectList.Remove(this);
         GameObject.Destroy(this.gameObject);
     }
 

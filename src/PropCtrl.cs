@@ -17,7 +17,7 @@ public class PropCtrl
     #endregion
 
     #region 道具特效
-    public static List<PropEffectBase> list = new List<PropEffectBase>();
+    public static List<PropEffectBase> effectList = new List<PropEffectBase>();
     #endregion
 
     #region 道具列表—主要是为了限制道具数量
@@ -50,7 +50,7 @@ public class PropCtrl
     #region 结束游戏清除道具
     public static void PropEnd()
     {
-        foreach (PropEffectBase peb in list)
+        foreach (PropEffectBase peb in effectList)
         {
             peb.EndEffect();
         }
@@ -69,7 +69,7 @@ public class PropCtrl
     /// </summary>
     public static bool IsCanDown()
     {
-        if (list.Count != 0)
+        if (effectList.Count != 0)
         {
             return false;
         }

@@ -43,7 +43,7 @@ public class Sputtering : MonoBehaviour
     /// </summary>
     public void Clear()
     {
-        PropCtrl.list.Clear();
+        PropCtrl.effectList.Clear();
         foreach(Transform child in transform)
         {
             if (child.name.Contains("PoisonEffect"))

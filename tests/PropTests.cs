@@ -78,7 +78,7 @@ public class PropTests
         Host.Wait(0.3f);
         Assert.Equal(new[] { 7, 7, 7, 10 }, boxes.Select(b => b.hp));
         Host.Wait(1);
-        Assert.Empty(PropCtrl.list);
+        Assert.Empty(PropCtrl.effectList);
     }
 
     [Fact]
@@ -111,12 +111,12 @@ public class PropTests
         Assert.Equal(new[] { 9, 9, 9, 10 }, boxes.Select(b => b.hp));
         Host.Wait(2.5f);
         Assert.Equal(new[] { 8, 8, 8, 10 }, boxes.Select(b => b.hp));
-        Assert.Empty(PropCtrl.list);
+        Assert.Empty(PropCtrl.effectList);
 
         Trigger(Game.balls[0], PropAt(1, 5, Prop.PropType.Poison));
         Play.ReturnAll(0.3f);
         Assert.Equal(1, Game.passRow);
-        Assert.NotEmpty(PropCtrl.list);
+        Assert.NotEmpty(PropCtrl.effectList);
         Host.Wait(0.5f);
         Assert.Equal(2, Game.passRow);
     }
@@ -134,7 +134,7 @@ public class PropTests
         Assert.Equal(9, boxes[3].hp);
         Trigger(phantoms[0], TestGame.Find(Play.Control + "/topWall").transform);
         Host.Wait(1.1f);
-        Assert.Equal(5, PropCtrl.list.Count);
+        Assert.Equal(5, PropCtrl.effectList.Count);
     }
 
     [Fact]
