@@ -37,7 +37,7 @@ public class BombEffect : PropEffectBase
     public override void SetPos(int x, int y)
     {
         PropCtrl.effectList.Add(this);
-        list = BoxCtrl.Get9(x, y);
+        nearBoxes = BoxCtrl.Get9(x, y);
         Sequence s = DOTween.Sequence();
         // Runs on unscaled time, so it keeps playing while Time.timeScale is zero.
         s.SetUpdate(true);
@@ -46,7 +46,7 @@ public class BombEffect : PropEffectBase
             .Join(bomb.GetComponent<SpriteRenderer>().DOFade(1f, 0.2f))
             .Join(bomb.DOScale(2f, 0.2f).OnComplete(() =>
             {
-                foreach (Box2 box in list)
+                foreach (Box2 box in nearBoxes)
                 {
                     box.Shock(BoxCtrl.Directions(x, y, box));
                     // Damage is 3 plus passRow/15, capped at 7: passRow 45 gives 6, and 60 or more
@@ -69,5 +69,5 @@ public class BombEffect : PropEffectBase
         Destroy(gameObject);
     }
 
-    private List<Box2> list = new List<Box2>();
+    private List<Box2> nearBoxes = new List<Box2>();
 }

@@ -14,7 +14,7 @@ public class PoisonEffect : PropEffectBase
     private float totalTime;
 
     private bool isHurt;
-    List<Box2> list = new List<Box2>();
+    List<Box2> nearBoxes = new List<Box2>();
 
     public static PoisonEffect Instance
     {
@@ -45,7 +45,7 @@ public class PoisonEffect : PropEffectBase
         PropCtrl.effectList.Add(this);
         // The nearby boxes are fixed here; later boxes are never added, and destroyed ones are
         // skipped by the null check.
-        list = BoxCtrl.Get9(x, y);
+        nearBoxes = BoxCtrl.Get9(x, y);
         isHurt = true;
     }
 
@@ -65,7 +65,7 @@ public class PoisonEffect : PropEffectBase
             if (_time >= Mathf.Max(0.5f, 1f - GameControl2.Instance.passRow / 10 * 0.1f))
             {
                 _time = 0;
-                foreach (var item in list)
+                foreach (var item in nearBoxes)
                 {
                     if (item != null)
                         BoxCtrl.DoHurt(item, 1);
