@@ -36,7 +36,7 @@ public class PoisonEffect : PropEffectBase
         ds = quan.DOScale(0.75f, 0.5f).SetLoops(1).SetEase(Ease.Linear).SetUpdate(true).OnComplete(() =>
         {
             SoundManager.Play(SoundManager.SoundType.Poison_1, 1f);
-            index = 5;
+            spinSpeed = 5;
         });
     }
 
@@ -52,10 +52,10 @@ public class PoisonEffect : PropEffectBase
     /// <summary>
     /// Degrees the ring turns per frame: 25 while it grows, 5 once it is full size.
     /// </summary>
-    private int index = 25;
+    private int spinSpeed = 25;
     public override void Update()
     {
-        quan.Rotate(new Vector3(0, 0, index));
+        quan.Rotate(new Vector3(0, 0, spinSpeed));
 
         if (isHurt)
         {
@@ -97,7 +97,7 @@ public class PoisonEffect : PropEffectBase
     public override void EndEffect()
     {
         isHurt = false;
-        index = 25;
+        spinSpeed = 25;
         quan.DOScale(0f, 0.5f).SetLoops(1).SetEase(Ease.Linear).OnComplete(() =>
         {
             Destroy();
