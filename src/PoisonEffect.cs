@@ -7,7 +7,7 @@ public class PoisonEffect : PropEffectBase
 {
     private static PoisonEffect _instance;
     private Transform quan;
-    private Tween ds;
+    private Tween growTween;
     private float _time;
     private float _timeSound;
     private float lifeTime;
@@ -33,7 +33,7 @@ public class PoisonEffect : PropEffectBase
     public override void Start()
     {
         // SetUpdate(true) lets the grow animation run even when Time.timeScale is zero.
-        ds = quan.DOScale(0.75f, 0.5f).SetLoops(1).SetEase(Ease.Linear).SetUpdate(true).OnComplete(() =>
+        growTween = quan.DOScale(0.75f, 0.5f).SetLoops(1).SetEase(Ease.Linear).SetUpdate(true).OnComplete(() =>
         {
             SoundManager.Play(SoundManager.SoundType.Poison_1, 1f);
             spinSpeed = 5;
