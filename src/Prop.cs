@@ -39,7 +39,7 @@ public class Prop : MonoBehaviour
     private Transform UFO;
     private Transform Laser;
 
-    private Tween dsx;
+    private Tween laserTween;
     public Tween dlm;
     #endregion
 
@@ -152,16 +152,16 @@ public class Prop : MonoBehaviour
             SoundManager.Play(SoundManager.SoundType.laser);
             // A new hit restarts the beam: the running shrink is killed and the beam reset before
             // it is shown at full width.
-            if (dsx != null)
+            if (laserTween != null)
             {
-                dsx.Kill();
+                laserTween.Kill();
                 Laser.gameObject.SetActive(false);
                 Laser.localScale = new Vector3(0, 25, 1);
             }
             Laser.localScale = new Vector3(1.5f, 25, 1);
             Laser.gameObject.SetActive(true);
             // Shrinks the beam to zero width over 0.5 seconds, then hides it.
-            dsx = Laser.DOScaleX(0, 0.5f).OnComplete(() =>
+            laserTween = Laser.DOScaleX(0, 0.5f).OnComplete(() =>
             {
                 Laser.gameObject.SetActive(false);
             });
