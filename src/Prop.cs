@@ -40,7 +40,7 @@ public class Prop : MonoBehaviour
     private Transform Laser;
 
     private Tween laserTween;
-    public Tween dlm;
+    public Tween sweepTween;
     #endregion
 
     private void OnDestroy()
@@ -52,8 +52,8 @@ public class Prop : MonoBehaviour
         if (propType == PropType.UFO)
         {
             UFO.DOKill();
-            if (dlm != null)
-                dlm.Kill();
+            if (sweepTween != null)
+                sweepTween.Kill();
         }
     }
 
@@ -94,20 +94,20 @@ public class Prop : MonoBehaviour
             {
                 // After reaching the right edge, loops edge to edge forever. Example: passRow 25
                 // gives max(5, 10 - 1) = 9 seconds per crossing.
-                dlm = transform.DOLocalMoveX(-(GameView2.Instance.gameObject.GetComponent<RectTransform>().rect.width / 2 - 50), Mathf.Max(5, 10 - GameControl2.Instance.passRow / 10 * 0.5f)).SetLoops(-1, LoopType.Yoyo).SetEase(Ease.Linear);
-                dlm.timeScale = Mathf.Max(1, 1 + GameControl2.Instance.passRow / 10 * 0.1f);
+                sweepTween = transform.DOLocalMoveX(-(GameView2.Instance.gameObject.GetComponent<RectTransform>().rect.width / 2 - 50), Mathf.Max(5, 10 - GameControl2.Instance.passRow / 10 * 0.5f)).SetLoops(-1, LoopType.Yoyo).SetEase(Ease.Linear);
+                sweepTween.timeScale = Mathf.Max(1, 1 + GameControl2.Instance.passRow / 10 * 0.1f);
             });
         }
     }
 
     /// <summary>
     /// Reapplies the depth-based timeScale to the looping sweep; has no effect until the first
-    /// sweep has finished and dlm exists.
+    /// sweep has finished and sweepTween exists.
     /// </summary>
     public void UfoSpeed()
     {
-        if (dlm != null)
-            dlm.timeScale = Mathf.Max(1, 1 + GameControl2.Instance.passRow / 10 * 0.1f);
+        if (sweepTween != null)
+            sweepTween.timeScale = Mathf.Max(1, 1 + GameControl2.Instance.passRow / 10 * 0.1f);
     }
 
     // Use this for initialization
