@@ -248,12 +248,12 @@ public class Prop : MonoBehaviour
                     BaseBall ball1 = new BaseBall();
                     // Extra balls grow by one every 15 rows, capped at 9. Example: passRow 30
                     // gives 7.
-                    int num = Mathf.Min(9, 5 + GameControl2.Instance.passRow / 15);
-                    // Dividing by num + 1 leaves one slot at angle 0 for the hitting ball.
-                    // Example: num 5 gives 60-degree steps at 60..300.
-                    float tempAngle = 360 / ((float)(num + 1));
+                    int extraCount = Mathf.Min(9, 5 + GameControl2.Instance.passRow / 15);
+                    // Dividing by extraCount + 1 leaves one slot at angle 0 for the hitting ball.
+                    // Example: extraCount 5 gives 60-degree steps at 60..300.
+                    float tempAngle = 360 / ((float)(extraCount + 1));
                     float angle = tempAngle;
-                    for (int i = 0; i < num; i++)
+                    for (int i = 0; i < extraCount; i++)
                     {
                         // Spawn point is the item's local position plus its grandparent's, giving
                         // the position in the space AddSnooker expects.
