@@ -251,8 +251,8 @@ public class Prop : MonoBehaviour
                     int extraCount = Mathf.Min(9, 5 + GameControl2.Instance.passRow / 15);
                     // Dividing by extraCount + 1 leaves one slot at angle 0 for the hitting ball.
                     // Example: extraCount 5 gives 60-degree steps at 60..300.
-                    float tempAngle = 360 / ((float)(extraCount + 1));
-                    float angle = tempAngle;
+                    float angleStep = 360 / ((float)(extraCount + 1));
+                    float angle = angleStep;
                     for (int i = 0; i < extraCount; i++)
                     {
                         // Spawn point is the item's local position plus its grandparent's, giving
@@ -262,7 +262,7 @@ public class Prop : MonoBehaviour
                         // move equally fast.
                         ball1.rb2D.velocity = Quaternion.Euler(0, 0, angle) * ball.rb2D.velocity;
 
-                        angle += tempAngle;
+                        angle += angleStep;
                     }
                     break;
                 case PropType.BubbleOctopus:
