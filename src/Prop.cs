@@ -245,7 +245,7 @@ public class Prop : MonoBehaviour
                 case PropType.Snooker:
                     SoundManager.Play(SoundManager.SoundType.Snooker_1);
                     Destroy(gameObject);
-                    BaseBall ball1 = new BaseBall();
+                    BaseBall extraBall = new BaseBall();
                     // Extra balls grow by one every 15 rows, capped at 9. Example: passRow 30
                     // gives 7.
                     int extraCount = Mathf.Min(9, 5 + GameControl2.Instance.passRow / 15);
@@ -257,10 +257,10 @@ public class Prop : MonoBehaviour
                     {
                         // Spawn point is the item's local position plus its grandparent's, giving
                         // the position in the space AddSnooker expects.
-                        ball1 = GameControl2.Instance.AddSnooker(transform.localPosition + transform.parent.parent.localPosition);
+                        extraBall = GameControl2.Instance.AddSnooker(transform.localPosition + transform.parent.parent.localPosition);
                         // Each extra ball copies the hitting ball's speed, rotated, so all balls
                         // move equally fast.
-                        ball1.rb2D.velocity = Quaternion.Euler(0, 0, angle) * ball.rb2D.velocity;
+                        extraBall.rb2D.velocity = Quaternion.Euler(0, 0, angle) * ball.rb2D.velocity;
 
                         angle += angleStep;
                     }
