@@ -67,7 +67,7 @@ public class LaserSkill : ISkill
         else
         {
             BoxCtrl.ClearCol(box.X, damage);
-            Sputtering.Instance.PlayClearColumnw(box.transform.position);
+            Sputtering.Instance.PlayClearColumn(box.transform.position);
         }
 
         SoundManager.Play(SoundManager.SoundType.laser);

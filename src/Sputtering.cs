@@ -82,7 +82,7 @@ public class Sputtering : MonoBehaviour
     }
 
     // 漏清列
-    public void PlayClearColumnw(Vector3 pos)
+    public void PlayClearColumn(Vector3 pos)
     {
         if(columnList.Count == 0)
         {
