@@ -83,8 +83,8 @@ public class RainbowSkill : ISkill
         Direction dir = Direction.Left;
         Vector3 pos = Vector3.zero;
         int rotate = 0;
-        int filpX = 1;
-        int filpY = 1;
+        int flipX = 1;
+        int flipY = 1;
         //计算入射方向
         float deltaX = ballPos.x - box.transform.position.x;
         float deltaY = ballPos.y - box.transform.position.y;
@@ -98,7 +98,7 @@ public class RainbowSkill : ISkill
             else
             {
                 dir = Direction.Lower;
-                filpY = -1;
+                flipY = -1;
                 pos = box.transform.position + downVector;
             }
 
@@ -110,14 +110,14 @@ public class RainbowSkill : ISkill
             else
             {
                 dir |= Direction.Right;
-                filpX = -1;
+                flipX = -1;
             }
         } else {
             //左右
             if (deltaX > 0)
             {
                 dir = Direction.Right;
-                filpX = -1;
+                flipX = -1;
                 pos = box.transform.position + rightVector;
             }
             else
@@ -129,7 +129,7 @@ public class RainbowSkill : ISkill
             if(UnityEngine.Random.value < 0.5f)
             {
                 dir |= Direction.Upper;
-                filpY = -1;
+                flipY = -1;
                 if ((dir & Direction.Right) != 0)
                 {
                     rotate = 90;
@@ -161,7 +161,7 @@ public class RainbowSkill : ISkill
             int damage = UnityEngine.Random.Range(minDamage, maxDamage + 1);
             BoxCtrl.DoHurt(b, damage);
         }
-        SpawnEffect(pos, filpX, filpY, rotate);
+        SpawnEffect(pos, flipX, flipY, rotate);
 
         SoundManager.Play(SoundManager.SoundType.rainbow);
     }
