@@ -9,8 +9,8 @@ public class MeteorBall : BaseBall
     {
         if (MeteorSkill.CanCastOrNot())
         {
-            MeteorSkill ls = BallManager.currentSkill as MeteorSkill;
-            ls.Cast(box);
+            MeteorSkill skill = BallManager.currentSkill as MeteorSkill;
+            skill.Cast(box);
         }
     }
 }

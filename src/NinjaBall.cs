@@ -9,8 +9,8 @@ public class NinjaBall : BaseBall
     {
         if (NinjaSkill.CanCastOrNot())
         {
-            NinjaSkill ls = BallManager.currentSkill as NinjaSkill;
-            ls.Cast(box);
+            NinjaSkill skill = BallManager.currentSkill as NinjaSkill;
+            skill.Cast(box);
         }
     }
 }

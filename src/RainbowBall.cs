@@ -9,8 +9,8 @@ public class RainbowBall : BaseBall
     {
         if (RainbowSkill.CanCastOrNot())
         {
-            RainbowSkill ls = BallManager.currentSkill as RainbowSkill;
-            ls.Cast(box, transform.position);
+            RainbowSkill skill = BallManager.currentSkill as RainbowSkill;
+            skill.Cast(box, transform.position);
         }
     }
 }
