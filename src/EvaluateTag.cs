@@ -31,15 +31,15 @@ public class EvaluateTag : MonoBehaviour
     //3. 控制显示限制时间,及爆炸小球
     private void FixedUpdate()
     {
-        float temp = duration;
+        float prevDuration = duration;
         duration -= Time.fixedDeltaTime;
         // The tag lives about 2 s of fixed time. On the tick it drops below 1 s it bursts and is
         // destroyed.
         if (duration < 1)
         {
-            // temp holds the value from before this tick, so the burst fires only on the tick that
+            // prevDuration holds the value from before this tick, so the burst fires only on the tick that
             // crosses 1.
-            if (temp >= 1)
+            if (prevDuration >= 1)
             {
                 // One particle per two characters, plus one, spaced 75 apart around the centre. A
                 // length of 5 gives 3 particles at offsets -75, 0 and +75.
