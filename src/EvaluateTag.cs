@@ -44,14 +44,14 @@ public class EvaluateTag : MonoBehaviour
                 // One particle per two characters, plus one, spaced 75 apart around the centre. A
                 // length of 5 gives 3 particles at offsets -75, 0 and +75.
                 int count = tagText.text.Length / 2 + 1;
-                GameObject tempObj;
+                GameObject boom;
                 for (int i = 0; i < count; i++)
                 {
-                    tempObj = PrefabManager.New("Box2Boom");
-                    tempObj.transform.SetParent(GameControl2.Instance.transform, false);
-                    tempObj.transform.localPosition = Instance.transform.position + Vector3.back + Vector3.up * 60 + Vector3.left * ((count - 1) / 2.0f - i) * 75;
-                    tempObj.GetComponent<ParticleSystem>().startColor = tagText.color;
-                    GameObject.Destroy(tempObj, 1f);
+                    boom = PrefabManager.New("Box2Boom");
+                    boom.transform.SetParent(GameControl2.Instance.transform, false);
+                    boom.transform.localPosition = Instance.transform.position + Vector3.back + Vector3.up * 60 + Vector3.left * ((count - 1) / 2.0f - i) * 75;
+                    boom.GetComponent<ParticleSystem>().startColor = tagText.color;
+                    GameObject.Destroy(boom, 1f);
                 }
             }
             GameObject.Destroy(this.gameObject);
