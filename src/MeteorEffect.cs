@@ -33,9 +33,9 @@ public class MeteorEffect : MonoBehaviour
     public void Init(System.Action<MeteorEffect> cycleAction)
     {
         this.cycleAction = cycleAction;
-        GameObject a = PrefabManager.New("Effect/HolaEffect");
-        this.holaEffect = a.GetComponent<MeteorHolaEffect>();
-        a.transform.SetParent(GameControl2.Instance.effectPanel, false);
+        GameObject holaGo = PrefabManager.New("Effect/HolaEffect");
+        this.holaEffect = holaGo.GetComponent<MeteorHolaEffect>();
+        holaGo.transform.SetParent(GameControl2.Instance.effectPanel, false);
     }
 
     bool hit;
