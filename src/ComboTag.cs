@@ -64,15 +64,15 @@ public class ComboTag : MonoBehaviour
 
 	Tween anim;
 
-	public static void Create (int num)
+	public static void Create (int combo)
 	{	
 		if (Instance == null) {
 			PrefabManager.New ("ComboTag");
 			Instance.transform.SetParent (View<GameView2>.Current.transform, false);
 			Instance.transform.localPosition = Vector2.right * 230 + Vector2.up * 150;
 		}
-		// num 0 gives 0.5, num 50 gives 0.25, and num 100 or more gives 0.
-		CurrentColor = GameData.GradientColor (Mathf.Clamp ((1 - (num / 100f)) * 0.5f, 0, 0.5f), 0.3f, 1f);
-		Instance.Set (num + "", CurrentColor);
+		// combo 0 gives 0.5, combo 50 gives 0.25, and combo 100 or more gives 0.
+		CurrentColor = GameData.GradientColor (Mathf.Clamp ((1 - (combo / 100f)) * 0.5f, 0, 0.5f), 0.3f, 1f);
+		Instance.Set (combo + "", CurrentColor);
 	}
 }
