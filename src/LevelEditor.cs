@@ -7,7 +7,7 @@ public class LevelEditor : MonoBehaviour
     public Button SaveBtn;
     public Button CancelBtn;
     private Button btn;
-    private GameObject go;
+    private GameObject block;
     public Dropdown fkType;
     public Dropdown colorType;
     public InputField hp;
@@ -31,19 +31,19 @@ public class LevelEditor : MonoBehaviour
     /// Called with the block that was tapped; the block passes itself in, and the panel's save
     /// applies to it.
     /// </summary>
-    public void OnClick(GameObject go)
+    public void OnClick(GameObject block)
     {
-        this.go = go;
+        this.block = block;
         setP.SetActive(true);
     }
     void SaveOnClick()
     {
-        go.transform.GetComponent<Image>().sprite = sprites[fkType.value];
+        block.transform.GetComponent<Image>().sprite = sprites[fkType.value];
         // colorType.value must stay within 0 to 5, so the dropdown's order has to match
         // ColorList's order.
-        go.transform.GetComponent<Image>().color = ColorList[colorType.value];
+        block.transform.GetComponent<Image>().color = ColorList[colorType.value];
         // hp.text is shown as entered; it is not turned into a number here.
-        go.transform.GetChild(0).GetComponent<Text>().text = hp.text;
+        block.transform.GetChild(0).GetComponent<Text>().text = hp.text;
         setP.SetActive(false);
     }
     void CancelOnClick()
