@@ -6,7 +6,7 @@ public class BoxButton : MonoBehaviour
     public Button SaveBtn;
     public Button CancelBtn;
     private Button btn;
-    private static GameObject go;
+    private static GameObject selectedBlock;
     public Dropdown fkType;
     public Dropdown colorType;
     public InputField hp;
@@ -31,20 +31,20 @@ public class BoxButton : MonoBehaviour
     {
         // Remembers this block for every box sharing the panel, so that only its own SaveOnClick
         // writes the panel's choices back to it; a save needs an earlier click to set it.
-        go = gameObject;
+        selectedBlock = gameObject;
         setP.SetActive(true);
     }
     void SaveOnClick()
     {
-        if (go != gameObject) return;
-        print(go.name);
+        if (selectedBlock != gameObject) return;
+        print(selectedBlock.name);
         // The dropdown indices select by position: fkType into sprites, colorType into the
         // six-entry ColorList (0 to 5).
-        go.transform.GetComponent<Image>().sprite = sprites[fkType.value];
-        go.transform.GetComponent<Image>().color = ColorList[colorType.value];
+        selectedBlock.transform.GetComponent<Image>().sprite = sprites[fkType.value];
+        selectedBlock.transform.GetComponent<Image>().color = ColorList[colorType.value];
         // The hit points are copied as raw text into the block's first child label, without being
         // parsed.
-        go.transform.GetChild(0).GetComponent<Text>().text = hp.text;
+        selectedBlock.transform.GetChild(0).GetComponent<Text>().text = hp.text;
         setP.SetActive(false);
     }
     void CancelOnClick()
