@@ -95,12 +95,12 @@ public class NewPlayControl : MonoBehaviour
 
     
 
-    public void HandMove(LineRenderer lr, GameObject go)
+    public void HandMove(LineRenderer lr, GameObject aim)
     {
         // X where the line from the ball through aims reaches the hand's current height, read
         // before the reset below. Ball (0,0), aims (1,2), hand y 4 gives 4*1/2+0 = 2. Aims level
         // with the ball divides by zero.
-        float endPosition = ((Instance.hand.position.y - GameControl2.Instance.balls[0].transform.position.y) * (go.transform.position.x - GameControl2.Instance.balls[0].transform.position.x)) / (go.transform.position.y - GameControl2.Instance.balls[0].transform.position.y) + GameControl2.Instance.balls[0].transform.position.x;
+        float endPosition = ((Instance.hand.position.y - GameControl2.Instance.balls[0].transform.position.y) * (aim.transform.position.x - GameControl2.Instance.balls[0].transform.position.x)) / (aim.transform.position.y - GameControl2.Instance.balls[0].transform.position.y) + GameControl2.Instance.balls[0].transform.position.x;
         Instance.hand.transform.position = new Vector3(-2, 2, 0);
         // Stops the previous looping tween so repeated calls don't stack.
         Instance.hand.DOKill();
