@@ -1054,10 +1054,10 @@ public class GameControl2 : MonoBehaviour
         // seven, or RemoveAt(0) throws.
         for (int i = 0; i < posIndexList.Count; i++)
         {
-            var wantRandom = Random.Range(0, posIndexList.Count);
+            var swapIndex = Random.Range(0, posIndexList.Count);
             var temp = posIndexList[i];
-            posIndexList[i] = posIndexList[wantRandom];
-            posIndexList[wantRandom] = temp;
+            posIndexList[i] = posIndexList[swapIndex];
+            posIndexList[swapIndex] = temp;
         }
         if (GameData.IsTestUser)
         {
