@@ -346,7 +346,7 @@ public class PropCtrl
     /// Spawn chance in percent. A single equipped item counts triple and two count 1.5 each, so
     /// totals stay comparable. Example: one item with chance 10 gives 30.
     /// </summary>
-    private static float GL()
+    private static float SpawnChance()
     {
         float gl = 0;
         switch (idList.Count)
@@ -382,17 +382,17 @@ public class PropCtrl
     public static bool IsAddProp()
     {
         int gl = Random.Range(0, 100);
-        if (gl < GL())
+        if (gl < SpawnChance())
         {
             PropNumMiss = 0;
             return true;
         }
         else
         {
-            if (GL() != 0)
+            if (SpawnChance() != 0)
             {
                 PropNumMiss++;
-                // Pity counter: after N misses an item is forced. Example: GL 30 gives N 6. When N
+                // Pity counter: after N misses an item is forced. Example: SpawnChance 30 gives N 6. When N
                 // is 0 the first miss already forces one.
                 if (PropNumMiss >= N())
                 {
@@ -406,8 +406,8 @@ public class PropCtrl
 
     private static int N()
     {
-        // Truncates to int. Example: GL 25 gives 5.
-        return (int)(GL() / 10 * 2);
+        // Truncates to int. Example: SpawnChance 25 gives 5.
+        return (int)(SpawnChance() / 10 * 2);
     }
     #endregion
 
