@@ -348,23 +348,23 @@ public class PropCtrl
     /// </summary>
     private static float SpawnChance()
     {
-        float gl = 0;
+        float chance = 0;
         switch (idList.Count)
         {
             case 1://只有一个
-                gl += PropConfig.Instance.propList[idList[0]].Chance * 3;
+                chance += PropConfig.Instance.propList[idList[0]].Chance * 3;
                 break;
             case 2://只有两个
-                gl += PropConfig.Instance.propList[idList[0]].Chance * 1.5f + PropConfig.Instance.propList[idList[1]].Chance * 1.5f;
+                chance += PropConfig.Instance.propList[idList[0]].Chance * 1.5f + PropConfig.Instance.propList[idList[1]].Chance * 1.5f;
                 break;
             case 3://有三个
                 for (int i = 0; i < idList.Count; i++)
                 {
-                    gl += PropConfig.Instance.propList[idList[i]].Chance;
+                    chance += PropConfig.Instance.propList[idList[i]].Chance;
                 }
                 break;
         }
-        return gl;
+        return chance;
     }
 
     /// <summary>
@@ -381,8 +381,8 @@ public class PropCtrl
     /// </summary>
     public static bool IsAddProp()
     {
-        int gl = Random.Range(0, 100);
-        if (gl < SpawnChance())
+        int roll = Random.Range(0, 100);
+        if (roll < SpawnChance())
         {
             PropNumMiss = 0;
             return true;
