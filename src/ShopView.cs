@@ -1078,17 +1078,17 @@ public class ShopView : View<ShopView>
                 // The background grows from 0.5 to 1.5 while the ball spins 1800° (five turns) in
                 // 1 s. It then shrinks to 1 while the ball turns back 270°, and the choose button
                 // pops 0 → 1.2 → 1. The whole sequence takes 2.35 s.
-                Tween tween1 = _BallBg.DOScale(new Vector3(1.5f, 1.5f, 1f),1f);
-                Tween tween2 = _BallImage.transform.DORotate(new Vector3(0,0, 1800),1f,RotateMode.WorldAxisAdd);
+                Tween ballBgGrow = _BallBg.DOScale(new Vector3(1.5f, 1.5f, 1f),1f);
+                Tween ballSpin = _BallImage.transform.DORotate(new Vector3(0,0, 1800),1f,RotateMode.WorldAxisAdd);
                 // The continuous spin in Update starts only after these added turns end.
-                Tween tween3 = _BallImage.transform.DORotate(new Vector3(0,0, -270),1f,RotateMode.WorldAxisAdd).OnComplete(() =>
+                Tween ballTurnBack = _BallImage.transform.DORotate(new Vector3(0,0, -270),1f,RotateMode.WorldAxisAdd).OnComplete(() =>
                 {
                     isRota1 = true;
                 });
-                Tween tween4 = _BallBg.DOScale(new Vector3(1f, 1f, 1f),1f);
-                Tween tween5 = _ChooseButton.transform.DOScale(new Vector3(1.2f, 1.2f, 1f), .25f);
-                Tween tween6 = _ChooseButton.transform.DOScale(new Vector3(1f, 1f, 1f), .1f);
-                seq.Append(tween1).Join(tween2).Append(tween3).Join(tween4).Append(tween5).Append(tween6).OnComplete(() =>
+                Tween ballBgSettle = _BallBg.DOScale(new Vector3(1f, 1f, 1f),1f);
+                Tween chooseButtonPop = _ChooseButton.transform.DOScale(new Vector3(1.2f, 1.2f, 1f), .25f);
+                Tween chooseButtonSettle = _ChooseButton.transform.DOScale(new Vector3(1f, 1f, 1f), .1f);
+                seq.Append(ballBgGrow).Join(ballSpin).Append(ballTurnBack).Join(ballBgSettle).Append(chooseButtonPop).Append(chooseButtonSettle).OnComplete(() =>
                 {
                     Refresh();
                     ChangeDiamondText(GameData.Diamond.ToString());
@@ -1102,17 +1102,17 @@ public class ShopView : View<ShopView>
                 // The background grows from 0 to 1.5 while the item rises 16 units and scales to
                 // 1.25 (0.5 s). It then shrinks to 0.5 while the item returns (0.6 s), and finally
                 // settles at 1 (0.7 s), 1.8 s in all.
-                Tween tween11 = _ItemBg.DOScale(new Vector3(1.5f, 1.5f, 1f), .5f);
-                Tween tween22 = _ItemImage.transform.DOLocalMoveY(ItemY + 16, .2f);
-                Tween tween33 = _ItemImage.transform.DOScale(new Vector3(1.25f, 1.25f, 1f), .2f);
-                Tween tween44 = _ItemBg.DOScale(new Vector3(.5f, .5f, 1f), .6f);
-                Tween tween55 = _ItemImage.transform.DOLocalMoveY(ItemY, .2f);
-                Tween tween66 = _ItemImage.transform.DOScale(new Vector3(1f, 1f, 1f), .2f);
-                Tween tween77 = _ItemBg.DOScale(new Vector3(1f, 1f, 1f), .7f).OnComplete(() =>
+                Tween itemBgGrow = _ItemBg.DOScale(new Vector3(1.5f, 1.5f, 1f), .5f);
+                Tween itemRise = _ItemImage.transform.DOLocalMoveY(ItemY + 16, .2f);
+                Tween itemGrow = _ItemImage.transform.DOScale(new Vector3(1.25f, 1.25f, 1f), .2f);
+                Tween itemBgShrink = _ItemBg.DOScale(new Vector3(.5f, .5f, 1f), .6f);
+                Tween itemDrop = _ItemImage.transform.DOLocalMoveY(ItemY, .2f);
+                Tween itemShrink = _ItemImage.transform.DOScale(new Vector3(1f, 1f, 1f), .2f);
+                Tween itemBgSettle = _ItemBg.DOScale(new Vector3(1f, 1f, 1f), .7f).OnComplete(() =>
                 {
                     isShake = true;
                 });
-                seq.Append(tween11).Join(tween22).Join(tween33).Append(tween44).Join(tween55).Join(tween66).Append(tween77).OnComplete(() =>
+                seq.Append(itemBgGrow).Join(itemRise).Join(itemGrow).Append(itemBgShrink).Join(itemDrop).Join(itemShrink).Append(itemBgSettle).OnComplete(() =>
                 {
                     SetPartitionImage(false);
                     ShakeAnim();
