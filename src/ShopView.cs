@@ -972,16 +972,16 @@ public class ShopView : View<ShopView>
         // backdrop appear), then 2.8×1.8, back to 2.5, and settles at 1. The tweens take 1.4 s.
         yield return new WaitForSeconds(.2f);
         Sequence seq = DOTween.Sequence();
-        Tween scale1 = _BallImage.transform.DOScale(new Vector3(2.5f,2.5f,1),.4f);
-        Tween scale3 = _BallImage.transform.DOScale(new Vector3(2.2f, 2.6f,1), .2f).OnComplete(() =>
+        Tween grow = _BallImage.transform.DOScale(new Vector3(2.5f,2.5f,1),.4f);
+        Tween stretchTall = _BallImage.transform.DOScale(new Vector3(2.2f, 2.6f,1), .2f).OnComplete(() =>
         {
             _BallBg.parent.GetComponent<Image>().color = new Color(1, 1, 1, 1);
             _BallImage.gameObject.SetActive(true);
         });
-        Tween scale4 = _BallImage.transform.DOScale(new Vector3(2.8f, 1.8f,1), .2f);
-        Tween scale5 = _BallImage.transform.DOScale(Vector3.one, .4f);
-        Tween scale6 = _BallImage.transform.DOScale(new Vector3(2.5f,2.5f,1), .2f);
-        seq.Append(scale1).Append(scale3).Append(scale4).Append(scale6).Append(scale5).OnComplete(() =>
+        Tween stretchWide = _BallImage.transform.DOScale(new Vector3(2.8f, 1.8f,1), .2f);
+        Tween settle = _BallImage.transform.DOScale(Vector3.one, .4f);
+        Tween regrow = _BallImage.transform.DOScale(new Vector3(2.5f,2.5f,1), .2f);
+        seq.Append(grow).Append(stretchTall).Append(stretchWide).Append(regrow).Append(settle).OnComplete(() =>
         {
             OpenInfo();
             transform.Find("High/BackButton").gameObject.SetActive(true);
@@ -1135,14 +1135,14 @@ public class ShopView : View<ShopView>
             seq1 = null;
         }
         seq1 = DOTween.Sequence();
-        Tween tween1 = _ItemImage.transform.DOScale(new Vector3(1.2f, 1, 1), .1f);
-        Tween tween2 = _ItemImage.transform.DOScale(new Vector3(1.2f, 1.2f, 1), .1f);
-        Tween tween3 = _ItemImage.transform.DOScale(new Vector3(1, 1.2f, 1), .1f);
-        Tween tween4 = _ItemImage.transform.DOScale(new Vector3(1, 1, 1), .1f);
-        Tween tween5 = _ItemImage.transform.DOScale(new Vector3(1f, 1f, 1f), .8f);
+        Tween widen = _ItemImage.transform.DOScale(new Vector3(1.2f, 1, 1), .1f);
+        Tween grow = _ItemImage.transform.DOScale(new Vector3(1.2f, 1.2f, 1), .1f);
+        Tween narrow = _ItemImage.transform.DOScale(new Vector3(1, 1.2f, 1), .1f);
+        Tween restore = _ItemImage.transform.DOScale(new Vector3(1, 1, 1), .1f);
+        Tween hold = _ItemImage.transform.DOScale(new Vector3(1f, 1f, 1f), .8f);
         // One cycle is 0.4 s of squash and stretch followed by a 0.8 s hold at normal scale. It
         // loops until killed.
-        seq1.Append(tween1).Append(tween2).Append(tween3).Append(tween4).Append(tween5).SetLoops(-1);
+        seq1.Append(widen).Append(grow).Append(narrow).Append(restore).Append(hold).SetLoops(-1);
         isShake = false;
     }
 
