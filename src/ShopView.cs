@@ -1064,7 +1064,7 @@ public class ShopView : View<ShopView>
         _TrialButton.gameObject.SetActive(false);
         _InUseButton.gameObject.SetActive(false);
         // Captured before any tween, so the item drops back to its starting height.
-        float ItemY = _ItemImage.transform.localPosition.y;
+        float itemStartY = _ItemImage.transform.localPosition.y;
         Sequence seq = DOTween.Sequence();
         // Set for both shops, so after an item purchase Update also spins _ItemBg.
         isRota = true;
@@ -1103,10 +1103,10 @@ public class ShopView : View<ShopView>
                 // 1.25 (0.5 s). It then shrinks to 0.5 while the item returns (0.6 s), and finally
                 // settles at 1 (0.7 s), 1.8 s in all.
                 Tween itemBgGrow = _ItemBg.DOScale(new Vector3(1.5f, 1.5f, 1f), .5f);
-                Tween itemRise = _ItemImage.transform.DOLocalMoveY(ItemY + 16, .2f);
+                Tween itemRise = _ItemImage.transform.DOLocalMoveY(itemStartY + 16, .2f);
                 Tween itemGrow = _ItemImage.transform.DOScale(new Vector3(1.25f, 1.25f, 1f), .2f);
                 Tween itemBgShrink = _ItemBg.DOScale(new Vector3(.5f, .5f, 1f), .6f);
-                Tween itemDrop = _ItemImage.transform.DOLocalMoveY(ItemY, .2f);
+                Tween itemDrop = _ItemImage.transform.DOLocalMoveY(itemStartY, .2f);
                 Tween itemShrink = _ItemImage.transform.DOScale(new Vector3(1f, 1f, 1f), .2f);
                 Tween itemBgSettle = _ItemBg.DOScale(new Vector3(1f, 1f, 1f), .7f).OnComplete(() =>
                 {
