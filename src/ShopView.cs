@@ -103,9 +103,9 @@ public class ShopView : View<ShopView>
     public GameObject _HandAnima;
 
 
-    private bool isRota = false;    //旋转标记1
+    private bool isBgSpinning = false;    //旋转标记1
 
-    private bool isRota1 = false;   //旋转标记2
+    private bool isBallSpinning = false;   //旋转标记2
 
     private bool isShake = false;   //抖动标记
 
@@ -623,21 +623,21 @@ public class ShopView : View<ShopView>
         switch (_ShopType)
         {
             case ShopType.ShopBalls:
-                // Owned balls spin: in Update, isRota turns the background and isRota1 turns the
+                // Owned balls spin: in Update, isBgSpinning turns the background and isBallSpinning turns the
                 // ball image. Unowned balls stop and their rotation is reset.
                 if (bd.IsBuy)
                 {
                         _BuyButton.gameObject.SetActive(false);
-                        isRota = true;
-                        isRota1 = true;
+                        isBgSpinning = true;
+                        isBallSpinning = true;
                         _BallBg.gameObject.SetActive(true);
                 }
                 else
                 {
 
                         _BuyButton.gameObject.SetActive(true);
-                        isRota1 = false;
-                        isRota = false;
+                        isBallSpinning = false;
+                        isBgSpinning = false;
                         _BallBg.gameObject.SetActive(false);
                         _BallImage.transform.localEulerAngles = Vector3.zero;
                   
@@ -1067,7 +1067,7 @@ public class ShopView : View<ShopView>
         float itemStartY = _ItemImage.transform.localPosition.y;
         Sequence seq = DOTween.Sequence();
         // Set for both shops, so after an item purchase Update also spins _ItemBg.
-        isRota = true;
+        isBgSpinning = true;
         switch (_ShopType)
         {
             case ShopType.ShopBalls:
@@ -1083,7 +1083,7 @@ public class ShopView : View<ShopView>
                 // The continuous spin in Update starts only after these added turns end.
                 Tween ballTurnBack = _BallImage.transform.DORotate(new Vector3(0,0, -270),1f,RotateMode.WorldAxisAdd).OnComplete(() =>
                 {
-                    isRota1 = true;
+                    isBallSpinning = true;
                 });
                 Tween ballBgSettle = _BallBg.DOScale(new Vector3(1f, 1f, 1f),1f);
                 Tween chooseButtonPop = _ChooseButton.transform.DOScale(new Vector3(1.2f, 1.2f, 1f), .25f);
@@ -1267,17 +1267,17 @@ public class ShopView : View<ShopView>
 
     void Update()
     {
-        if (isRota && _ShopType == ShopType.ShopBalls)
+        if (isBgSpinning && _ShopType == ShopType.ShopBalls)
         {
             // Rotation is applied per frame, so speed follows frame rate: at 60 fps the background
             // turns 30°/s and the ball image 150°/s.
             _BallBg.Rotate(-Vector3.forward, .5f);
         }
-        else if (isRota && _ShopType == ShopType.ShopItems)
+        else if (isBgSpinning && _ShopType == ShopType.ShopItems)
         {
             _ItemBg.Rotate(-Vector3.forward, .5f);
         }
-        if (isRota1 && _ShopType == ShopType.ShopBalls)
+        if (isBallSpinning && _ShopType == ShopType.ShopBalls)
         {
             _BallImage.transform.Rotate(Vector3.forward, .25f * 10);
         }
