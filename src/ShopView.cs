@@ -117,11 +117,11 @@ public class ShopView : View<ShopView>
     [HideInInspector]
     public ShopType _ShopType;
 
-    private Sequence mSequence1;
+    private Sequence bottomBounce;
 
-    private Sequence mSequence2;
+    private Sequence topBounce;
 
-    private Sequence seq1;  //晃动序列
+    private Sequence shakeSequence;  //晃动序列
 
     [HideInInspector]
     public BallData bd;     //当前所选择的球的信息
@@ -1129,12 +1129,12 @@ public class ShopView : View<ShopView>
     void ShakeAnim()
     {
         // Kills the previous loop so repeated calls never stack shake sequences on the same image.
-        if (seq1 != null)
+        if (shakeSequence != null)
         {
-            seq1.Kill();
-            seq1 = null;
+            shakeSequence.Kill();
+            shakeSequence = null;
         }
-        seq1 = DOTween.Sequence();
+        shakeSequence = DOTween.Sequence();
         Tween widen = _ItemImage.transform.DOScale(new Vector3(1.2f, 1, 1), .1f);
         Tween grow = _ItemImage.transform.DOScale(new Vector3(1.2f, 1.2f, 1), .1f);
         Tween narrow = _ItemImage.transform.DOScale(new Vector3(1, 1.2f, 1), .1f);
@@ -1142,14 +1142,14 @@ public class ShopView : View<ShopView>
         Tween hold = _ItemImage.transform.DOScale(new Vector3(1f, 1f, 1f), .8f);
         // One cycle is 0.4 s of squash and stretch followed by a 0.8 s hold at normal scale. It
         // loops until killed.
-        seq1.Append(widen).Append(grow).Append(narrow).Append(restore).Append(hold).SetLoops(-1);
+        shakeSequence.Append(widen).Append(grow).Append(narrow).Append(restore).Append(hold).SetLoops(-1);
         isShake = false;
     }
 
     void StopShakeAnim()
     {
-        seq1.Kill();
-        seq1 = null;
+        shakeSequence.Kill();
+        shakeSequence = null;
     }
 
 
@@ -1227,8 +1227,8 @@ public class ShopView : View<ShopView>
         // 647 then 667. SetUpdate(true) keeps them running even when Time.timeScale is 0.
         bottomView.transform.DOMove(new Vector3(bottomView.transform.position.x + 5, bottomView.transform.position.y, 0), 0.01f);
         topView.transform.DOMove(new Vector3(topView.transform.position.x, topView.transform.position.y + 2, 0), 0.01f);
-        mSequence1 = DOTween.Sequence().Append(bottomView.transform.DOLocalMoveX(-20,0.2f)).Append(bottomView.transform.DOLocalMoveX(0,0.2f)).SetUpdate(true);
-        mSequence2 = DOTween.Sequence().Append(topView.transform.DOLocalMoveY(640 + 7, 0.2f)).Append(topView.transform.DOLocalMoveY(660 + 7,0.2f)).SetUpdate(true);
+        bottomBounce = DOTween.Sequence().Append(bottomView.transform.DOLocalMoveX(-20,0.2f)).Append(bottomView.transform.DOLocalMoveX(0,0.2f)).SetUpdate(true);
+        topBounce = DOTween.Sequence().Append(topView.transform.DOLocalMoveY(640 + 7, 0.2f)).Append(topView.transform.DOLocalMoveY(660 + 7,0.2f)).SetUpdate(true);
 
 
     }
