@@ -1017,7 +1017,7 @@ public class ShopView : View<ShopView>
     /// <returns></returns>
     public bool JudgeIsCenter(string name)
     {
-        bool back = true;
+        bool isCenter = true;
         switch (_ShopType)
         {
             case ShopType.ShopBalls:
@@ -1026,11 +1026,11 @@ public class ShopView : View<ShopView>
                     return false;
                 if (name == bd.BallName)
                 {
-                    back = true;
+                    isCenter = true;
                 }
                 else if (name != bd.BallName)
                 {
-                    back = false;
+                    isCenter = false;
                 }
                 break;
             case ShopType.ShopItems:
@@ -1038,17 +1038,17 @@ public class ShopView : View<ShopView>
                     return false;
                 if (name == pd.PropName)
                 {
-                    back = true;
+                    isCenter = true;
                 }
                 else if (name != pd.PropName)
                 {
-                    back = false;
+                    isCenter = false;
                 }
                 break;
             default:
                 break;
         }
-        return back;
+        return isCenter;
     }
 
     /// <summary>
