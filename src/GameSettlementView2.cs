@@ -209,7 +209,7 @@ public class GameSettlementView2 : View<GameSettlementView2>
                 }
             }
 
-            freeText.text = string.Format(LocalizationManager.GetTermTranslation("FreeGetCoin"), 200);
+            freeText.text = string.Format(LocalizationManager.GetTermTranslation("FreeGetCoin"), GameConstants.WATCH_VIDEO_OBTAIN_COIN);
         }
         else
         {
@@ -229,7 +229,7 @@ public class GameSettlementView2 : View<GameSettlementView2>
             notEnoughTransform.Find("Ok1").gameObject.SetActive(true);
             notEnoughTransform.Find("Ok2").gameObject.SetActive(false);
             notEnoughTransform.Find("Ok1/Text").GetComponent<Text>().text =
-                string.Format(LocalizationManager.GetTermTranslation("FreeGetCoin"), 200);
+                string.Format(LocalizationManager.GetTermTranslation("FreeGetCoin"), GameConstants.WATCH_VIDEO_OBTAIN_COIN);
         }
     }
 
@@ -390,7 +390,7 @@ public class GameSettlementView2 : View<GameSettlementView2>
             {
                 // Restarts the waiting period from this claim.
                 GameData.StartTime = TimeUtils.GetCurrentSecond();
-                GameData.ChangeCoin(200);
+                GameData.ChangeCoin(GameConstants.WATCH_VIDEO_OBTAIN_COIN);
                 Refresh();
                 AppUtils.Instance.Log("end_freecoins_success");
             }

@@ -1365,7 +1365,7 @@ public class ShopView : View<ShopView>
         adViewTransform.Find("Ok1").GetComponent<Button>().enabled = state;
         adViewTransform.Find("Ok2").gameObject.SetActive(false);
         // The 200 on the label matches the coins granted in AdClick.
-        adViewTransform.Find("Ok1/watchCoinsText").GetComponent<Text>().text = "+ " + 200;
+        adViewTransform.Find("Ok1/watchCoinsText").GetComponent<Text>().text = "+ " + GameConstants.WATCH_VIDEO_OBTAIN_COIN;
     }
 
     /// <summary>
@@ -1467,7 +1467,7 @@ public class ShopView : View<ShopView>
            {
                // Resetting StartTime restarts the waits measured in InitAdView.
                GameData.StartTime = TimeUtils.GetCurrentSecond();
-               GameData.ChangeCoin(200);
+               GameData.ChangeCoin(GameConstants.WATCH_VIDEO_OBTAIN_COIN);
                Refresh();
            }
            else
