@@ -10,7 +10,7 @@ public class FirstView : View<FirstView>
     void Start()
     {
         base.Start();
-        coinText.text = "X" + 200;
+        coinText.text = "X" + GameConstants.NOVICE_COIN;
         // Shows the 200-coin panel for one second before the coins fly.
         Invoke("DoCoinAnimator", 1f);
     }
@@ -25,7 +25,7 @@ public class FirstView : View<FirstView>
         // only when that animation finishes.
         transform.GetChild(0).DOScale(Vector3.zero, 0.5f).OnComplete(() => { this.gameObject.SetActive(false); });
         View<CoinView>.GetInstance();
-        CoinView.Instance.InitCoin(200, () =>
+        CoinView.Instance.InitCoin(GameConstants.NOVICE_COIN, () =>
         {
             Destroy(go);
             MyCanvas.Main.RemoveView(this);
