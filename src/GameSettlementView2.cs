@@ -145,7 +145,7 @@ public class GameSettlementView2 : View<GameSettlementView2>
                  GameControl2.Instance.passRow == 150 || GameControl2.Instance.passRow == 200))
             {
                 haveGift = true;
-                moveText.text = "Revive to get gift";
+                moveText.text = GameConstants.REVIVE_MOVE;
             }
             else
             {
@@ -155,7 +155,7 @@ public class GameSettlementView2 : View<GameSettlementView2>
         }
 
         removeText.text =
-            string.Format(LocalizationManager.GetTermTranslation(GameConstants.revive_remove_lines), 3);
+            string.Format(LocalizationManager.GetTermTranslation(GameConstants.revive_remove_lines), GameConstants.REVIVE_REMOVE_LINES);
         // The revive cost rises 100 per revive, with 100 extra on the third: 100, 200, 400, then
         // 400.
         reviveCoin = 100 * (GameData.ReviveCount + 1);
