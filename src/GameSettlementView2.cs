@@ -501,17 +501,17 @@ public class GameSettlementView2 : View<GameSettlementView2>
         float originalX = 0;
         float originalY = Screen.height / 2f + 237 * scale - realHeight / 2;
         //创建纹理
-        Texture2D t = new Texture2D(realWidth, realHeight, TextureFormat.RGB24, true);
+        Texture2D texture = new Texture2D(realWidth, realHeight, TextureFormat.RGB24, true);
         
         Rect rect = new Rect(originalX, originalY, realWidth, realHeight);
-        t.ReadPixels(rect, 0, 0,false);
-        t.Apply();
-        byte[] byt = t.EncodeToPNG();
-        Destroy(t);
+        texture.ReadPixels(rect, 0, 0,false);
+        texture.Apply();
+        byte[] pngBytes = texture.EncodeToPNG();
+        Destroy(texture);
         // The file name uses Time.time, so each share writes its own file in persistent storage.
         string path = Application.persistentDataPath+"/"+Time.time+".png";
         
-        File.WriteAllBytes(path, byt);
+        File.WriteAllBytes(path, pngBytes);
         AppUtils.Instance.SharePic(path);
     }
 }
