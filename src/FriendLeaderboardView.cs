@@ -92,10 +92,10 @@ public class FriendLeaderboardView : MonoBehaviour
                     tempCell.Show(toIndex, () =>
                     {
                         Sequence sequence = DOTween.Sequence();
-                        Tween r3 = tempCell.transform.DOLocalRotate(new Vector3(0, 0, 20), 0.15f);
-                        Tween r2 = tempCell.transform.DOLocalRotate(new Vector3(0, 0, -20), 0.15f);
-                        Tween r1 = tempCell.transform.DOLocalRotate(new Vector3(0, 0, 0), 0.15f);
-                        sequence.Append(r3).Append(r2).Append(r1);
+                        Tween tilt = tempCell.transform.DOLocalRotate(new Vector3(0, 0, 20), 0.15f);
+                        Tween counterTilt = tempCell.transform.DOLocalRotate(new Vector3(0, 0, -20), 0.15f);
+                        Tween straighten = tempCell.transform.DOLocalRotate(new Vector3(0, 0, 0), 0.15f);
+                        sequence.Append(tilt).Append(counterTilt).Append(straighten);
                     });
                 };
 
