@@ -108,11 +108,9 @@ public class FriendLeaderboardView : MonoBehaviour
 
     public void ChangeViewCurrentCell(int index, Action action)
     {
-        int offsetIndex = index;
-
         // Seven cells fit across the screen; the offset centres the target with three cells on its
         // left. For example, index 10 on a 700-pixel screen gives (10-3)*100, which is 700.
-        float x = (offsetIndex - 3) * Screen.width / 7f;
+        float x = (index - 3) * Screen.width / 7f;
         // Short boards, or a start within the first cells, need no scrolling, so the action runs
         // at once.
         if (listCount <= 7 || fromIndex <= 6)
