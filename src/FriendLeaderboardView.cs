@@ -51,7 +51,7 @@ public class FriendLeaderboardView : MonoBehaviour
         }
 
         // Keeps a reference to the moving cell because the list indices shift during the reorder.
-        FriendCell tempCell = cellList[fromIndex];
+        FriendCell movingCell = cellList[fromIndex];
         // Highlights the player's cell in orange.
         cellList[fromIndex].positionText.color = new Color(1f, 0.58f, 0.09f);
 
@@ -66,10 +66,10 @@ public class FriendLeaderboardView : MonoBehaviour
         {
             cellList[fromIndex].Hide(cell =>
             {
-                Action temp = delegate
+                Action moveAndShow = delegate
                 {
                     cellList.RemoveAt(fromIndex);
-                    cellList.Insert(toIndex, tempCell);
+                    cellList.Insert(toIndex, movingCell);
 
                     // dataList is reordered the same way as cellList, so index i of each still
                     // refers to the same player when the data is refilled.
@@ -77,7 +77,7 @@ public class FriendLeaderboardView : MonoBehaviour
                     dataList.RemoveAt(fromIndex);
                     dataList.Insert(toIndex, playerLeaderboardEntry);
 
-                    tempCell.transform.SetSiblingIndex(toIndex);
+                    movingCell.transform.SetSiblingIndex(toIndex);
 
                     var count = cellList.Count;
                     for (int i = 0; i < count; i++)
@@ -89,17 +89,17 @@ public class FriendLeaderboardView : MonoBehaviour
                     }
 
 
-                    tempCell.Show(toIndex, () =>
+                    movingCell.Show(toIndex, () =>
                     {
                         Sequence sequence = DOTween.Sequence();
-                        Tween tilt = tempCell.transform.DOLocalRotate(new Vector3(0, 0, 20), 0.15f);
-                        Tween counterTilt = tempCell.transform.DOLocalRotate(new Vector3(0, 0, -20), 0.15f);
-                        Tween straighten = tempCell.transform.DOLocalRotate(new Vector3(0, 0, 0), 0.15f);
+                        Tween tilt = movingCell.transform.DOLocalRotate(new Vector3(0, 0, 20), 0.15f);
+                        Tween counterTilt = movingCell.transform.DOLocalRotate(new Vector3(0, 0, -20), 0.15f);
+                        Tween straighten = movingCell.transform.DOLocalRotate(new Vector3(0, 0, 0), 0.15f);
                         sequence.Append(tilt).Append(counterTilt).Append(straighten);
                     });
                 };
 
-                ChangeViewCurrentCell(toIndex, temp);
+                ChangeViewCurrentCell(toIndex, moveAndShow);
             });
         };
 
