@@ -8,7 +8,7 @@ public class ExpredToastAdapt : MonoBehaviour
     private void Start()
     {
 
-        rt = (RectTransform)this.transform.GetComponent<RectTransform>();
+        rt = this.transform.GetComponent<RectTransform>();
         StartCoroutine(Adapt());
     }
     IEnumerator Adapt()

@@ -177,7 +177,7 @@ public class MyCanvas:MonoBehaviour
         // (0) pops nothing.
         for (int i = 0; i < Histroy.Count; i++)
         {
-            if ((object)Histroy[i] == (object)info)
+            if (Histroy[i] == info)
             {
                 ReturnLastView(i);
                 break;
