@@ -198,7 +198,7 @@ public class SkillBallGuideCtrl
     /// The offer is shown once per skin (TiptEnd). Accepting sends the player to the shop step.
     /// Declining marks Guide and ends the guide. Both choices select skin 0.
     /// </summary>
-    public static void Refill(bool isBakcHome = false)
+    public static void Refill(bool isBackHome = false)
     {
         if (Status != SkillGuideType.EndGuide)
         {
@@ -239,7 +239,7 @@ public class SkillBallGuideCtrl
                     {
                         SkillBallCtrl.Instance.ballInfoList[id].Guide = true;
                         SkillBallCtrl.Instance.SetBallInfo();
-                        if (isBakcHome)
+                        if (isBackHome)
                         {
                             ViewTransition.Fade(() => { MyCanvas.Main.ReturnRoot(); 
                             MainMenuView.Instance.InitAdView();

@@ -52,12 +52,12 @@ public class SkillGuideView : View<SkillGuideView> {
     /// <summary>
     /// Same as Init, but it takes the image and id from a prop.
     /// </summary>
-    public void InitPropGuide(PropInfo info, string title, string subTitle, Action _confirmAction, Action _canceAction) {
+    public void InitPropGuide(PropInfo info, string title, string subTitle, Action _confirmAction, Action _cancelAction) {
         Id = info.Id;
         ballImage.sprite = info.PropImage;
         titleText.text = title;
         subTitleText.text = subTitle;
         confirmAction = _confirmAction;
-        cancelAction = _canceAction;
+        cancelAction = _cancelAction;
     }
 }
