@@ -43,8 +43,8 @@ public class BallEnhanceItem : EnhanceItem
     {
         // Later siblings draw on top, so a higher curve value brings the item forward, e.g. 0.8 ×
         // 5 gives index 4.
-        var t = (int)(depthCurveValue * itemCount);
-        transform.SetSiblingIndex(t);
+        var siblingIndex = (int)(depthCurveValue * itemCount);
+        transform.SetSiblingIndex(siblingIndex);
     }
 
     public override void SetSelectState(bool isCenter)

@@ -32,8 +32,8 @@ public class ItemEnhanceItem : EnhanceItem
     protected override void SetItemDepth(float depthCurveValue, int depthFactor, float itemCount)
     {
         // Later siblings draw on top, e.g. 0.5 × 4 gives index 2.
-        var t = (int)(depthCurveValue * itemCount);
-        transform.SetSiblingIndex(t);
+        var siblingIndex = (int)(depthCurveValue * itemCount);
+        transform.SetSiblingIndex(siblingIndex);
     }
 
     public override void SetSelectState(bool isCenter)
