@@ -41,11 +41,11 @@ public class TipsView : View<TipsView>
 
     void LineMove()
     {
-        var bg1 = transform.Find("Bg/Image").gameObject;
+        var tipImage = transform.Find("Bg/Image").gameObject;
 
         var destination = GameView2.Instance.Line.gameObject;
 
-        var go = Instantiate(bg1, bg1.transform.position, bg1.transform.rotation);
+        var go = Instantiate(tipImage, tipImage.transform.position, tipImage.transform.rotation);
         // The copy is parented outside this view because this view is deactivated next, which
         // would also hide a child.
         go.transform.SetParent(transform.parent);
