@@ -13,27 +13,27 @@ public class TestCase : MonoBehaviour
     void OnGUI()
     {
         // Created anew on every OnGUI call, which can run several times per frame.
-        var  g = new GUIStyle();
-        g.fontSize = 40;
+        var  style = new GUIStyle();
+        style.fontSize = 40;
 
-        if (GUI.Button(new Rect(150, 100, 500, 100), "LoadVedio", g))
+        if (GUI.Button(new Rect(150, 100, 500, 100), "LoadVedio", style))
         {
         }
 
-        if (GUI.Button(new Rect(150, 300, 500, 100), "PlayVedio", g))
+        if (GUI.Button(new Rect(150, 300, 500, 100), "PlayVedio", style))
         {
         }
 
 
-        if (GUI.Button(new Rect(150, 500, 500, 100), "loadBanner", g))
+        if (GUI.Button(new Rect(150, 500, 500, 100), "loadBanner", style))
         {
         }
 
-        if (GUI.Button(new Rect(150, 700, 500, 100), "LoadAdmobAd", g))
+        if (GUI.Button(new Rect(150, 700, 500, 100), "LoadAdmobAd", style))
         {
         }
 
-        if (GUI.Button(new Rect(150, 900, 500, 100), "ShowAdmobAd", g))
+        if (GUI.Button(new Rect(150, 900, 500, 100), "ShowAdmobAd", style))
         {
         }
     }
