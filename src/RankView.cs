@@ -62,9 +62,9 @@ public class RankView : View<RankView> {
             go.SetActive(true);
             // Overshoots to world x -0.1 in 0.2s, then the completion tween settles at x 0 in
             // 0.1s. Y is read from the row each time, so only x moves.
-            Tweener tween1 = go.transform.DOMove(new Vector3(-0.1f,go.transform.position.y,0f),0.2f);
-            tween1.SetLoops(0);
-            tween1.OnComplete(()=>{
+            Tweener overshoot = go.transform.DOMove(new Vector3(-0.1f,go.transform.position.y,0f),0.2f);
+            overshoot.SetLoops(0);
+            overshoot.OnComplete(()=>{
                 go.transform.DOMove(new Vector3(0f, go.transform.position.y, 0f), 0.1f);
             });
 
