@@ -66,7 +66,7 @@ public class ViewTransition : MonoBehaviour
         return Fade(todo, 0);
     }
 
-    public static ViewTransition Fade(System.Action todo, float t)
+    public static ViewTransition Fade(System.Action todo, float delay)
     {
         if (Instance != null)
         {
@@ -85,7 +85,7 @@ public class ViewTransition : MonoBehaviour
             Instance = PrefabManager.New("ViewTransition").GetComponent<ViewTransition>();
             Instance.transform.SetParent(MyCanvas.Main.transform, false);
             Instance.toDo = todo;
-            Instance.delay = t;
+            Instance.delay = delay;
         }
         return Instance;
     }
