@@ -51,7 +51,7 @@ public class FriendLeaderboardView : MonoBehaviour
         }
 
         // Keeps a reference to the moving cell because the list indices shift during the reorder.
-        FriendCell tempCell = cellList[fromIndex];
+        FriendCell movingCell = cellList[fromIndex];
         // Highlights the player's cell in orange.
         cellList[fromIndex].positionText.color = new Color(1f, 0.58f, 0.09f);
 
@@ -66,10 +66,10 @@ public class FriendLeaderboardView : MonoBehaviour
         {
             cellList[fromIndex].Hide(cell =>
             {
-                Action temp = delegate
+                Action moveAndShow = delegate
                 {
                     cellList.RemoveAt(fromIndex);
-                    cellList.Insert(toIndex, tempCell);
+                    cellList.Insert(toIndex, movingCell);
 
                     // dataList is reordered the same way as cellList, so index i of each still
                     // refers to the same player when the data is refilled.
@@ -77,7 +77,7 @@ public class FriendLeaderboardView : MonoBehaviour
                     dataList.RemoveAt(fromIndex);
                     dataList.Insert(toIndex, playerLeaderboardEntry);
 
-                    tempCell.transform.SetSiblingIndex(toIndex);
+                    movingCell.transform.SetSiblingIndex(toIndex);
 
                     var count = cellList.Count;
                     for (int i = 0; i < count; i++)
@@ -89,17 +89,17 @@ public class FriendLeaderboardView : MonoBehaviour
                     }
 
 
-                    tempCell.Show(toIndex, () =>
+                    movingCell.Show(toIndex, () =>
                     {
                         Sequence sequence = DOTween.Sequence();
-                        Tween r3 = tempCell.transform.DOLocalRotate(new Vector3(0, 0, 20), 0.15f);
-                        Tween r2 = tempCell.transform.DOLocalRotate(new Vector3(0, 0, -20), 0.15f);
-                        Tween r1 = tempCell.transform.DOLocalRotate(new Vector3(0, 0, 0), 0.15f);
-                        sequence.Append(r3).Append(r2).Append(r1);
+                        Tween tilt = movingCell.transform.DOLocalRotate(new Vector3(0, 0, 20), 0.15f);
+                        Tween counterTilt = movingCell.transform.DOLocalRotate(new Vector3(0, 0, -20), 0.15f);
+                        Tween straighten = movingCell.transform.DOLocalRotate(new Vector3(0, 0, 0), 0.15f);
+                        sequence.Append(tilt).Append(counterTilt).Append(straighten);
                     });
                 };
 
-                ChangeViewCurrentCell(toIndex, temp);
+                ChangeViewCurrentCell(toIndex, moveAndShow);
             });
         };
 
@@ -108,11 +108,9 @@ public class FriendLeaderboardView : MonoBehaviour
 
     public void ChangeViewCurrentCell(int index, Action action)
     {
-        int offsetIndex = index;
-
         // Seven cells fit across the screen; the offset centres the target with three cells on its
         // left. For example, index 10 on a 700-pixel screen gives (10-3)*100, which is 700.
-        float x = (offsetIndex - 3) * Screen.width / 7f;
+        float x = (index - 3) * Screen.width / 7f;
         // Short boards, or a start within the first cells, need no scrolling, so the action runs
         // at once.
         if (listCount <= 7 || fromIndex <= 6)

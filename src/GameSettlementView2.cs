@@ -145,7 +145,7 @@ public class GameSettlementView2 : View<GameSettlementView2>
                  GameControl2.Instance.passRow == 150 || GameControl2.Instance.passRow == 200))
             {
                 haveGift = true;
-                moveText.text = "Revive to get gift";
+                moveText.text = GameConstants.REVIVE_MOVE;
             }
             else
             {
@@ -155,7 +155,7 @@ public class GameSettlementView2 : View<GameSettlementView2>
         }
 
         removeText.text =
-            string.Format(LocalizationManager.GetTermTranslation(GameConstants.revive_remove_lines), 3);
+            string.Format(LocalizationManager.GetTermTranslation(GameConstants.revive_remove_lines), GameConstants.REVIVE_REMOVE_LINES);
         // The revive cost rises 100 per revive, with 100 extra on the third: 100, 200, 400, then
         // 400.
         reviveCoin = 100 * (GameData.ReviveCount + 1);
@@ -209,7 +209,7 @@ public class GameSettlementView2 : View<GameSettlementView2>
                 }
             }
 
-            freeText.text = string.Format(LocalizationManager.GetTermTranslation("FreeGetCoin"), 200);
+            freeText.text = string.Format(LocalizationManager.GetTermTranslation("FreeGetCoin"), GameConstants.WATCH_VIDEO_OBTAIN_COIN);
         }
         else
         {
@@ -229,7 +229,7 @@ public class GameSettlementView2 : View<GameSettlementView2>
             notEnoughTransform.Find("Ok1").gameObject.SetActive(true);
             notEnoughTransform.Find("Ok2").gameObject.SetActive(false);
             notEnoughTransform.Find("Ok1/Text").GetComponent<Text>().text =
-                string.Format(LocalizationManager.GetTermTranslation("FreeGetCoin"), 200);
+                string.Format(LocalizationManager.GetTermTranslation("FreeGetCoin"), GameConstants.WATCH_VIDEO_OBTAIN_COIN);
         }
     }
 
@@ -390,7 +390,7 @@ public class GameSettlementView2 : View<GameSettlementView2>
             {
                 // Restarts the waiting period from this claim.
                 GameData.StartTime = TimeUtils.GetCurrentSecond();
-                GameData.ChangeCoin(200);
+                GameData.ChangeCoin(GameConstants.WATCH_VIDEO_OBTAIN_COIN);
                 Refresh();
                 AppUtils.Instance.Log("end_freecoins_success");
             }
@@ -501,17 +501,17 @@ public class GameSettlementView2 : View<GameSettlementView2>
         float originalX = 0;
         float originalY = Screen.height / 2f + 237 * scale - realHeight / 2;
         //创建纹理
-        Texture2D t = new Texture2D(realWidth, realHeight, TextureFormat.RGB24, true);
+        Texture2D texture = new Texture2D(realWidth, realHeight, TextureFormat.RGB24, true);
         
         Rect rect = new Rect(originalX, originalY, realWidth, realHeight);
-        t.ReadPixels(rect, 0, 0,false);
-        t.Apply();
-        byte[] byt = t.EncodeToPNG();
-        Destroy(t);
+        texture.ReadPixels(rect, 0, 0,false);
+        texture.Apply();
+        byte[] pngBytes = texture.EncodeToPNG();
+        Destroy(texture);
         // The file name uses Time.time, so each share writes its own file in persistent storage.
         string path = Application.persistentDataPath+"/"+Time.time+".png";
         
-        File.WriteAllBytes(path, byt);
+        File.WriteAllBytes(path, pngBytes);
         AppUtils.Instance.SharePic(path);
     }
 }

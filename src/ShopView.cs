@@ -103,9 +103,9 @@ public class ShopView : View<ShopView>
     public GameObject _HandAnima;
 
 
-    private bool isRota = false;    //旋转标记1
+    private bool isBgSpinning = false;    //旋转标记1
 
-    private bool isRota1 = false;   //旋转标记2
+    private bool isBallSpinning = false;   //旋转标记2
 
     private bool isShake = false;   //抖动标记
 
@@ -117,11 +117,11 @@ public class ShopView : View<ShopView>
     [HideInInspector]
     public ShopType _ShopType;
 
-    private Sequence mSequence1;
+    private Sequence bottomBounce;
 
-    private Sequence mSequence2;
+    private Sequence topBounce;
 
-    private Sequence seq1;  //晃动序列
+    private Sequence shakeSequence;  //晃动序列
 
     [HideInInspector]
     public BallData bd;     //当前所选择的球的信息
@@ -623,21 +623,21 @@ public class ShopView : View<ShopView>
         switch (_ShopType)
         {
             case ShopType.ShopBalls:
-                // Owned balls spin: in Update, isRota turns the background and isRota1 turns the
+                // Owned balls spin: in Update, isBgSpinning turns the background and isBallSpinning turns the
                 // ball image. Unowned balls stop and their rotation is reset.
                 if (bd.IsBuy)
                 {
                         _BuyButton.gameObject.SetActive(false);
-                        isRota = true;
-                        isRota1 = true;
+                        isBgSpinning = true;
+                        isBallSpinning = true;
                         _BallBg.gameObject.SetActive(true);
                 }
                 else
                 {
 
                         _BuyButton.gameObject.SetActive(true);
-                        isRota1 = false;
-                        isRota = false;
+                        isBallSpinning = false;
+                        isBgSpinning = false;
                         _BallBg.gameObject.SetActive(false);
                         _BallImage.transform.localEulerAngles = Vector3.zero;
                   
@@ -972,16 +972,16 @@ public class ShopView : View<ShopView>
         // backdrop appear), then 2.8×1.8, back to 2.5, and settles at 1. The tweens take 1.4 s.
         yield return new WaitForSeconds(.2f);
         Sequence seq = DOTween.Sequence();
-        Tween scale1 = _BallImage.transform.DOScale(new Vector3(2.5f,2.5f,1),.4f);
-        Tween scale3 = _BallImage.transform.DOScale(new Vector3(2.2f, 2.6f,1), .2f).OnComplete(() =>
+        Tween grow = _BallImage.transform.DOScale(new Vector3(2.5f,2.5f,1),.4f);
+        Tween stretchTall = _BallImage.transform.DOScale(new Vector3(2.2f, 2.6f,1), .2f).OnComplete(() =>
         {
             _BallBg.parent.GetComponent<Image>().color = new Color(1, 1, 1, 1);
             _BallImage.gameObject.SetActive(true);
         });
-        Tween scale4 = _BallImage.transform.DOScale(new Vector3(2.8f, 1.8f,1), .2f);
-        Tween scale5 = _BallImage.transform.DOScale(Vector3.one, .4f);
-        Tween scale6 = _BallImage.transform.DOScale(new Vector3(2.5f,2.5f,1), .2f);
-        seq.Append(scale1).Append(scale3).Append(scale4).Append(scale6).Append(scale5).OnComplete(() =>
+        Tween stretchWide = _BallImage.transform.DOScale(new Vector3(2.8f, 1.8f,1), .2f);
+        Tween settle = _BallImage.transform.DOScale(Vector3.one, .4f);
+        Tween regrow = _BallImage.transform.DOScale(new Vector3(2.5f,2.5f,1), .2f);
+        seq.Append(grow).Append(stretchTall).Append(stretchWide).Append(regrow).Append(settle).OnComplete(() =>
         {
             OpenInfo();
             transform.Find("High/BackButton").gameObject.SetActive(true);
@@ -1017,7 +1017,7 @@ public class ShopView : View<ShopView>
     /// <returns></returns>
     public bool JudgeIsCenter(string name)
     {
-        bool back = true;
+        bool isCenter = true;
         switch (_ShopType)
         {
             case ShopType.ShopBalls:
@@ -1026,11 +1026,11 @@ public class ShopView : View<ShopView>
                     return false;
                 if (name == bd.BallName)
                 {
-                    back = true;
+                    isCenter = true;
                 }
                 else if (name != bd.BallName)
                 {
-                    back = false;
+                    isCenter = false;
                 }
                 break;
             case ShopType.ShopItems:
@@ -1038,17 +1038,17 @@ public class ShopView : View<ShopView>
                     return false;
                 if (name == pd.PropName)
                 {
-                    back = true;
+                    isCenter = true;
                 }
                 else if (name != pd.PropName)
                 {
-                    back = false;
+                    isCenter = false;
                 }
                 break;
             default:
                 break;
         }
-        return back;
+        return isCenter;
     }
 
     /// <summary>
@@ -1064,10 +1064,10 @@ public class ShopView : View<ShopView>
         _TrialButton.gameObject.SetActive(false);
         _InUseButton.gameObject.SetActive(false);
         // Captured before any tween, so the item drops back to its starting height.
-        float ItemY = _ItemImage.transform.localPosition.y;
+        float itemStartY = _ItemImage.transform.localPosition.y;
         Sequence seq = DOTween.Sequence();
         // Set for both shops, so after an item purchase Update also spins _ItemBg.
-        isRota = true;
+        isBgSpinning = true;
         switch (_ShopType)
         {
             case ShopType.ShopBalls:
@@ -1078,17 +1078,17 @@ public class ShopView : View<ShopView>
                 // The background grows from 0.5 to 1.5 while the ball spins 1800° (five turns) in
                 // 1 s. It then shrinks to 1 while the ball turns back 270°, and the choose button
                 // pops 0 → 1.2 → 1. The whole sequence takes 2.35 s.
-                Tween tween1 = _BallBg.DOScale(new Vector3(1.5f, 1.5f, 1f),1f);
-                Tween tween2 = _BallImage.transform.DORotate(new Vector3(0,0, 1800),1f,RotateMode.WorldAxisAdd);
+                Tween ballBgGrow = _BallBg.DOScale(new Vector3(1.5f, 1.5f, 1f),1f);
+                Tween ballSpin = _BallImage.transform.DORotate(new Vector3(0,0, 1800),1f,RotateMode.WorldAxisAdd);
                 // The continuous spin in Update starts only after these added turns end.
-                Tween tween3 = _BallImage.transform.DORotate(new Vector3(0,0, -270),1f,RotateMode.WorldAxisAdd).OnComplete(() =>
+                Tween ballTurnBack = _BallImage.transform.DORotate(new Vector3(0,0, -270),1f,RotateMode.WorldAxisAdd).OnComplete(() =>
                 {
-                    isRota1 = true;
+                    isBallSpinning = true;
                 });
-                Tween tween4 = _BallBg.DOScale(new Vector3(1f, 1f, 1f),1f);
-                Tween tween5 = _ChooseButton.transform.DOScale(new Vector3(1.2f, 1.2f, 1f), .25f);
-                Tween tween6 = _ChooseButton.transform.DOScale(new Vector3(1f, 1f, 1f), .1f);
-                seq.Append(tween1).Join(tween2).Append(tween3).Join(tween4).Append(tween5).Append(tween6).OnComplete(() =>
+                Tween ballBgSettle = _BallBg.DOScale(new Vector3(1f, 1f, 1f),1f);
+                Tween chooseButtonPop = _ChooseButton.transform.DOScale(new Vector3(1.2f, 1.2f, 1f), .25f);
+                Tween chooseButtonSettle = _ChooseButton.transform.DOScale(new Vector3(1f, 1f, 1f), .1f);
+                seq.Append(ballBgGrow).Join(ballSpin).Append(ballTurnBack).Join(ballBgSettle).Append(chooseButtonPop).Append(chooseButtonSettle).OnComplete(() =>
                 {
                     Refresh();
                     ChangeDiamondText(GameData.Diamond.ToString());
@@ -1102,17 +1102,17 @@ public class ShopView : View<ShopView>
                 // The background grows from 0 to 1.5 while the item rises 16 units and scales to
                 // 1.25 (0.5 s). It then shrinks to 0.5 while the item returns (0.6 s), and finally
                 // settles at 1 (0.7 s), 1.8 s in all.
-                Tween tween11 = _ItemBg.DOScale(new Vector3(1.5f, 1.5f, 1f), .5f);
-                Tween tween22 = _ItemImage.transform.DOLocalMoveY(ItemY + 16, .2f);
-                Tween tween33 = _ItemImage.transform.DOScale(new Vector3(1.25f, 1.25f, 1f), .2f);
-                Tween tween44 = _ItemBg.DOScale(new Vector3(.5f, .5f, 1f), .6f);
-                Tween tween55 = _ItemImage.transform.DOLocalMoveY(ItemY, .2f);
-                Tween tween66 = _ItemImage.transform.DOScale(new Vector3(1f, 1f, 1f), .2f);
-                Tween tween77 = _ItemBg.DOScale(new Vector3(1f, 1f, 1f), .7f).OnComplete(() =>
+                Tween itemBgGrow = _ItemBg.DOScale(new Vector3(1.5f, 1.5f, 1f), .5f);
+                Tween itemRise = _ItemImage.transform.DOLocalMoveY(itemStartY + 16, .2f);
+                Tween itemGrow = _ItemImage.transform.DOScale(new Vector3(1.25f, 1.25f, 1f), .2f);
+                Tween itemBgShrink = _ItemBg.DOScale(new Vector3(.5f, .5f, 1f), .6f);
+                Tween itemDrop = _ItemImage.transform.DOLocalMoveY(itemStartY, .2f);
+                Tween itemShrink = _ItemImage.transform.DOScale(new Vector3(1f, 1f, 1f), .2f);
+                Tween itemBgSettle = _ItemBg.DOScale(new Vector3(1f, 1f, 1f), .7f).OnComplete(() =>
                 {
                     isShake = true;
                 });
-                seq.Append(tween11).Join(tween22).Join(tween33).Append(tween44).Join(tween55).Join(tween66).Append(tween77).OnComplete(() =>
+                seq.Append(itemBgGrow).Join(itemRise).Join(itemGrow).Append(itemBgShrink).Join(itemDrop).Join(itemShrink).Append(itemBgSettle).OnComplete(() =>
                 {
                     SetPartitionImage(false);
                     ShakeAnim();
@@ -1129,27 +1129,27 @@ public class ShopView : View<ShopView>
     void ShakeAnim()
     {
         // Kills the previous loop so repeated calls never stack shake sequences on the same image.
-        if (seq1 != null)
+        if (shakeSequence != null)
         {
-            seq1.Kill();
-            seq1 = null;
+            shakeSequence.Kill();
+            shakeSequence = null;
         }
-        seq1 = DOTween.Sequence();
-        Tween tween1 = _ItemImage.transform.DOScale(new Vector3(1.2f, 1, 1), .1f);
-        Tween tween2 = _ItemImage.transform.DOScale(new Vector3(1.2f, 1.2f, 1), .1f);
-        Tween tween3 = _ItemImage.transform.DOScale(new Vector3(1, 1.2f, 1), .1f);
-        Tween tween4 = _ItemImage.transform.DOScale(new Vector3(1, 1, 1), .1f);
-        Tween tween5 = _ItemImage.transform.DOScale(new Vector3(1f, 1f, 1f), .8f);
+        shakeSequence = DOTween.Sequence();
+        Tween widen = _ItemImage.transform.DOScale(new Vector3(1.2f, 1, 1), .1f);
+        Tween grow = _ItemImage.transform.DOScale(new Vector3(1.2f, 1.2f, 1), .1f);
+        Tween narrow = _ItemImage.transform.DOScale(new Vector3(1, 1.2f, 1), .1f);
+        Tween restore = _ItemImage.transform.DOScale(new Vector3(1, 1, 1), .1f);
+        Tween hold = _ItemImage.transform.DOScale(new Vector3(1f, 1f, 1f), .8f);
         // One cycle is 0.4 s of squash and stretch followed by a 0.8 s hold at normal scale. It
         // loops until killed.
-        seq1.Append(tween1).Append(tween2).Append(tween3).Append(tween4).Append(tween5).SetLoops(-1);
+        shakeSequence.Append(widen).Append(grow).Append(narrow).Append(restore).Append(hold).SetLoops(-1);
         isShake = false;
     }
 
     void StopShakeAnim()
     {
-        seq1.Kill();
-        seq1 = null;
+        shakeSequence.Kill();
+        shakeSequence = null;
     }
 
 
@@ -1227,8 +1227,8 @@ public class ShopView : View<ShopView>
         // 647 then 667. SetUpdate(true) keeps them running even when Time.timeScale is 0.
         bottomView.transform.DOMove(new Vector3(bottomView.transform.position.x + 5, bottomView.transform.position.y, 0), 0.01f);
         topView.transform.DOMove(new Vector3(topView.transform.position.x, topView.transform.position.y + 2, 0), 0.01f);
-        mSequence1 = DOTween.Sequence().Append(bottomView.transform.DOLocalMoveX(-20,0.2f)).Append(bottomView.transform.DOLocalMoveX(0,0.2f)).SetUpdate(true);
-        mSequence2 = DOTween.Sequence().Append(topView.transform.DOLocalMoveY(640 + 7, 0.2f)).Append(topView.transform.DOLocalMoveY(660 + 7,0.2f)).SetUpdate(true);
+        bottomBounce = DOTween.Sequence().Append(bottomView.transform.DOLocalMoveX(-20,0.2f)).Append(bottomView.transform.DOLocalMoveX(0,0.2f)).SetUpdate(true);
+        topBounce = DOTween.Sequence().Append(topView.transform.DOLocalMoveY(640 + 7, 0.2f)).Append(topView.transform.DOLocalMoveY(660 + 7,0.2f)).SetUpdate(true);
 
 
     }
@@ -1267,17 +1267,17 @@ public class ShopView : View<ShopView>
 
     void Update()
     {
-        if (isRota && _ShopType == ShopType.ShopBalls)
+        if (isBgSpinning && _ShopType == ShopType.ShopBalls)
         {
             // Rotation is applied per frame, so speed follows frame rate: at 60 fps the background
             // turns 30°/s and the ball image 150°/s.
             _BallBg.Rotate(-Vector3.forward, .5f);
         }
-        else if (isRota && _ShopType == ShopType.ShopItems)
+        else if (isBgSpinning && _ShopType == ShopType.ShopItems)
         {
             _ItemBg.Rotate(-Vector3.forward, .5f);
         }
-        if (isRota1 && _ShopType == ShopType.ShopBalls)
+        if (isBallSpinning && _ShopType == ShopType.ShopBalls)
         {
             _BallImage.transform.Rotate(Vector3.forward, .25f * 10);
         }
@@ -1365,7 +1365,7 @@ public class ShopView : View<ShopView>
         adViewTransform.Find("Ok1").GetComponent<Button>().enabled = state;
         adViewTransform.Find("Ok2").gameObject.SetActive(false);
         // The 200 on the label matches the coins granted in AdClick.
-        adViewTransform.Find("Ok1/watchCoinsText").GetComponent<Text>().text = "+ " + 200;
+        adViewTransform.Find("Ok1/watchCoinsText").GetComponent<Text>().text = "+ " + GameConstants.WATCH_VIDEO_OBTAIN_COIN;
     }
 
     /// <summary>
@@ -1467,7 +1467,7 @@ public class ShopView : View<ShopView>
            {
                // Resetting StartTime restarts the waits measured in InitAdView.
                GameData.StartTime = TimeUtils.GetCurrentSecond();
-               GameData.ChangeCoin(200);
+               GameData.ChangeCoin(GameConstants.WATCH_VIDEO_OBTAIN_COIN);
                Refresh();
            }
            else
