@@ -445,12 +445,12 @@ public class GameData
             boxList.Add(b);
         }
         gameInfo.BoxsList = boxList;
-        foreach (var box in GameControl2.Instance.props)
+        foreach (var prop in GameControl2.Instance.props)
         {
             _Prop b = new _Prop();
-            b.X = box.X;
-            b.Y = box.Y;
-            b.Type = (int)box.propType;
+            b.X = prop.X;
+            b.Y = prop.Y;
+            b.Type = (int)prop.propType;
             propList.Add(b);
         }
         gameInfo.PropsList = propList;
