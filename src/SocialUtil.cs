@@ -174,9 +174,9 @@ public class SocialUtil
         }
         else
         {
-            PlayFabLogin((obj) =>
+            PlayFabLogin((loggedIn) =>
               {
-                  if (obj)
+                  if (loggedIn)
                   {
                       getScores();
                   }
@@ -220,9 +220,9 @@ public class SocialUtil
         }
         else
         {
-            PlayFabLogin((obj) =>
+            PlayFabLogin((loggedIn) =>
             {
-                if (obj)
+                if (loggedIn)
                 {
                     getScores();
                 }
@@ -263,9 +263,9 @@ public class SocialUtil
         }
         else
         {
-            PlayFabLogin((obj) =>
+            PlayFabLogin((loggedIn) =>
            {
-               if (obj)
+               if (loggedIn)
                {
                    getScores();
                }
@@ -319,9 +319,9 @@ public class SocialUtil
         }
         else
         {
-            PlayFabLogin((obj) =>
+            PlayFabLogin((loggedIn) =>
             {
-                if (obj)
+                if (loggedIn)
                 {
                     updateScore();
                 }
@@ -369,9 +369,9 @@ public class SocialUtil
         }
         else
         {
-            PlayFabLogin((obj) =>
+            PlayFabLogin((loggedIn) =>
             {
-                if (obj)
+                if (loggedIn)
                 {
                     updateScore();
                 }
@@ -416,9 +416,9 @@ public class SocialUtil
         }
         else
         {
-            PlayFabLogin((obj) =>
+            PlayFabLogin((loggedIn) =>
             {
-                if (obj)
+                if (loggedIn)
                 {
                     getSelfScoreAction();
                 }
@@ -461,9 +461,9 @@ public class SocialUtil
         }
         else
         {
-            PlayFabLogin((obj) =>
+            PlayFabLogin((loggedIn) =>
             {
-                if (obj)
+                if (loggedIn)
                 {
                     getSelfScoreAction();
                 }
@@ -545,9 +545,9 @@ public class SocialUtil
         else
         {
             // Facebook login only. Invites need no PlayFab session.
-            LogIn((obj) =>
+            LogIn((loggedIn) =>
             {
-                if (obj)
+                if (loggedIn)
                 {
                     invite();
                 }
