@@ -78,12 +78,12 @@ public class SocialUtil
             AccessToken = PlayerPrefs.GetString(FB_TOKEN),
             CreateAccount = true,
             TitleId = PLAYFAB_TITLE_ID,
-        }, (obj) =>
+        }, (result) =>
         {
-            Debug.Log("登录:" + obj.PlayFabId);
+            Debug.Log("登录:" + result.PlayFabId);
             // Stored before the profile updates and the callback, so rank lookups made from
             // completeAction already have the id.
-            playFabId = obj.PlayFabId;
+            playFabId = result.PlayFabId;
             // Both profile updates run without waiting. completeAction(true) fires before they
             // finish, so getNameAction and getAvatarUrlAction may fire later.
             UpdatePlayFabDisplayName();//更新displayName和头像
@@ -92,9 +92,9 @@ public class SocialUtil
             {
                 completeAction(true);
             }
-        }, (obj) =>
+        }, (error) =>
         {
-            Debug.Log("登录 PlayFab失败:" + obj.ToString());
+            Debug.Log("登录 PlayFab失败:" + error.ToString());
             if (completeAction != null)
             {
                 completeAction(false);
@@ -155,15 +155,15 @@ public class SocialUtil
                 ShowAvatarUrl = true,
                 ShowDisplayName = true,
             };
-            PlayFabClientAPI.GetFriendLeaderboard(request, (obj) =>
+            PlayFabClientAPI.GetFriendLeaderboard(request, (result) =>
             {
-                completeAction(obj.Leaderboard);
-            }, (obj) =>
+                completeAction(result.Leaderboard);
+            }, (error) =>
             {
                 // A null list means failure, either here or when login fails. Callers must check
                 // for null before reading entries.
                 completeAction(null);
-                Debug.Log("haha:"+obj.ErrorMessage);
+                Debug.Log("haha:"+error.ErrorMessage);
             });
         };
         // Every score call here follows this pattern: run directly if a PlayFab session exists,
@@ -205,13 +205,13 @@ public class SocialUtil
                 ShowAvatarUrl = true,
                 ShowDisplayName = true,
             };
-            PlayFabClientAPI.GetLeaderboard(request, (obj) =>
+            PlayFabClientAPI.GetLeaderboard(request, (result) =>
            {
-               completeAction(obj.Leaderboard);
-           }, (obj) =>
+               completeAction(result.Leaderboard);
+           }, (error) =>
            {
                completeAction(null);
-               Debug.Log("拉取排行版数据错误:" + obj.ErrorMessage);
+               Debug.Log("拉取排行版数据错误:" + error.ErrorMessage);
            });
         };
         if (PlayFabClientAPI.IsClientLoggedIn())
@@ -248,13 +248,13 @@ public class SocialUtil
                 ShowAvatarUrl = true,
                 ShowDisplayName = true,
             };
-            PlayFabClientAPI.GetLeaderboard(request, (obj) =>
+            PlayFabClientAPI.GetLeaderboard(request, (result) =>
            {
-               completeAction(obj.Leaderboard);
-           }, (obj) =>
+               completeAction(result.Leaderboard);
+           }, (error) =>
            {
                completeAction(null);
-               Debug.Log("haha:" + obj.ErrorMessage);
+               Debug.Log("haha:" + error.ErrorMessage);
            });
         };
         if (PlayFabClientAPI.IsClientLoggedIn())
@@ -296,16 +296,16 @@ public class SocialUtil
             List<StatisticUpdate> updates = new List<StatisticUpdate>();
             updates.Add(statisticUpdate);
             request.Statistics = updates;
-            PlayFabClientAPI.UpdatePlayerStatistics(request, (obj) =>
+            PlayFabClientAPI.UpdatePlayerStatistics(request, (result) =>
             {
-                Debug.Log("更新分数:" + obj.ToString());
+                Debug.Log("更新分数:" + result.ToString());
                 if (completeAction != null)
                 {
                     completeAction(true);
                 }
-            }, (obj) =>
+            }, (error) =>
             {
-                Debug.Log("haha:" + obj.ErrorMessage);
+                Debug.Log("haha:" + error.ErrorMessage);
                 if (completeAction != null)
                 {
                     completeAction(false);
@@ -346,16 +346,16 @@ public class SocialUtil
             List<StatisticUpdate> updates = new List<StatisticUpdate>();
             updates.Add(statisticUpdate);
             request.Statistics = updates;
-            PlayFabClientAPI.UpdatePlayerStatistics(request, (obj) =>
+            PlayFabClientAPI.UpdatePlayerStatistics(request, (result) =>
             {
-                Debug.Log("更新分数:" + obj.ToString());
+                Debug.Log("更新分数:" + result.ToString());
                 if (completeAction != null)
                 {
                     completeAction(true);
                 }
-            }, (obj) =>
+            }, (error) =>
             {
-                Debug.Log("haha:" + obj.ErrorMessage);
+                Debug.Log("haha:" + error.ErrorMessage);
                 if (completeAction != null)
                 {
                     completeAction(false);
@@ -392,22 +392,22 @@ public class SocialUtil
             List<string> names = new List<string>();
             names.Add(name);
             request.StatisticNames = names;
-            PlayFabClientAPI.GetPlayerStatistics(request, (obj) =>
+            PlayFabClientAPI.GetPlayerStatistics(request, (result) =>
              {
                  // A player who never posted this statistic gets 0, so 0 also stands for "no
                  // score". Only one name is requested, so index 0 is that statistic.
-                 if (obj.Statistics == null || obj.Statistics.Count <= 0)
+                 if (result.Statistics == null || result.Statistics.Count <= 0)
                  {
                      completeAction(true, 0);
                  }
                  else
                  {
-                     completeAction(true, obj.Statistics[0].Value);
+                     completeAction(true, result.Statistics[0].Value);
                  }
-             }, (obj) =>
+             }, (error) =>
               {
                   completeAction(false, 0);
-                  Debug.LogError(obj.ErrorMessage);
+                  Debug.LogError(error.ErrorMessage);
               });
         };
         if (PlayFabClientAPI.IsClientLoggedIn())
@@ -439,20 +439,20 @@ public class SocialUtil
             List<string> names = new List<string>();
             names.Add(LEADERBOARD_NAME);
             request.StatisticNames = names;
-            PlayFabClientAPI.GetPlayerStatistics(request, (obj) =>
+            PlayFabClientAPI.GetPlayerStatistics(request, (result) =>
             {
-                if (obj.Statistics == null || obj.Statistics.Count <= 0)
+                if (result.Statistics == null || result.Statistics.Count <= 0)
                 {
                     completeAction(true, 0);
                 }
                 else
                 {
-                    completeAction(true, obj.Statistics[0].Value);
+                    completeAction(true, result.Statistics[0].Value);
                 }
-            }, (obj) =>
+            }, (error) =>
             {
                 completeAction(false, 0);
-                Debug.LogError(obj.ErrorMessage);
+                Debug.LogError(error.ErrorMessage);
             });
         };
         if (PlayFabClientAPI.IsClientLoggedIn())
@@ -580,12 +580,12 @@ public class SocialUtil
                 {
                     getNameAction(request.DisplayName);
                 }
-                PlayFabClientAPI.UpdateUserTitleDisplayName(request, (obj) =>
+                PlayFabClientAPI.UpdateUserTitleDisplayName(request, (updateResult) =>
                  {
                      Debug.Log("更新名字：" + result.ResultDictionary["name"]);
-                 }, (obj) =>
+                 }, (error) =>
                   {
-                      Debug.Log("更新名字失败：" + obj.ErrorMessage);
+                      Debug.Log("更新名字失败：" + error.ErrorMessage);
                   });
             }
 
@@ -615,12 +615,12 @@ public class SocialUtil
                 {
                     getAvatarUrlAction(request.ImageUrl);
                 }
-                PlayFabClientAPI.UpdateAvatarUrl(request, (obj) =>
+                PlayFabClientAPI.UpdateAvatarUrl(request, (updateResult) =>
                  {
                      Debug.Log("更新头像：" + request.ImageUrl);
-                 }, (obj) =>
+                 }, (error) =>
                  {
-                     Debug.Log("更新头像失败：" + obj.ErrorMessage);
+                     Debug.Log("更新头像失败：" + error.ErrorMessage);
                  });
             }
 
@@ -642,16 +642,16 @@ public class SocialUtil
         {
             ShowDisplayName = true,
         };
-        PlayFabClientAPI.GetLeaderboardAroundPlayer(request, (obj) =>
+        PlayFabClientAPI.GetLeaderboardAroundPlayer(request, (result) =>
         {
-            foreach (var item in obj.Leaderboard)
+            foreach (var item in result.Leaderboard)
             {
                 // PlayFab positions start at 0, so the top player (Position 0) is reported as rank
                 // 1. The callback runs once per returned entry: at most once with count 1, and not
                 // at all if the list is empty.
                 callback(true, item.Position+1);
             }
-        }, (obj) =>
+        }, (error) =>
         {
             // -1 never occurs as a real rank, because ranks start at 1.
             callback(false, -1);
@@ -669,13 +669,13 @@ public class SocialUtil
         {
             ShowDisplayName = true,
         };
-        PlayFabClientAPI.GetLeaderboardAroundPlayer(request, (obj) =>
+        PlayFabClientAPI.GetLeaderboardAroundPlayer(request, (result) =>
         {
-            foreach (var item in obj.Leaderboard)
+            foreach (var item in result.Leaderboard)
             {
                 callback(true, item.Position + 1);
             }
-        }, (obj) =>
+        }, (error) =>
         {
             callback(false, -1);
         });
