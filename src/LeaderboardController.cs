@@ -83,14 +83,14 @@ public class LeaderboardController
 		SocialUtil.GetSelfInfo((name) =>
 		{
 			selfName = name;
-			SocialUtil.GetFriendsScores((obj) => 
+			SocialUtil.GetFriendsScores((entries) => 
 			{
-				if (obj != null)
+				if (entries != null)
 				{
 					// This replaces the list cleared above, so the cleared instance is dropped.
-					friendLeaderboardList = obj;
+					friendLeaderboardList = entries;
 					FindSelf();
-					leaderboardView.ShowView(obj, selfIndex);
+					leaderboardView.ShowView(entries, selfIndex);
 				}
 			});
 		}, (error) =>
@@ -130,11 +130,11 @@ public class LeaderboardController
 			SocialUtil.GetSelfInfo((name) =>
 			{
 				selfName = name;
-				SocialUtil.GetFriendsScores((obj) =>
+				SocialUtil.GetFriendsScores((entries) =>
 				{
-					if (obj != null)
+					if (entries != null)
 					{
-						friendLeaderboardList = obj;
+						friendLeaderboardList = entries;
 						FindSelf();
 					}
 				});
