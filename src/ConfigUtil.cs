@@ -121,9 +121,9 @@ public class ConfigUtil : MonoBehaviour
                     // The JSON round trip lets Newtonsoft map column names to T's members and
                     // convert the text values.
                     string result = JsonConvert.SerializeObject(lists);
-                    List<T> RankInfos = JsonConvert.DeserializeObject<List<T>>(result);
-                    cacheDict[typeof(T)] = RankInfos;
-                    action(RankInfos);
+                    List<T> configs = JsonConvert.DeserializeObject<List<T>>(result);
+                    cacheDict[typeof(T)] = configs;
+                    action(configs);
                 }
 
             });
