@@ -132,10 +132,10 @@ public class ConfigUtil : MonoBehaviour
 
     private void LoadLines(string path, Action<string[]> action)
     {
-        StartCoroutine(LoadText(path, (string obj) =>
+        StartCoroutine(LoadText(path, (string text) =>
         {
             // Lines are split on \r\n only.
-            action(obj.Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries));
+            action(text.Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries));
         }));
     }
 
