@@ -395,28 +395,28 @@ public class GameData
     /// Positive amounts add to Coin and GainCoins. Negative amounts are spent only if the balance
     /// covers them; otherwise nothing changes, but COIN_CHANGE is still dispatched.
     /// </summary>
-    public static void ChangeCoin(int num)
+    public static void ChangeCoin(int amount)
     {
-        if (num > 0)
+        if (amount > 0)
         {
-            GameData.Coin += num;
-            GameData.GainCoins += num;
+            GameData.Coin += amount;
+            GameData.GainCoins += amount;
         }
         else
         {
-            num = -num;
-            if (GameData.Coin >= num)
+            amount = -amount;
+            if (GameData.Coin >= amount)
             {
-                GameData.Coin -= num;
-                GameData.SpendCoins += num;
+                GameData.Coin -= amount;
+                GameData.SpendCoins += amount;
             }
         }
         EventCenter.Dispatch("COIN_CHANGE", GameData.Coin);
     }
 
-    public static void ChangeDiamond(int num)
+    public static void ChangeDiamond(int amount)
     {
-        GameData.Diamond += num;
+        GameData.Diamond += amount;
     }
 
     /// <summary>
