@@ -160,22 +160,22 @@ public class Analysis : MonoBehaviour
 			FB.LogAppEvent("GameSwitch");
 	}
 
-	public static void LogShowGuideEvent(int num)
+	public static void LogShowGuideEvent(int openTimes)
 	{
 		var param = new Dictionary<string, object>
 		{
-			{"openTimes", num}
+			{"openTimes", openTimes}
 		};
-		FB.LogAppEvent("ShowGuide", num, param);
+		FB.LogAppEvent("ShowGuide", openTimes, param);
 	}
 
-	public static void LogGP5StarEvent(int num)
+	public static void LogGP5StarEvent(int openTimes)
 	{
 		var param = new Dictionary<string, object>
 		{
-			{"openTimes", num}
+			{"openTimes", openTimes}
 		};
-		FB.LogAppEvent("GP5Star", num, param);
+		FB.LogAppEvent("GP5Star", openTimes, param);
 	}
 
 	public static void LogReviveEvent(string name, float time, int round)
