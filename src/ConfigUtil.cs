@@ -42,10 +42,10 @@ public class ConfigUtil : MonoBehaviour
 
         if (cacheDict.ContainsKey(type))
         {
-            List<T> lists = GetAllConfig<T>();
-            if (index < lists.Count)
+            List<T> configs = GetAllConfig<T>();
+            if (index < configs.Count)
             {
-                return lists[index];
+                return configs[index];
             }
 
         }
@@ -96,7 +96,7 @@ public class ConfigUtil : MonoBehaviour
             // are omitted so fields keep their defaults, and rows with no values are skipped.
             LoadLines(GetPath(name), (string[] fileData) =>
             {
-                List<Dictionary<string, string>> lists = new List<Dictionary<string, string>>();
+                List<Dictionary<string, string>> rows = new List<Dictionary<string, string>>();
                 // Needs at least two lines, and no row may have more cells than the header.
                 string[] names = fileData[1].Split(',');
                 for (int i = 2; i < fileData.Length; i++)
@@ -112,15 +112,15 @@ public class ConfigUtil : MonoBehaviour
                     }
                     if (dictionary.Count != 0)
                     {
-                        lists.Add(dictionary);
+                        rows.Add(dictionary);
                     }
                 }
 
-                if (lists != null)
+                if (rows != null)
                 {
                     // The JSON round trip lets Newtonsoft map column names to T's members and
                     // convert the text values.
-                    string result = JsonConvert.SerializeObject(lists);
+                    string result = JsonConvert.SerializeObject(rows);
                     List<T> configs = JsonConvert.DeserializeObject<List<T>>(result);
                     cacheDict[typeof(T)] = configs;
                     action(configs);
