@@ -63,13 +63,13 @@ public class AppUtils : MonoBehaviour
 
     public AppUtils()
     {
-        List<string> lists = new List<string>();
-        lists.Add(GAME_OVER_INTERSTITIAL_ID);
-        lists.Add(GAME_OVER_ONE_INTERSTITIAL_ID);
-        lists.Add(GAME_OVER_TWO_INTERSTITIAL_ID);
-        lists.Add(GAME_OVER_Three_INTERSTITIAL_ID);
-        lists.Add(GAME_OVER_Four_INTERSTITIAL_ID);
-        this.interstitialIds = lists;
+        List<string> ids = new List<string>();
+        ids.Add(GAME_OVER_INTERSTITIAL_ID);
+        ids.Add(GAME_OVER_ONE_INTERSTITIAL_ID);
+        ids.Add(GAME_OVER_TWO_INTERSTITIAL_ID);
+        ids.Add(GAME_OVER_Three_INTERSTITIAL_ID);
+        ids.Add(GAME_OVER_Four_INTERSTITIAL_ID);
+        this.interstitialIds = ids;
     }
 
 
